@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DaroldShipmentEnabler : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Throws if that exact scene path is not found.
+        transform.SetParent(GameObject.Find("The Port/Areas/Pirate Area/BossPlatform/BossInitiateScene/PostFightNPC/DisableThis").gameObject.transform);
+    }
+}

@@ -1,0 +1,61 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+[RequireComponent(typeof(Camera))]
+public class MatrixBlender : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so every MatrixBlender shares one completion flag and one blend can end another
+    /// blend early.
+    /// </summary>
+    static bool complete = false;
+
+    /// <summary>
+    /// Eases each element toward its target by time * deltaTime per frame, so it slows as it gets
+    /// closer; duration acts as a rate, not a length in seconds.
+    /// </summary>
+    public static Matrix4x4 MatrixLerp(ref Matrix4x4 ret, Matrix4x4 to, float time)
+    {
+        complete = true;
+        for (int i = 0; i < 16; i++)
+        {
+            if(ret[i] != to[i])
+            {
+                // Complete becomes true only on a frame that starts with every element already
+                // equal, which can take a long time because of floating point.
+                complete = false;
+            }
+            ret[i] = Mathf.Lerp(ret[i], to[i], time * Time.deltaTime);
+        }
+        return ret;
+    }
+
+    IEnumerator LerpFromTo(Matrix4x4 src, Matrix4x4 dest, float duration)
+    {
+        float startTime = Time.time;
+
+        Matrix4x4 resMat = new Matrix4x4();
+        for (int i = 0; i < 16; i++)
+        {
+            resMat[i] = src[i];
+        }
+
+        while (!complete)
+        {
+            GetComponent<Camera>().projectionMatrix = MatrixLerp(ref resMat, dest, duration);
+            yield return 1;
+        }
+        // Snaps to the exact target once the blend has ended.
+        GetComponent<Camera>().projectionMatrix = dest;
+    }
+
+    public Coroutine BlendToMatrix(Matrix4x4 targetMatrix, float duration)
+    {
+        // Stops any blend still running so two coroutines never write the projection matrix at
+        // once.
+        StopAllCoroutines();
+        complete = false;
+        return StartCoroutine(LerpFromTo(GetComponent<Camera>().projectionMatrix, targetMatrix, duration));
+    }
+}

@@ -1,0 +1,404 @@
+using UnityEngine;
+
+/// <summary>
+/// Editor helper: ticking a bool in the Inspector runs the matching update once on the next Update,
+/// then the bool is cleared so it does not repeat every frame.
+/// </summary>
+[ExecuteInEditMode]
+public class UpdateReadSpeeds : MonoBehaviour
+{
+    [SerializeField]
+    bool updateBuddySpeeds;
+    [SerializeField]
+    float newBuddySpeed;
+
+    [SerializeField]
+    bool updateObjectSpeeds;
+    [SerializeField]
+    float newObjectSpeed;
+
+    [SerializeField]
+    bool updateNPCSpeeds;
+    [SerializeField]
+    float newNPCSpeed;
+
+    [SerializeField]
+    GameObject[] items;
+
+    /// <summary>
+    /// Each flag is reset right after its update runs, so one tick gives exactly one pass.
+    /// UpdateNPC has an empty body, so newNPCSpeed changes nothing.
+    /// </summary>
+    private void Update()
+    {
+        if (updateBuddySpeeds)
+        {
+            UpdateBuddy();
+            updateBuddySpeeds = false;
+        }
+        if (updateObjectSpeeds)
+        {
+            UpdateObjects();
+            updateObjectSpeeds = false;
+        }
+        if (updateNPCSpeeds)
+        {
+            UpdateNPC();
+            updateNPCSpeeds = false;
+        }
+    }
+
+    /// <summary>
+    /// Sets readSpeed on every message flagged isBuddy. It runs two passes: the hand-picked items
+    /// array, then every loaded GameObject, including inactive objects and assets. A message
+    /// reached by both passes simply gets the same value twice.
+    /// </summary>
+    void UpdateBuddy()
+    {
+        // FindObjectsOfTypeAll also returns inactive and non-scene objects, which GameObject.Find
+        // would skip. That lets dialogue on disabled objects be updated too.
+        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject));
+        // Any null entry in items throws here and stops the whole update. The print below then
+        // never runs.
+        foreach (GameObject g in items)
+        {
+            if (g.GetComponent<Player2DInventoryItem>() != null)
+            {
+                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().examineDialouge)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+                foreach (Usable u in g.GetComponent<Player2DInventoryItem>().usableDialouges)
+                {
+                    foreach (NPCMessage npc in u.interactionDialouge)
+                    {
+                        if (npc.isBuddy)
+                        {
+                            npc.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+            }
+            // A GameObject can carry several prompt decisions, so all of them are visited, not
+            // just the first.
+            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            {
+                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPC>() != null)
+            {
+                NPC npc = g.GetComponent<NPC>();
+                foreach (NPCMessage n in npc.GetDialogue())
+                {
+                    if (n.isBuddy)
+                    {
+                        n.readSpeed = newBuddySpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPCDialougeCustomizer>() != null)
+            {
+                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in npc.dialougeList)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+                foreach (Usable u in npc.specificItemInteraction)
+                {
+                    foreach (NPCMessage n in u.interactionDialouge)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+            }
+        }
+
+        // The second pass leaves out Player2DInventoryItem dialogue. Inventory item text is only
+        // updated when the item is listed in items.
+        foreach (GameObject g in objs)
+        {
+            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            {
+                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                {
+                    if (npc.isBuddy)
+                    {
+                        npc.readSpeed = newBuddySpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPC>() != null)
+            {
+                NPC npc = g.GetComponent<NPC>();
+                foreach (NPCMessage n in npc.GetDialogue())
+                {
+                    if (n.isBuddy)
+                    {
+                        n.readSpeed = newBuddySpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPCDialougeCustomizer>() != null)
+            {
+                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in npc.dialougeList)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+                foreach (Usable u in npc.specificItemInteraction)
+                {
+                    foreach (NPCMessage n in u.interactionDialouge)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isBuddy)
+                        {
+                            n.readSpeed = newBuddySpeed;
+                        }
+                    }
+                }
+            }
+        }
+
+        print("UPDATED BUDDY'S READ SPEED TO: " + newBuddySpeed);
+    }
+
+    /// <summary>
+    /// Same two passes as UpdateBuddy, but this one matches messages flagged isObject and writes
+    /// newObjectSpeed.
+    /// </summary>
+    void UpdateObjects()
+    {
+        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject));
+        // A null entry in items throws here as well.
+        foreach (GameObject g in items)
+        {
+            if (g.GetComponent<Player2DInventoryItem>() != null)
+            {
+                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().examineDialouge)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+                foreach (Usable u in g.GetComponent<Player2DInventoryItem>().usableDialouges)
+                {
+                    foreach (NPCMessage npc in u.interactionDialouge)
+                    {
+                        if (npc.isObject)
+                        {
+                            npc.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+            }
+            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            {
+                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPC>() != null)
+            {
+                NPC npc = g.GetComponent<NPC>();
+                foreach (NPCMessage n in npc.GetDialogue())
+                {
+                    if (n.isObject)
+                    {
+                        n.readSpeed = newObjectSpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPCDialougeCustomizer>() != null)
+            {
+                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in npc.dialougeList)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+                foreach (Usable u in npc.specificItemInteraction)
+                {
+                    foreach (NPCMessage n in u.interactionDialouge)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+            }
+        }
+
+        // Inventory item dialogue is not covered in this pass either; only objects in items get
+        // it.
+        foreach (GameObject g in objs)
+        {
+            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            {
+                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                {
+                    if (npc.isObject)
+                    {
+                        npc.readSpeed = newObjectSpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPC>() != null)
+            {
+                NPC npc = g.GetComponent<NPC>();
+                foreach (NPCMessage n in npc.GetDialogue())
+                {
+                    if (n.isObject)
+                    {
+                        n.readSpeed = newObjectSpeed;
+                    }
+                }
+            }
+            if (g.GetComponent<NPCDialougeCustomizer>() != null)
+            {
+                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in npc.dialougeList)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+                foreach (Usable u in npc.specificItemInteraction)
+                {
+                    foreach (NPCMessage n in u.interactionDialouge)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                {
+                    foreach (NPCMessage n in chain.dialogue)
+                    {
+                        if (n.isObject)
+                        {
+                            n.readSpeed = newObjectSpeed;
+                        }
+                    }
+                }
+            }
+        }
+
+        print("UPDATED DEFAULT OBJECT READ SPEED TO: " + newObjectSpeed);
+    }
+
+    void UpdateNPC()
+    {
+    }
+}
