@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ColorSwapPair
+{
+	public Color originalColor;
+	public Color newColor;
+}

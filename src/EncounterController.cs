@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EncounterController : MonoBehaviour
+{
+	public static bool BattleInitiated;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Event_PromptDecision : NPC_Event
+{
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause state of the 2D world. canPause says whether the pause key may pause; LockPause takes
+/// that away.
+/// </summary>
+public class PauseController_2D : MonoBehaviour
+{
+	public static bool canPause = true;
+	public static bool paused;
+
+	public static void LockPause()
+	{
+		canPause = false;
+	}
+}

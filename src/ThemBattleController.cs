@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThemBattleController : MonoBehaviour
+{
+	public static bool isFinalFight;
+}
