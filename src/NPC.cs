@@ -46,6 +46,23 @@ public class NPC : MonoBehaviour
 		}
 		initiated = true;
 		currentIndex = 0;
+		// The box releases the player at the end of the talk but holds them itself only when the
+		// first line goes to another box, so the NPC holds them here, before any line can end it.
+		if (!ignoreFreeze)
+		{
+			if (Player2D.player != null)
+			{
+				Player2D.player.FreezePlayer(null);
+			}
+			if (Player2_5D.player != null)
+			{
+				Player2_5D.player.FreezePlayer();
+			}
+			if (Player3D.player != null)
+			{
+				Player3D.Freeze();
+			}
+		}
 		MessageBoxObject.SetActive(true);
 		MessageBoxObject.GetComponent<MessageBox>().StartMessage(dialogue, gameObject);
 	}

@@ -143,7 +143,8 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 		public static void LogError(object message, Object context) { Log(message); }
-		public static void LogException(Exception e) { Log(e); }
+		/// <summary>Also written to standard error, so a script's exception is seen.</summary>
+		public static void LogException(Exception e) { Console.Error.WriteLine(e); Log(e); }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
 		public static void DrawRay(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
 	}

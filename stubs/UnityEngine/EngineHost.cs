@@ -238,7 +238,7 @@ namespace UnityEngine
 			return m;
 		}
 
-		/// <summary>Calls a message method by name (private too); returns false when the behaviour has none.</summary>
+		/// <summary>Calls a message method by name (private too); returns false when the behaviour has none. As in Unity, an exception is logged and the frame goes on.</summary>
 		internal static bool CallMessage(MonoBehaviour b, string name, object arg = null)
 		{
 			MethodInfo m = arg == null ? FindMethod(b.GetType(), name, 0) : null;
@@ -247,7 +247,7 @@ namespace UnityEngine
 			if (m == null) return false;
 			object result;
 			try { result = m.Invoke(b, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return true; }
 			if (result is IEnumerator routine) b.StartCoroutine(routine);
 			return true;
 		}
@@ -302,7 +302,10 @@ namespace UnityEngine
 			{
 				if (c.stack.Count == 0) { c.done = true; return; }
 				IEnumerator top = c.stack.Peek();
-				if (!top.MoveNext()) { c.stack.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogException(e); c.done = true; return; }
+				if (!more) { c.stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				if (y is WaitForSeconds s) s.until = Time.time + s.seconds;
