@@ -586,7 +586,7 @@ public class CreditsController : MonoBehaviour
 				GetComponent<AudioSource>().volume -= Time.deltaTime * 0.5f;
 			}
 		}
-		if(beforeShowDelay <= 0)
+		if(beforeShowDelay <= 0 && transform.childCount > creditsIndex)
 		{
 			showTime -= Time.deltaTime;
 			if(showTime <= 0)

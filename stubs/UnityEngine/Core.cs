@@ -123,10 +123,17 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		internal static void Reset() { wantsToQuit = null; quitting = null; }
+		static bool quitRequested;
+		internal static void Reset() { wantsToQuit = null; quitting = null; quitRequested = false; }
 
-		public static void Quit()
+		/// <summary>As in Unity, the quit is taken up when the frame ends (see EndOfFrameQuit).</summary>
+		public static void Quit() { quitRequested = true; }
+
+		/// <summary>Asks wantsToQuit, then raises quitting and tells the host.</summary>
+		internal static void EndOfFrameQuit()
 		{
+			if (!quitRequested) return;
+			quitRequested = false;
 			if (wantsToQuit != null)
 				foreach (Func<bool> f in wantsToQuit.GetInvocationList())
 					if (!f()) return;

@@ -98,7 +98,7 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - 1e-6f; t += dt) Step(dt);
 		}
 
-		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, OnGUI, destroys.</summary>
+		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, invokes, coroutines, LateUpdate, OnGUI, destroys, a requested quit.</summary>
 		public static void Step(float dt)
 		{
 			if (sceneToLoad.HasValue) { int s = sceneToLoad.Value; sceneToLoad = null; LoadScene(s); }
@@ -117,6 +117,7 @@ namespace UnityEngine
 				pendingDestroy.Remove(p);
 				DestroyNow(p.Key);
 			}
+			Application.EndOfFrameQuit();
 		}
 
 		static void RunStarts()
