@@ -19,8 +19,8 @@ public static class Program
 			if (Console.IsInputRedirected) Console.WriteLine(line);
 			session.Submit(line);
 		}
-		if (session.WorldScene != null)
-			Console.WriteLine("[Scene " + session.WorldScene + " is a 2D/2.5D world scene: it is not part of the console start.]");
+		if (session.InWorld)
+			Console.WriteLine("[" + (session.WorldScene != null ? "Scene " + session.WorldScene : "The 2D world") + " is a 2D/2.5D world scene: it is not part of the console start.]");
 		return 0;
 	}
 }

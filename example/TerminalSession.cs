@@ -25,7 +25,10 @@ public class TerminalSession
 	public TerminalScene Scene { get; private set; }
 	/// <summary>Set when the game loaded a world scene: that is not part of the console start.</summary>
 	public int? WorldScene { get; private set; }
-	public bool Ended { get { return EngineHost.QuitRequested || WorldScene != null; } }
+	/// <summary>Set when the game went on into a 2D/2.5D world: a world scene, or the text
+	/// adventure's ending switching on the 2D void.</summary>
+	public bool InWorld { get { return WorldScene != null || (Scene != null && Scene.TheVoid.activeSelf); } }
+	public bool Ended { get { return EngineHost.QuitRequested || InWorld; } }
 	public Terminal Terminal { get { return Scene.Terminal; } }
 
 	readonly List<KeyValuePair<TextPrinter, Text>> typing = new List<KeyValuePair<TextPrinter, Text>>();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -20,9 +21,11 @@ public class Player2DInventory : MonoBehaviour
 	{
 		items.Add(Instantiate(item, transform));
 		ItemIDObjectPair pair = GetComponent<ItemDictionary>().allItems.Find(p => p.itemObject == item);
-		if (pair != null)
+		// Each item id is saved once: the text adventure hands its items over again when it is
+		// resumed at its ending.
+		string saved = ZPlayerPrefs.GetString("Inventory2D");
+		if (pair != null && !saved.Split(',').Contains(((int)pair.item).ToString()))
 		{
-			string saved = ZPlayerPrefs.GetString("Inventory2D");
 			ZPlayerPrefs.SetString("Inventory2D", saved + (int)pair.item + ",");
 		}
 	}
