@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BuddyChapterTests
+{
+	const string B = TerminalSession.BuddyMark;
+	readonly List<string> log = new List<string>();
+
+	// A new process on the same save: fresh engine, the OS shell, then the ROM is run.
+	TerminalSession Launch()
+	{
+		EngineHost.Reset();
+		EngineHost.Log += log.Add;
+		var s = new TerminalSession();
+		s.Start();
+		Answer(s, "run buddy simulator 1984");
+		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
+		return s;
+	}
+
+	static void Answer(TerminalSession s, params string[] lines)
+	{
+		foreach (string line in lines) { Assert.True(s.RunUntilInput(120f), "no input before " + line); s.Submit(line); }
+	}
+
+	[Fact]
+	public void BuddyChapter_AnswersSaved_ResumesAtCheckpoint_MemoryAndAchievementOnce()
+	{
+		// MemoryManager's backslash paths need it; without it line 16 throws every frame (slowly).
+		Assert.True(Environment.GetEnvironmentVariable("MONO_IOMAP") == "all", "run the tests with MONO_IOMAP=all");
+		string save = Path.Combine(Path.GetTempPath(), "buddy_" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", save);
+
+		// Job 3: the buddy's name refuses digits and symbols, keeps the first word. The game is
+		// closed in the pause after the buddy is created, before any checkpoint.
+		var s = Launch();
+		Answer(s, "R2D2", "Bob!", "mAX power", "yes");
+		for (int i = 0; i < 1500 && Terminal.currentLine != 11; i++) s.Step();
+		Assert.Equal(11, Terminal.currentLine);
+		Assert.Contains("Your buddy's name cannot include numbers.", s.Lines);
+		Assert.Contains("Your buddy's name cannot include symbols.", s.Lines);
+		Assert.Contains("You are about to name your buddy Max. Is this correct?", s.Lines);
+
+		// Job 3: no checkpoint yet, so it starts over; every answer up to the pet name is saved.
+		s = Launch();
+		string month = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToLower();
+		Answer(s, "Max", "yes", "hi");
+		// Line 16 guesses the account name only when NameList knows it: then the player says no.
+		string account = Environment.UserName;
+		if (NameList.Names.Contains(char.ToUpper(account[0]) + account.Substring(1).ToLower())) Answer(s, "no");
+		Answer(s, "Sam", "yes", "blue", month, DateTime.Today.Day.ToString(), "red panda");
+		Assert.True(s.RunUntilInput(120f));
+		Assert.Contains("WELCOME TO...", s.Lines);
+		foreach (string line in new[] { "Oh, hi! My name is Max, and I'm your new buddy.", "It’s a pleasure to meet you, Sam.",
+			"Blue is a pretty color.", "Wow! Happy Birthday!", "Red panda. I like that choice.", "If you had a pet red panda, what would you name it?" })
+			Assert.Contains(B + line, s.Lines);
+		Assert.Equal("Max", ZPlayerPrefs.GetString("Buddy_Name"));
+		Assert.Equal("Sam", ZPlayerPrefs.GetString("Player_Name"));
+		Assert.Equal("blue", ZPlayerPrefs.GetString("Player_Color"));
+		Assert.Equal(month, ZPlayerPrefs.GetString("Player_Month"));
+		Assert.Equal(DateTime.Today.Day, ZPlayerPrefs.GetInt("Player_Day"));
+		Assert.Equal("red panda", ZPlayerPrefs.GetString("Player_Animal"));
+		Assert.Equal(41, ZPlayerPrefs.GetInt("Checkpoint"));
+
+		// Job 9: line 16 captured the Hello memory, one file, readable back as the screen image.
+		string memories = Path.Combine(Application.streamingAssetsPath, "Memories");
+		Assert.Equal(new[] { "0.png" }, Directory.GetFiles(memories).Select(Path.GetFileName));
+		Assert.Equal(Screen.width, MemoryManager.GetMemoryTexture(MemoryManager.MemoryID.Hello).width);
+
+		// Job 10: line 10 ran in both sessions; WAKEY_WAKEY is recorded once.
+		Assert.Equal(1, log.Count(l => l == "Achievement unlocked: WAKEY_WAKEY"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_WAKEY_WAKEY"));
+
+		// Job 3: a restart resumes at the pet-name question; the chapter then reaches the hub.
+		s = Launch();
+		Answer(s, "fluffy");
+		Assert.True(s.RunUntilInput(120f));
+		foreach (string line in new[] { "WELCOME BACK TO...", B + "Oh, welcome back, Sam!", B + "If you had a pet red panda, what would you name it?",
+			B + "Fluffy the red panda. Sounds like it would make a great buddy :)", B + "It’s your favorite color!", "GAME HUB" })
+			Assert.Contains(line, s.Lines);
+		Assert.DoesNotContain(B + "What is your favorite animal?", s.Lines);
+		Assert.Equal("Fluffy", ZPlayerPrefs.GetString("Animal_Name"));
+		Assert.Equal(50, ZPlayerPrefs.GetInt("Checkpoint"));
+		Color text = s.Scene.TerminalObject.GetComponent<ColorChanger>().currentTextColor;
+		Assert.True(text.b > text.r + 0.4f, "text not turned blue: " + text);
+	}
+}
+
