@@ -1,5 +1,4 @@
 using UnityEngine;
-using Yarn.Unity;
 
 /// <summary>
 /// Writes a random sum into the NPC's third dialogue line. Each operand is 1 to 10, because

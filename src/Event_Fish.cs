@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Yarn.Unity;
 
 /// <summary>
 /// Each DoEvent call steps a small cycle: raise the pole, then cast, then lower the pole. This lets

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Yarn.Unity;
 
 /// <summary>
 /// A single static instance is assigned in Awake; if more than one exists, the last to wake wins.

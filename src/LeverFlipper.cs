@@ -211,7 +211,7 @@ public class LeverFlipper : MonoBehaviour
     {
         if (GetComponent<NPC>() != null)
         {
-            NPCMessage[] dialouge = GetComponent<NPC>().GetDialogue();
+            var dialouge = GetComponent<NPC>().GetDialogue();
             foreach (NPCMessage message in dialouge)
             {
                 if (currentDirection == LeverDirection.Neutral)

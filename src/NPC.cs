@@ -19,6 +19,12 @@ public class NPC : MonoBehaviour
 	public bool keepPlayerFrozen;
 	public bool ignorePause;
 	public bool ignoreForcedPause;
+	// The key of this NPC's row in the localization table.
+	public string localizationKey;
+	// Set, any InitiateDialouge restarts the talk, as overrideText does.
+	public bool forceOverride;
+	// Set, the NPC's object is switched off when the talk ends.
+	public bool disableAfter;
 	[SerializeField]
 	private float[] pitches = { 1f, 1.1f, 0.95f, 1.05f };
 	[SerializeField]
@@ -28,7 +34,12 @@ public class NPC : MonoBehaviour
 
 	private int currentIndex;
 	private int pitchIndex;
-	private List<string> originalTexts;
+	// Lines queued with AddDialouge or InsertDialouge: they play in this talk and go at its end.
+	private readonly List<NPCMessage> queued = new List<NPCMessage>();
+	private int insertLine = -1;
+	private int insertIndex;
+	// Per line: the wording as written and what ParsePlayerPrefs made of it last.
+	private readonly Dictionary<NPCMessage, KeyValuePair<string, string>> parsedTexts = new Dictionary<NPCMessage, KeyValuePair<string, string>>();
 
 	/// <summary>
 	/// Starts the talk. A talk already running is only restarted when overrideText is set; a
@@ -36,7 +47,7 @@ public class NPC : MonoBehaviour
 	/// </summary>
 	public void InitiateDialouge(bool overrideText = false, bool hasImportance = false)
 	{
-		if (initiated && !overrideText)
+		if (initiated && !overrideText && !forceOverride)
 		{
 			return;
 		}
@@ -67,6 +78,9 @@ public class NPC : MonoBehaviour
 		MessageBoxObject.GetComponent<MessageBox>().StartMessage(dialogue, gameObject);
 	}
 
+	/// <summary>The same call under the names some callers use (ForceLoad: overrideText, forceSkip: hasImportance).</summary>
+	public void InitiateDialouge(bool ForceLoad, bool forceSkip, bool _ = false) => InitiateDialouge(ForceLoad, forceSkip);
+
 	public List<NPCMessage> GetDialogue()
 	{
 		return dialogue;
@@ -91,6 +105,66 @@ public class NPC : MonoBehaviour
 	{
 		initiated = false;
 		currentIndex = 0;
+		insertLine = -1;
+		// A new list: the box that read the talk keeps its own to the end.
+		if (queued.Count > 0)
+		{
+			dialogue = dialogue.FindAll(m => !queued.Contains(m));
+			queued.Clear();
+		}
+		if (disableAfter)
+		{
+			gameObject.SetActive(false);
+		}
+	}
+
+	/// <summary>
+	/// Puts these lines in place of the dialogue, for good. A talk running goes on with the lines
+	/// it had.
+	/// </summary>
+	public void ReplaceDialouge(List<NPCMessage> lines)
+	{
+		dialogue = new List<NPCMessage>(lines);
+		queued.Clear();
+	}
+
+	/// <summary>
+	/// Queues lines after the last one, for this talk (or the next, if none runs).
+	/// </summary>
+	public void AddDialouge(List<NPCMessage> lines)
+	{
+		dialogue.AddRange(lines);
+		queued.AddRange(lines);
+	}
+
+	/// <summary>
+	/// Queues lines right after the current one, for this talk; lines inserted while the same
+	/// line is shown follow each other in the order they came.
+	/// </summary>
+	public void InsertDialouge(List<NPCMessage> lines)
+	{
+		if (insertLine != currentIndex)
+		{
+			insertLine = currentIndex;
+			insertIndex = currentIndex + 1;
+		}
+		insertIndex = Mathf.Min(insertIndex, dialogue.Count);
+		dialogue.InsertRange(insertIndex, lines);
+		insertIndex += lines.Count;
+		queued.AddRange(lines);
+	}
+
+	/// <summary>
+	/// Adds a line for good at the end of the dialogue.
+	/// </summary>
+	public void AddElement(string text, string trigger, float readSpeed)
+	{
+		dialogue.Add(new NPCMessage { text = text, animationTrigger = trigger, readSpeed = readSpeed });
+	}
+
+	public void ChangeText(int index, string text)
+	{
+		dialogue[index].text = text;
 	}
 
 	public void StartAnimation(string trigger, Animator forcedAnimator)
@@ -140,18 +214,20 @@ public class NPC : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fills saved values into the lines: [Key] becomes the save's string under Key. The lines
-	/// keep their first wording, so parsing again uses the names saved now.
+	/// Fills saved values into the lines: [Key] becomes the save's string under Key. A line keeps
+	/// its wording (unless someone rewrote it since), so parsing again uses the names saved now.
 	/// </summary>
 	public void ParsePlayerPrefs()
 	{
-		if (originalTexts == null)
+		foreach (NPCMessage message in dialogue)
 		{
-			originalTexts = dialogue.ConvertAll(m => m.text);
-		}
-		for (int i = 0; i < dialogue.Count && i < originalTexts.Count; i++)
-		{
-			dialogue[i].text = Regex.Replace(originalTexts[i] ?? string.Empty, @"\[(\w+)\]", m => ZPlayerPrefs.HasKey(m.Groups[1].Value) ? ZPlayerPrefs.GetString(m.Groups[1].Value) : m.Value);
+			string source = message.text ?? string.Empty;
+			if (parsedTexts.TryGetValue(message, out KeyValuePair<string, string> last) && last.Value == message.text)
+			{
+				source = last.Key;
+			}
+			message.text = Regex.Replace(source, @"\[(\w+)\]", m => ZPlayerPrefs.HasKey(m.Groups[1].Value) ? ZPlayerPrefs.GetString(m.Groups[1].Value) : m.Value);
+			parsedTexts[message] = new KeyValuePair<string, string>(source, message.text);
 		}
 	}
 }

@@ -5,7 +5,16 @@ using UnityEngine;
 /// </summary>
 public class Player2D : MonoBehaviour
 {
+	public enum direction
+	{
+		UP,
+		DOWN,
+		LEFT,
+		RIGHT
+	}
+
 	public static Player2D player;
+	public direction currentDir = direction.DOWN;
 	private bool frozen;
 
 	private void Awake()
@@ -26,5 +35,22 @@ public class Player2D : MonoBehaviour
 	public bool Frozen()
 	{
 		return frozen;
+	}
+
+	/// <summary>
+	/// Whether a solid 2D collider (not a trigger, not the player's own) lies within distance
+	/// of the player in the given direction.
+	/// </summary>
+	public bool IsColliding(direction dir, float distance)
+	{
+		Vector2 ray = dir == direction.UP ? Vector2.up : dir == direction.DOWN ? Vector2.down : dir == direction.LEFT ? Vector2.left : Vector2.right;
+		foreach (RaycastHit2D hit in Physics2D.RaycastAll(transform.position, ray, distance))
+		{
+			if (!hit.collider.isTrigger && !hit.transform.IsChildOf(transform))
+			{
+				return true;
+			}
+		}
+		return false;
 	}
 }

@@ -82,6 +82,21 @@ namespace UnityEngine
 		}
 	}
 
+	public static class Resources
+	{
+		/// <summary>Every object of the type that is not destroyed, inactive ones too.</summary>
+		public static Object[] FindObjectsOfTypeAll(Type type)
+		{
+			var found = new List<Object>();
+			foreach (GameObject go in EngineHost.AllObjects())
+			{
+				if (type.IsInstanceOfType(go)) found.Add(go);
+				found.AddRange(go.components.Where(c => !c.destroyed && type.IsInstanceOfType(c)));
+			}
+			return found.ToArray();
+		}
+	}
+
 	[Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }

@@ -190,6 +190,8 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class Mesh : Object { public Vector3[] vertices; public int[] triangles; public Vector2[] uv; public Color[] colors; }
 
+	public class Font : Object { }
+
 	/// <summary>As in Unity, a TextMesh brings its MeshRenderer along.</summary>
 	[RequireComponent(typeof(MeshRenderer))]
 	public class TextMesh : Component

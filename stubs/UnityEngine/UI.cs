@@ -34,7 +34,6 @@ namespace UnityEngine.UI
 	public class MaskableGraphic : Graphic { }
 
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public class Font : Object { }
 
 	public class Text : MaskableGraphic
 	{

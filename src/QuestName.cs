@@ -1,0 +1,7 @@
+/// <summary>
+/// The quests, by the names QuestController keeps them under.
+/// </summary>
+public enum QuestName
+{
+	FishItOut
+}

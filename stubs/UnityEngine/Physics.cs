@@ -1,0 +1,89 @@
+// Stand-in for the Unity engine: colliders, Physics2D and the nav mesh agent. Physics2D ray casts
+// test the enabled 2D box colliders of the active objects (axis-aligned, scaled, rotation ignored);
+// there is no simulation: trigger/collision messages are sent by the host or a test (SendMessage).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+	}
+
+	public class BoxCollider : Collider { }
+
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger;
+		public Vector2 offset;
+
+		/// <summary>Distance along the ray (direction normalized) to where it enters the shape, or -1.</summary>
+		internal virtual float Cast(Vector2 origin, Vector2 direction, float distance) { return -1f; }
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+
+		internal override float Cast(Vector2 origin, Vector2 direction, float distance)
+		{
+			Vector3 s = transform.lossyScale;
+			Vector2 center = (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y);
+			Vector2 half = new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) * 0.5f;
+			float enter = 0f, exit = distance;
+			for (int axis = 0; axis < 2; axis++)
+			{
+				float o = axis == 0 ? origin.x : origin.y, d = axis == 0 ? direction.x : direction.y;
+				float min = (axis == 0 ? center.x - half.x : center.y - half.y), max = (axis == 0 ? center.x + half.x : center.y + half.y);
+				if (Mathf.Abs(d) < 1e-9f)
+				{
+					if (o < min || o > max) return -1f;
+					continue;
+				}
+				float t1 = (min - o) / d, t2 = (max - o) / d;
+				enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+				exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				if (enter > exit) return -1f;
+			}
+			return enter;
+		}
+	}
+
+	public struct RaycastHit2D
+	{
+		public Collider2D collider { get; internal set; }
+		public Vector2 point { get; internal set; }
+		public float distance { get; internal set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+	}
+
+	public static class Physics2D
+	{
+		/// <summary>Every enabled 2D collider of an active object that the ray meets within distance, nearest first (a ray starting inside a collider meets it at 0).</summary>
+		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+		{
+			Vector2 dir = direction.normalized;
+			var hits = new List<RaycastHit2D>();
+			foreach (GameObject go in EngineHost.AllObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (Collider2D c in go.GetComponents<Collider2D>())
+				{
+					if (!c.enabled) continue;
+					float t = c.Cast(origin, dir, distance);
+					if (t >= 0f) hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
+				}
+			}
+			return hits.OrderBy(h => h.distance).ToArray();
+		}
+	}
+}
+
+namespace UnityEngine.AI
+{
+	/// <summary>No nav mesh here: an agent keeps what is set on it.</summary>
+	public class NavMeshAgent : Behaviour { }
+}
