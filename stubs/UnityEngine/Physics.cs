@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders, Physics2D and the nav mesh agent. Physics2D ray casts
+// Stand-in for the Unity engine: colliders, Physics2D, the nav mesh and its agent. Physics2D ray casts
 // test the enabled 2D box colliders of the active objects (axis-aligned, scaled, rotation ignored);
 // there is no simulation: trigger/collision messages are sent by the host or a test (SendMessage).
 using System.Collections.Generic;
@@ -84,6 +84,56 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-	/// <summary>No nav mesh here: an agent keeps what is set on it.</summary>
-	public class NavMeshAgent : Behaviour { }
+	/// <summary>
+	/// No nav mesh here: the whole world counts as walkable. An agent keeps what is set on it and,
+	/// while it has a destination and is not stopped, goes straight toward it at its speed each
+	/// frame (EngineHost steps the enabled agents of active objects after Update).
+	/// </summary>
+	public class NavMeshAgent : Behaviour
+	{
+		public float speed = 3.5f;
+		public bool isStopped;
+		public Vector3 destination { get; private set; }
+		public bool hasPath { get; private set; }
+
+		public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
+
+		/// <summary>Puts the agent at the position at once, dropping its path.</summary>
+		public bool Warp(Vector3 newPosition) { transform.position = newPosition; hasPath = false; return true; }
+
+		internal void Step(float dt)
+		{
+			if (!hasPath || isStopped) return;
+			transform.position = Vector3.MoveTowards(transform.position, destination, speed * dt);
+			if (transform.position == destination) hasPath = false;
+		}
+
+		internal static void StepAll(float dt)
+		{
+			foreach (GameObject go in EngineHost.AllObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (NavMeshAgent agent in go.GetComponents<NavMeshAgent>())
+					if (agent.enabled) agent.Step(dt);
+			}
+		}
+	}
+
+	public struct NavMeshHit
+	{
+		public Vector3 position;
+		public bool hit;
+	}
+
+	public static class NavMesh
+	{
+		public const int AllAreas = -1;
+
+		/// <summary>Every position lies on the (absent) nav mesh: the nearest point is the position itself.</summary>
+		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+		{
+			hit = new NavMeshHit { position = sourcePosition, hit = true };
+			return true;
+		}
+	}
 }

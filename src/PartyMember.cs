@@ -1,0 +1,82 @@
+using UnityEngine;
+
+/// <summary>
+/// A member of the party (the player is one too): its health, kept in the save under
+/// PartyMemberHealth_&lt;slot&gt; where the slot is its place among the party's children, and the
+/// equipment it wears. The saved health is read the first time it is needed.
+/// </summary>
+public class PartyMember : MonoBehaviour
+{
+	[SerializeField]
+	private int maxHealth = 10;
+
+	public EquipmentManager.EquipmentList currentEquipment = EquipmentManager.EquipmentList.None;
+
+	// Below 0 until the health is loaded or set.
+	private int currentHealth = -1;
+
+	private string HealthKey()
+	{
+		return "PartyMemberHealth_" + transform.GetSiblingIndex();
+	}
+
+	/// <summary>
+	/// Reads this slot's saved health; a slot with none saved starts at full health.
+	/// </summary>
+	public void LoadHealth()
+	{
+		if (ZPlayerPrefs.HasKey(HealthKey()))
+		{
+			SetHealth(ZPlayerPrefs.GetInt(HealthKey()));
+		}
+		else
+		{
+			SetHealth(maxHealth);
+		}
+	}
+
+	public void SaveHealth()
+	{
+		ZPlayerPrefs.SetInt(HealthKey(), GetCurrentHealth());
+	}
+
+	public int GetMaxHealth()
+	{
+		return maxHealth;
+	}
+
+	public int GetCurrentHealth()
+	{
+		if (currentHealth < 0)
+		{
+			LoadHealth();
+		}
+		return currentHealth;
+	}
+
+	/// <summary>
+	/// Sets the health, kept between 0 and the maximum.
+	/// </summary>
+	public void SetHealth(int health)
+	{
+		currentHealth = Mathf.Clamp(health, 0, maxHealth);
+	}
+
+	public EquipmentManager.EquipmentList GetCurrentEquipment()
+	{
+		return currentEquipment;
+	}
+
+	/// <summary>
+	/// Takes off what this member wears and puts it back in the party's pool.
+	/// </summary>
+	public void UnEquipCurrent()
+	{
+		EquipmentManager.EquipmentList equipment = currentEquipment;
+		currentEquipment = EquipmentManager.EquipmentList.None;
+		if (equipment != EquipmentManager.EquipmentList.None)
+		{
+			PartyManager.AddEquipment(equipment, true, false, -1);
+		}
+	}
+}
