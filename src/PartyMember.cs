@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A member of the party (the player is one too): its health, kept in the save under
-/// PartyMemberHealth_&lt;slot&gt; where the slot is its place among the party's children, and the
+/// PartyMemberHealth_&lt;slot&gt; where the slot is its place among the party's members, and the
 /// equipment it wears. The saved health is read the first time it is needed.
 /// </summary>
 public class PartyMember : MonoBehaviour
@@ -17,7 +17,41 @@ public class PartyMember : MonoBehaviour
 
 	private string HealthKey()
 	{
-		return "PartyMemberHealth_" + transform.GetSiblingIndex();
+		return "PartyMemberHealth_" + Slot();
+	}
+
+	// The place among the party's members. A member swapped out stays among the party's children
+	// until the end of the frame, but is out of the follow chain (the member ahead of it follows
+	// the new one), so it holds no slot and saves no health.
+	private int Slot()
+	{
+		if (transform.parent == null)
+		{
+			return transform.GetSiblingIndex();
+		}
+		int slot = 0;
+		foreach (Transform t in transform.parent)
+		{
+			if (t == transform)
+			{
+				break;
+			}
+			if (!SwappedOut(t))
+			{
+				slot++;
+			}
+		}
+		return slot;
+	}
+
+	private static bool SwappedOut(Transform t)
+	{
+		PartyFollower follower = t.GetComponent<PartyFollower>();
+		if (follower == null || follower.GetNextListener() == null || follower.GetNextListener().GetPreviousListener() == null)
+		{
+			return false;
+		}
+		return follower.GetNextListener().GetPreviousListener() != follower;
 	}
 
 	/// <summary>
@@ -37,7 +71,10 @@ public class PartyMember : MonoBehaviour
 
 	public void SaveHealth()
 	{
-		ZPlayerPrefs.SetInt(HealthKey(), GetCurrentHealth());
+		if (!SwappedOut(transform))
+		{
+			ZPlayerPrefs.SetInt(HealthKey(), GetCurrentHealth());
+		}
 	}
 
 	public int GetMaxHealth()
