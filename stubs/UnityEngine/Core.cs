@@ -124,7 +124,7 @@ namespace UnityEngine
 			}
 		}
 		static bool quitRequested;
-		internal static void Reset() { wantsToQuit = null; quitting = null; quitRequested = false; }
+		internal static void Reset() { wantsToQuit = null; quitting = null; quitRequested = false; isPlaying = true; }
 
 		/// <summary>As in Unity, the quit is taken up when the frame ends (see EndOfFrameQuit).</summary>
 		public static void Quit() { quitRequested = true; }

@@ -125,7 +125,7 @@ namespace UnityEngine
 		{
 			for (int pass = 0; pass < 8; pass++)
 			{
-				var toStart = behaviours.Where(b => !b.started && b.awoken && b.isActiveAndEnabled).ToArray();
+				var toStart = behaviours.Where(b => !b.started && b.awoken && b.isActiveAndEnabled && Runs(b)).ToArray();
 				if (toStart.Length == 0) return;
 				foreach (MonoBehaviour b in toStart)
 				{
@@ -139,13 +139,19 @@ namespace UnityEngine
 		static void ForEachLive(Action<MonoBehaviour> action)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
-				if (!b.destroyed && b.isActiveAndEnabled) action(b);
+				if (!b.destroyed && b.isActiveAndEnabled && Runs(b)) action(b);
 		}
 
 		static void ForEachActive(Action<MonoBehaviour> action)
 		{
 			foreach (MonoBehaviour b in behaviours.ToArray())
-				if (!b.destroyed && b.gameObject != null && b.gameObject.activeInHierarchy) action(b);
+				if (!b.destroyed && b.gameObject != null && b.gameObject.activeInHierarchy && Runs(b)) action(b);
+		}
+
+		/// <summary>While Application.isPlaying is false (the editor), a frame runs only the [ExecuteInEditMode]/[ExecuteAlways] scripts.</summary>
+		static bool Runs(MonoBehaviour b)
+		{
+			return Application.isPlaying || b.GetType().IsDefined(typeof(ExecuteInEditMode), true) || b.GetType().IsDefined(typeof(ExecuteAlways), true);
 		}
 
 		internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed).ToArray(); }

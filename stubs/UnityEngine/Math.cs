@@ -189,10 +189,23 @@ namespace UnityEngine
 		{
 			get
 			{
-				float sinX = 2f * (w * x - y * z);
-				float ex = Mathf.Abs(sinX) >= 1f ? Mathf.Sign(sinX) * 90f : Mathf.Asin(sinX) * Mathf.Rad2Deg;
-				float ey = Mathf.Atan2(2f * (w * y + x * z), 1f - 2f * (x * x + y * y)) * Mathf.Rad2Deg;
-				float ez = Mathf.Atan2(2f * (w * z + x * y), 1f - 2f * (x * x + z * z)) * Mathf.Rad2Deg;
+				// Unity's order (z, then x, then y), read from the rotation matrix in doubles.
+				double qx = x, qy = y, qz = z, qw = w;
+				double m02 = 2 * (qx * qz + qw * qy), m22 = 1 - 2 * (qx * qx + qy * qy), m12 = 2 * (qy * qz - qw * qx);
+				double m10 = 2 * (qx * qy + qw * qz), m11 = 1 - 2 * (qx * qx + qz * qz), m00 = 1 - 2 * (qy * qy + qz * qz), m20 = 2 * (qx * qz - qw * qy);
+				double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
+				float ex = (float)(Math.Atan2(-m12, cosX) * 180 / Math.PI), ey, ez;
+				if (cosX > 1e-4)
+				{
+					ey = (float)(Math.Atan2(m02, m22) * 180 / Math.PI);
+					ez = (float)(Math.Atan2(m10, m11) * 180 / Math.PI);
+				}
+				else
+				{
+					// x at +-90: y and z turn about the same axis; z is taken as 0 and y takes the whole turn.
+					ey = (float)(Math.Atan2(-m20, m00) * 180 / Math.PI);
+					ez = 0f;
+				}
 				return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
 			}
 			set { this = Euler(value); }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: colliders, Physics2D, the nav mesh and its agent. Physics2D ray casts
-// test the enabled 2D box colliders of the active objects (axis-aligned, scaled, rotation ignored);
+// test the enabled 2D box colliders (axis-aligned, scaled, rotation ignored) and edge colliders of the active objects;
 // there is no simulation: trigger/collision messages are sent by the host or a test (SendMessage).
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +13,14 @@ namespace UnityEngine
 	}
 
 	public class BoxCollider : Collider { }
+
+	/// <summary>The other side of a 3D collision, passed to OnCollisionEnter/Exit; the host or a test builds it (no simulation here).</summary>
+	public class Collision
+	{
+		public Collision(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; private set; }
+		public Transform transform { get { return gameObject.transform; } }
+	}
 
 	public class Collider2D : Behaviour
 	{
@@ -49,6 +57,27 @@ namespace UnityEngine
 			}
 			return enter;
 		}
+	}
+
+	/// <summary>A line through points (local to its transform); a ray meets it where it crosses one of its segments.</summary>
+	public class EdgeCollider2D : Collider2D
+	{
+		public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
+
+		internal override float Cast(Vector2 origin, Vector2 direction, float distance)
+		{
+			float nearest = -1f;
+			for (int i = 0; i + 1 < points.Length; i++)
+			{
+				Vector2 a = transform.TransformPoint(points[i] + offset), e = (Vector2)transform.TransformPoint(points[i + 1] + offset) - a;
+				float denom = Cross(direction, e);
+				if (Mathf.Abs(denom) < 1e-9f) continue;
+				float t = Cross(a - origin, e) / denom, s = Cross(a - origin, direction) / denom;
+				if (t >= 0f && t <= distance && s >= 0f && s <= 1f && (nearest < 0f || t < nearest)) nearest = t;
+			}
+			return nearest;
+		}
+		static float Cross(Vector2 v, Vector2 w) { return v.x * w.y - v.y * w.x; }
 	}
 
 	public struct RaycastHit2D

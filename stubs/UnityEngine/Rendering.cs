@@ -169,7 +169,14 @@ namespace UnityEngine
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
-		public int sortingLayerID;
+		/// <summary>The id of sortingLayerName: Default is 0, other layers get ids in the order first named.</summary>
+		public int sortingLayerID { get { return LayerID(sortingLayerName); } set { sortingLayerName = value > 0 && value < layerNames.Count ? layerNames[value] : "Default"; } }
+		static readonly List<string> layerNames = new List<string> { "Default" };
+		static int LayerID(string name)
+		{
+			if (!layerNames.Contains(name)) layerNames.Add(name);
+			return layerNames.IndexOf(name);
+		}
 		Material m_material;
 		public Material material { get { return m_material ?? (m_material = new Material((Shader)null)); } set { m_material = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
@@ -178,12 +185,24 @@ namespace UnityEngine
 		public bool isVisible { get { return enabled; } }
 	}
 
+	public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
+
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
 		public bool flipX, flipY;
 		public Vector2 size;
+		public SpriteMaskInteraction maskInteraction;
+	}
+
+	/// <summary>Keeps its sprite and the sorting range it masks; masks nothing.</summary>
+	public class SpriteMask : Renderer
+	{
+		public Sprite sprite;
+		public bool isCustomRangeActive;
+		public int frontSortingLayerID, backSortingLayerID;
+		public int frontSortingOrder, backSortingOrder;
 	}
 
 	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
@@ -214,6 +233,16 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags;
 		public int cullingMask = -1;
 		public Matrix4x4 projectionMatrix = Matrix4x4.identity;
+
+		/// <summary>Screen pixels (Screen.width x Screen.height, origin bottom left) to the world, z units in front of the camera.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float x = position.x / Screen.width * 2f - 1f, y = position.y / Screen.height * 2f - 1f;
+			float halfHeight = orthographic ? orthographicSize : position.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+			Vector3 local = new Vector3(x * halfHeight * aspect, y * halfHeight, position.z);
+			return transform.position + transform.rotation * local;
+		}
+
 		/// <summary>The enabled camera tagged MainCamera.</summary>
 		public static Camera main
 		{

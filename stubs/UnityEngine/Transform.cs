@@ -82,9 +82,10 @@ namespace UnityEngine
 			get { return m_localRotation; }
 			set { m_localRotation = value; m_localEuler = value.eulerAngles; hasChanged = true; }
 		}
+		/// <summary>The angles as set, read back within 0..360 as in Unity (-90 reads 270).</summary>
 		public Vector3 localEulerAngles
 		{
-			get { return m_localEuler; }
+			get { return new Vector3(Mathf.Repeat(m_localEuler.x, 360f), Mathf.Repeat(m_localEuler.y, 360f), Mathf.Repeat(m_localEuler.z, 360f)); }
 			set { m_localEuler = value; m_localRotation = Quaternion.Euler(value); hasChanged = true; }
 		}
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; hasChanged = true; } }
@@ -105,7 +106,7 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles
 		{
-			get { return parent_ == null ? m_localEuler : rotation.eulerAngles; }
+			get { return parent_ == null ? localEulerAngles : rotation.eulerAngles; }
 			set { if (parent_ == null) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
 		}
 
