@@ -32,6 +32,20 @@ public class LocalizationManager
 		return rows.TryGetValue(table + "\t" + sheet + "\t" + key, out lines) ? new List<string>(lines) : null;
 	}
 
+	/// <summary>
+	/// A key's lines from startIndex on (the ones before belong to something else).
+	/// </summary>
+	public static List<string> GetTextList(int table, string sheet, string key, int startIndex)
+	{
+		List<string> lines = GetTextList(table, sheet, key);
+		if (lines == null)
+		{
+			return null;
+		}
+		int start = Math.Min(startIndex, lines.Count);
+		return lines.GetRange(start, lines.Count - start);
+	}
+
 	private static Dictionary<string, List<string>> Load()
 	{
 		Dictionary<string, List<string>> loaded = new Dictionary<string, List<string>>();

@@ -43,11 +43,12 @@ public class NPC : MonoBehaviour
 
 	/// <summary>
 	/// Starts the talk. A talk already running is only restarted when overrideText is set; a
-	/// call without importance waits while the 2D player is frozen by another talk.
+	/// call without importance waits while the 2D player is frozen by another talk. An NPC with
+	/// nothing to say (a narrator with nothing queued) starts none.
 	/// </summary>
 	public void InitiateDialouge(bool overrideText = false, bool hasImportance = false)
 	{
-		if (initiated && !overrideText && !forceOverride)
+		if (initiated && !overrideText && !forceOverride || dialogue.Count == 0)
 		{
 			return;
 		}

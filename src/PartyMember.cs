@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// A member of the party (the player is one too): its health, kept in the save under
-/// PartyMemberHealth_&lt;slot&gt; where the slot is its place among the party's children, and the
-/// equipment it wears. The saved health is read the first time it is needed.
+/// PartyMemberHealth_&lt;slot&gt; where the slot is its place among the party's children, the
+/// equipment it wears and the battle modifiers it carries. The saved health is read the first time
+/// it is needed.
 /// </summary>
 public class PartyMember : MonoBehaviour
 {
@@ -11,6 +13,12 @@ public class PartyMember : MonoBehaviour
 	private int maxHealth = 10;
 
 	public EquipmentManager.EquipmentList currentEquipment = EquipmentManager.EquipmentList.None;
+
+	/// <summary>
+	/// The modifiers the member carries; its battle actor's ModifierController drops them here as
+	/// they are removed in battle.
+	/// </summary>
+	public List<Modifier> modifiers = new List<Modifier>();
 
 	// Below 0 until the health is loaded or set.
 	private int currentHealth = -1;
@@ -78,5 +86,15 @@ public class PartyMember : MonoBehaviour
 		{
 			PartyManager.AddEquipment(equipment, true, false, -1);
 		}
+	}
+
+	public void RemoveModifier(Modifier.MODIFIER modifier)
+	{
+		modifiers.RemoveAll(m => m.modifier == modifier);
+	}
+
+	public void RemoveAllDebuffs()
+	{
+		modifiers.RemoveAll(m => m.buffType == Modifier.MODIFIER_TYPE.DEBUFF);
 	}
 }

@@ -98,7 +98,7 @@ namespace UnityEngine
 			for (float t = 0; t < seconds - 1e-6f; t += dt) Step(dt);
 		}
 
-		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, nav mesh agents, invokes, coroutines, LateUpdate, OnGUI, destroys, a requested quit.</summary>
+		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, nav mesh agents, rigidbodies, invokes, coroutines, LateUpdate, OnGUI, destroys, a requested quit.</summary>
 		public static void Step(float dt)
 		{
 			if (sceneToLoad.HasValue) { int s = sceneToLoad.Value; sceneToLoad = null; LoadScene(s); }
@@ -108,6 +108,7 @@ namespace UnityEngine
 			ForEachLive(b => CallMessage(b, "FixedUpdate"));
 			ForEachLive(b => { if (!b.started) return; CallMessage(b, "Update"); });
 			AI.NavMeshAgent.StepAll(Time.deltaTime);
+			Rigidbody.StepAll(Time.deltaTime);
 			ForEachActive(RunInvokes);
 			ForEachActive(b => RunCoroutines(b, false));
 			ForEachLive(b => { if (b.started) CallMessage(b, "LateUpdate"); });

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: colliders, Physics2D, the nav mesh and its agent. Physics2D ray casts
-// test the enabled 2D box colliders of the active objects (axis-aligned, scaled, rotation ignored);
-// there is no simulation: trigger/collision messages are sent by the host or a test (SendMessage).
+// Stand-in for the Unity engine: colliders, rigidbodies, Physics2D, the nav mesh and its agent. Physics2D
+// ray casts test the enabled 2D box colliders of the active objects (axis-aligned, scaled, rotation
+// ignored). A rigidbody flies by its velocity under gravity (EngineHost steps them after Update); no
+// contacts are found: trigger/collision messages are sent by the host or a test (SendMessage, with a
+// Collision made by the stand-in's own constructor).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,9 +12,56 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
+		/// <summary>The world box the collider takes (axis-aligned; rotation ignored).</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
-	public class BoxCollider : Collider { }
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				Vector3 scaled = Vector3.Scale(s, size);
+				return new Bounds(transform.position + Vector3.Scale(s, center), new Vector3(Mathf.Abs(scaled.x), Mathf.Abs(scaled.y), Mathf.Abs(scaled.z)));
+			}
+		}
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+	}
+
+	/// <summary>Moves its object by its velocity each frame, the velocity gaining gravity.</summary>
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+
+		internal static void StepAll(float dt)
+		{
+			foreach (GameObject go in EngineHost.AllObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (Rigidbody body in go.GetComponents<Rigidbody>())
+				{
+					body.velocity += Physics.gravity * dt;
+					body.transform.position += body.velocity * dt;
+				}
+			}
+		}
+	}
+
+	/// <summary>What OnCollisionEnter receives: the other object.</summary>
+	public class Collision
+	{
+		public GameObject gameObject { get; private set; }
+		/// <summary>The stand-in's own: a contact with the given object, for the host or a test to send.</summary>
+		public Collision(GameObject other) { gameObject = other; }
+	}
 
 	public class Collider2D : Behaviour
 	{

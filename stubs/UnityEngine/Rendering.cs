@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: textures with real pixels, sprites, renderers, cameras, lights,
-// animators and audio. Nothing is drawn and no sound is played: renderers, cameras, lights and
-// animators keep what is set on them; an AudioSource plays a clip for its length in game time.
+// particle systems, animators and audio. Nothing is drawn and no sound is played: renderers, cameras,
+// lights, particle systems and animators keep what is set on them; an AudioSource plays a clip for
+// its length in game time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -233,6 +234,13 @@ namespace UnityEngine
 		public float intensity = 1f;
 		public float range = 10f;
 		public LightType type = LightType.Point;
+	}
+
+	/// <summary>Draws no particles; keeps whether it plays.</summary>
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; } = true;
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class RuntimeAnimatorController : Object { }

@@ -131,9 +131,14 @@ namespace UnityEngine
 		public void Translate(Vector3 t, Transform relativeTo) { position += relativeTo == null ? t : relativeTo.TransformDirection(t); }
 		public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		/// <summary>As in Unity, the euler angles read after a rotation lie in [0, 360).</summary>
 		public void Rotate(Vector3 euler, Space relativeTo)
 		{
-			if (relativeTo == Space.Self) localEulerAngles = m_localEuler + euler;
+			if (relativeTo == Space.Self)
+			{
+				Vector3 e = m_localEuler + euler;
+				localEulerAngles = new Vector3(Mathf.Repeat(e.x, 360f), Mathf.Repeat(e.y, 360f), Mathf.Repeat(e.z, 360f));
+			}
 			else rotation = Quaternion.Euler(euler) * rotation;
 		}
 		public void Rotate(Vector3 axis, float angle) { localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
