@@ -14,6 +14,34 @@ public class CharacterSpriteInterpolater : MonoBehaviour
 	private Sprite baseSprite;
 	private Sprite tintedSprite;
 	private float tintedInterpolation;
+	public CharacterSpriteInterpolater copyFrom;
+
+	/// <summary>
+	/// Takes the sprite now on the renderer as the one to tint.
+	/// </summary>
+	public void Setup()
+	{
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+		if (spriteRenderer.sprite != tintedSprite)
+		{
+			baseSprite = spriteRenderer.sprite;
+		}
+	}
+
+	public void SetStartInterpolation(float value)
+	{
+		interpolation = Mathf.Clamp01(value);
+	}
+
+	public void SetInterpolation(float value)
+	{
+		interpolation = Mathf.Clamp01(value);
+	}
+
+	public float GetInterpolation()
+	{
+		return interpolation;
+	}
 
 	/// <summary>
 	/// Puts the tint back when the untinted sprite is shown again (a SpriteCopier copies it every
@@ -61,5 +89,17 @@ public class CharacterSpriteInterpolater : MonoBehaviour
 		tintedSprite.name = baseSprite.name;
 		tintedInterpolation = interpolation;
 		spriteRenderer.sprite = tintedSprite;
+	}
+
+	/// <summary>
+	/// A copy follows the interpolation of copyFrom.
+	/// </summary>
+	private void LateUpdate()
+	{
+		if (copyFrom != null && copyFrom.GetInterpolation() != interpolation)
+		{
+			interpolation = copyFrom.GetInterpolation();
+			UpdateSprite();
+		}
 	}
 }

@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: colliders, Physics2D, the nav mesh and its agent. Physics2D ray casts
-// test the enabled 2D box colliders (axis-aligned, scaled, rotation ignored) and edge colliders of the active objects;
-// there is no simulation: trigger/collision messages are sent by the host or a test (SendMessage).
+// Stand-in for the Unity engine: colliders, rigidbodies, Physics2D, the nav mesh and its agent. Physics2D
+// ray casts test the enabled 2D box colliders (axis-aligned, scaled, rotation ignored) and edge colliders
+// of the active objects. A rigidbody flies by its velocity under gravity (EngineHost steps them after
+// Update); no contacts are found: trigger/collision messages are sent by the host or a test (SendMessage,
+// with a Collision made by the stand-in's own constructor).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,9 +12,48 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
+		/// <summary>The world box the collider takes (axis-aligned; rotation ignored).</summary>
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
-	public class BoxCollider : Collider { }
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				Vector3 scaled = Vector3.Scale(s, size);
+				return new Bounds(transform.position + Vector3.Scale(s, center), new Vector3(Mathf.Abs(scaled.x), Mathf.Abs(scaled.y), Mathf.Abs(scaled.z)));
+			}
+		}
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+	}
+
+	/// <summary>Moves its object by its velocity each frame, the velocity gaining gravity.</summary>
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+
+		internal static void StepAll(float dt)
+		{
+			foreach (GameObject go in EngineHost.AllObjects())
+			{
+				if (!go.activeInHierarchy) continue;
+				foreach (Rigidbody body in go.GetComponents<Rigidbody>())
+				{
+					body.velocity += Physics.gravity * dt;
+					body.transform.position += body.velocity * dt;
+				}
+			}
+		}
+	}
 
 	/// <summary>The other side of a 3D collision, passed to OnCollisionEnter/Exit; the host or a test builds it (no simulation here).</summary>
 	public class Collision
