@@ -1,5 +1,4 @@
 using UnityEngine;
-using TMPro;
 using Assets.Scripts.Cam.Effects;
 using Kino;
 using UnityEngine.SceneManagement;

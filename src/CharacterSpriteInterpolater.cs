@@ -16,6 +16,33 @@ public class CharacterSpriteInterpolater : MonoBehaviour
 	private float tintedInterpolation;
 
 	/// <summary>
+	/// Takes the sprite now on the renderer as the one to tint.
+	/// </summary>
+	public void Setup()
+	{
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
+		if (spriteRenderer.sprite != tintedSprite)
+		{
+			baseSprite = spriteRenderer.sprite;
+		}
+	}
+
+	public void SetStartInterpolation(float value)
+	{
+		interpolation = Mathf.Clamp01(value);
+	}
+
+	public void SetInterpolation(float value)
+	{
+		interpolation = Mathf.Clamp01(value);
+	}
+
+	public float GetInterpolation()
+	{
+		return interpolation;
+	}
+
+	/// <summary>
 	/// Puts the tint back when the untinted sprite is shown again (a SpriteCopier copies it every
 	/// frame); rebuilds it when another sprite was put on the renderer or the interpolation moved.
 	/// </summary>

@@ -32,6 +32,26 @@ public class LocalizationManager
 		return rows.TryGetValue(table + "\t" + sheet + "\t" + key, out lines) ? new List<string>(lines) : null;
 	}
 
+	/// <summary>
+	/// Puts the table's wording into dialogues: chain i's row is keyed by i in the sheet, and its
+	/// line j replaces the text of message j. A missing row or line leaves the text as written.
+	/// </summary>
+	public static void Localize(ref List<NpcDialougeChain> chains, int table, string sheet)
+	{
+		for (int i = 0; i < chains.Count; i++)
+		{
+			List<string> lines = GetTextList(table, sheet, i.ToString());
+			if (lines == null)
+			{
+				continue;
+			}
+			for (int j = 0; j < chains[i].dialogue.Count && j < lines.Count; j++)
+			{
+				chains[i].dialogue[j].text = lines[j];
+			}
+		}
+	}
+
 	private static Dictionary<string, List<string>> Load()
 	{
 		Dictionary<string, List<string>> loaded = new Dictionary<string, List<string>>();

@@ -25,6 +25,8 @@ public class NPC : MonoBehaviour
 	public bool forceOverride;
 	// Set, the NPC's object is switched off when the talk ends.
 	public bool disableAfter;
+	// Set, the player cannot start a talk with this NPC (it is busy walking or leaving).
+	public bool locked;
 	[SerializeField]
 	private float[] pitches = { 1f, 1.1f, 0.95f, 1.05f };
 	[SerializeField]

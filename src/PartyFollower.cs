@@ -8,6 +8,9 @@ using UnityEngine;
 public class PartyFollower : MonoBehaviour
 {
 	public FriendlyEncounterActorInfo.CharacterID ID = FriendlyEncounterActorInfo.CharacterID.NONE;
+	// Whether it follows the party, and whether it holds still until a transition moves it.
+	public bool followingParty = true;
+	public bool waitingForTransition;
 
 	[SerializeField]
 	private PartyFollower nextListener;

@@ -6,10 +6,24 @@ using UnityEngine;
 /// </summary>
 public class Player2_5D : MonoBehaviour
 {
+	public enum direction
+	{
+		UP,
+		DOWN,
+		LEFT,
+		RIGHT
+	}
+
 	public static Player2_5D player;
 	public static Player2_5D fakePlayer;
 	public bool isFake;
 	private bool frozen;
+	public direction currentDir = direction.DOWN;
+	// Whether the player may interact (talk, slash); set while walking.
+	public bool interactEnabled = true;
+	public bool isMoving;
+	[SerializeField]
+	private float speed = 3f;
 
 	private void Awake()
 	{
@@ -36,5 +50,20 @@ public class Player2_5D : MonoBehaviour
 	public bool Frozen()
 	{
 		return frozen;
+	}
+
+	public bool CanInteract()
+	{
+		return interactEnabled;
+	}
+
+	public void SetDirection(direction dir)
+	{
+		currentDir = dir;
+	}
+
+	public void SetSpeed(float newSpeed)
+	{
+		speed = newSpeed;
 	}
 }

@@ -3,5 +3,8 @@
 /// </summary>
 public enum QuestName
 {
-	FishItOut
+	FishItOut,
+	HowToBlacksmith,
+	GrandmaOfDarkness,
+	Shady
 }

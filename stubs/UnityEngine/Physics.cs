@@ -14,10 +14,24 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider { }
 
+	/// <summary>Keeps the velocity set on it; nothing moves it (no simulation).</summary>
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+	}
+
 	/// <summary>The other side of a 3D collision, passed to OnCollisionEnter/Exit; the host or a test builds it (no simulation here).</summary>
 	public class Collision
 	{
 		public Collision(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; private set; }
+		public Transform transform { get { return gameObject.transform; } }
+	}
+
+	/// <summary>The other side of a 2D collision, passed to OnCollisionEnter2D/Exit2D; the host or a test builds it (no simulation here).</summary>
+	public class Collision2D
+	{
+		public Collision2D(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
 		public Transform transform { get { return gameObject.transform; } }
 	}
@@ -107,6 +121,13 @@ namespace UnityEngine
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
+		}
+
+		/// <summary>The nearest hit of RaycastAll, or no hit (collider null).</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+		{
+			RaycastHit2D[] hits = RaycastAll(origin, direction, distance);
+			return hits.Length > 0 ? hits[0] : new RaycastHit2D();
 		}
 	}
 }

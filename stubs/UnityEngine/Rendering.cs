@@ -220,6 +220,14 @@ namespace UnityEngine
 		public int fontSize;
 	}
 
+	/// <summary>The scene's fog; kept, not drawn.</summary>
+	public static class RenderSettings
+	{
+		public static Color fogColor = Color.gray;
+		public static float fogStartDistance;
+		public static float fogEndDistance = 300f;
+	}
+
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
