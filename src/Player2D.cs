@@ -15,6 +15,8 @@ public class Player2D : MonoBehaviour
 
 	public static Player2D player;
 	public direction currentDir = direction.DOWN;
+	// Whether the player may interact with what is in front of them; set pieces turn it off.
+	public bool interactEnabled = true;
 	private bool frozen;
 
 	private void Awake()
