@@ -63,6 +63,14 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 	}
 
+	/// <summary>The other side of a 2D collision, passed to OnCollisionEnter2D/Exit2D; the host or a test builds it (no simulation here).</summary>
+	public class Collision2D
+	{
+		public Collision2D(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; private set; }
+		public Transform transform { get { return gameObject.transform; } }
+	}
+
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
@@ -148,6 +156,13 @@ namespace UnityEngine
 				}
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
+		}
+
+		/// <summary>The nearest hit of RaycastAll, or no hit (collider null).</summary>
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
+		{
+			RaycastHit2D[] hits = RaycastAll(origin, direction, distance);
+			return hits.Length > 0 ? hits[0] : new RaycastHit2D();
 		}
 	}
 }
