@@ -141,7 +141,7 @@ public class TerminalSession
 	static string Flat(string text) { return string.Join(" ", text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)); }
 
 	/// <summary>The game's statics as a new process has them (the tests run many sessions in one).</summary>
-	static void FreshStatics()
+	public static void FreshStatics()
 	{
 		foreach (Type type in typeof(Terminal).Assembly.GetTypes())
 		{

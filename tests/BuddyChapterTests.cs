@@ -33,8 +33,7 @@ public class BuddyChapterTests
 	{
 		// MemoryManager's backslash paths need it; without it line 16 throws every frame (slowly).
 		Assert.True(Environment.GetEnvironmentVariable("MONO_IOMAP") == "all", "run the tests with MONO_IOMAP=all");
-		string save = Path.Combine(Path.GetTempPath(), "buddy_" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", save);
+		TestScene.UseSave();
 
 		// Job 3: the buddy's name refuses digits and symbols, keeps the first word. The game is
 		// closed in the pause after the buddy is created, before any checkpoint.

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.AI;
@@ -19,8 +17,7 @@ public class CompanionTests
 	// its FSM (walk speed 3, run speed 6 as serialized).
 	void Scene(Vector3 dogAt)
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
+		TestScene.Fresh();
 		EngineHost.Log += log.Add;
 		EncounterController.BattleInitiated = false;
 		EncounterController.currentEncounter = null;
@@ -111,7 +108,10 @@ public class CompanionTests
 	public void BattleSitsTheDogAtTheEncounterSpotUntilItEndsAndGoToEncounterRunsThere()
 	{
 		Scene(new Vector3(6f, 0f, 0f));
-		var encounter = new GameObject("Encounter").AddComponent<EncounterController>();
+		// An encounter not started yet: enabling it starts the battle.
+		var encounterObject = new GameObject("Encounter");
+		encounterObject.SetActive(false);
+		var encounter = encounterObject.AddComponent<EncounterController>();
 		encounter.DogSpot = new GameObject("DogSpot").transform;
 		encounter.DogSpot.SetParent(encounter.transform, false);
 		encounter.DogSpot.position = new Vector3(20f, 0f, 5f);

@@ -1,35 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class DialogueEventsTests
 {
 	const float dt = 0.125f;
-
-	// A fresh save and engine; the list collects the script exceptions the stand-in logs.
-	static List<string> Fresh()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		PauseController_2D.paused = false;
-		var errors = new List<string>();
-		EngineHost.Log += s => { if (s != null && s.Contains("Exception")) errors.Add(s); };
-		return errors;
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
 
 	static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
 	{
@@ -39,12 +17,6 @@ public class DialogueEventsTests
 			Set(c, field, value);
 		}
 		return c;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		f.SetValue(target, f.FieldType.IsEnum && value is string s ? Enum.Parse(f.FieldType, s) : value);
 	}
 
 	// The player as the events find it: child 0/0 the lantern's light, 1 the camera, 2 the fishing pole.
@@ -58,46 +30,6 @@ public class DialogueEventsTests
 		cam.AddComponent<Camera>();
 		Child("Pole", player.transform).AddComponent<FishingPole_2D>().gameObject.SetActive(false);
 		return player;
-	}
-
-	// An NPC with its box as scenes hold it (see TalkTests).
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", go.transform);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static NPCMessage Line(string text) { return new NPCMessage { text = text, readSpeed = dt }; }
-	static NPCMessage On(NPC_Event e) { return new NPCMessage { text = "", eventToPerform = e }; }
-	static string Text(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
-	static bool Open(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).gameObject.activeInHierarchy; }
-
-	// Presses the key (none: just waits) and runs frames until the NPC's box shows `shown` in full;
-	// gives the seconds that took.
-	static float Until(NPC npc, string shown, KeyCode? key = KeyCode.Return)
-	{
-		if (key.HasValue)
-		{
-			EngineHost.PressKey(key.Value);
-		}
-		float t = 0f;
-		do
-		{
-			EngineHost.Step(dt);
-			t += dt;
-		} while (Text(npc) != shown && t < 8f);
-		Assert.Equal(shown, Text(npc));
-		return t;
 	}
 
 	static void End(NPC npc)
@@ -201,10 +133,10 @@ public class DialogueEventsTests
 		var lines = new List<NPCMessage> { Line("Hi") };
 		for (int i = 0; i < steps.Count; i++)
 		{
-			lines.Add(On(steps[i].ev));
+			lines.Add(Event(steps[i].ev));
 			lines.Add(Line("n" + i));
 		}
-		lines.Add(On(Add<Event_KitchenLeaveEarly>(cut, ("leaveDoor", backDoor), ("c", momLevels))));
+		lines.Add(Event(Add<Event_KitchenLeaveEarly>(cut, ("leaveDoor", backDoor), ("c", momLevels))));
 		lines.Add(Line("Bye"));
 		NPC npc = Talker(cut, lines.ToArray());
 
@@ -239,7 +171,7 @@ public class DialogueEventsTests
 		// The TV: on at the first visit; the next visit says "Still nothing." and skips a line.
 		GameObject tvGo = new GameObject("TV");
 		Animator tvAnimator = tvGo.AddComponent<Animator>();
-		NPC tv = Talker(tvGo, On(tvGo.AddComponent<Bedroom_TV>()), Line("Static."), Line("Nothing on."), Line("Bye."));
+		NPC tv = Talker(tvGo, Event(tvGo.AddComponent<Bedroom_TV>()), Line("Static."), Line("Nothing on."), Line("Bye."));
 		// The phoney door: the key unlocks it for good.
 		GameObject doorGo = new GameObject("PhoneyDoor"), key = new GameObject("PhoneyKey");
 		doorGo.transform.position = new Vector3(5f, 0f, 0f);
@@ -248,18 +180,18 @@ public class DialogueEventsTests
 		trigger.enabled = false;
 		Door door = doorGo.AddComponent<Door>();
 		door.locked = true;
-		NPC doorNpc = Talker(doorGo, Line("Locked."), On(Add<PhoneyDoor>(doorGo, ("key", key), ("solidCollider", solid), ("triggerCollider", trigger))), Line("It opens!"));
+		NPC doorNpc = Talker(doorGo, Line("Locked."), Event(Add<PhoneyDoor>(doorGo, ("key", key), ("solidCollider", solid), ("triggerCollider", trigger))), Line("It opens!"));
 		// The lantern item: its use line names what the switch will do, then the light flips.
 		GameObject lanternGo = new GameObject("LanternItem");
 		Player2DInventoryItem lantern = lanternGo.AddComponent<Player2DInventoryItem>();
 		var lanternSwitch = Add<Event_LanternSwitch>(lanternGo, ("turnOnMessage", "You light it."), ("turnOffMessage", "You put it out."));
-		lantern.usableDialougeNoObject = new List<NPCMessage> { On(lanternSwitch), Line("?"), On(lanternSwitch) };
+		lantern.usableDialougeNoObject = new List<NPCMessage> { Event(lanternSwitch), Line("?"), Event(lanternSwitch) };
 		NPC lanternNpc = Talker(lanternGo);
 		GameObject light = player.transform.GetChild(0).GetChild(0).gameObject;
 		// The fishing pole item: pole out, a cast (away from the bubbles: the default catch, queued), pole in.
 		GameObject rodGo = new GameObject("FishingPoleItem");
 		var fish = Add<Event_Fish>(rodGo, ("DefaultFish", new List<NPCMessage> { Line("Nothing bites.") }));
-		NPC rod = Talker(rodGo, On(fish), Line("You cast."), On(fish), On(fish));
+		NPC rod = Talker(rodGo, Event(fish), Line("You cast."), Event(fish), Event(fish));
 		GameObject pole = player.transform.GetChild(2).gameObject;
 		// Morton, carried by the player, and the bag that lets him out in front of the player.
 		GameObject mortonGo = Child("Morton", player.transform);
@@ -272,8 +204,8 @@ public class DialogueEventsTests
 		GameObject bagGo = new GameObject("MortonBag");
 		var drop = bagGo.AddComponent<Event_DropMorton>();
 		Set(drop, "noRoomDialouge", new List<NPCMessage> { Line("No room.") });
-		Set(drop, "placeDialouge", new List<NPCMessage> { Line("Out you go."), On(drop) });
-		NPC bag = Talker(bagGo, Line("Morton wriggles."), On(drop));
+		Set(drop, "placeDialouge", new List<NPCMessage> { Line("Out you go."), Event(drop) });
+		NPC bag = Talker(bagGo, Line("Morton wriggles."), Event(drop));
 		EngineHost.Step(dt);
 
 		foreach (string first in new[] { "Static. ", "Still nothing. " })
@@ -339,7 +271,7 @@ public class DialogueEventsTests
 		var prompt = Add<Event_PromptDecision>(baker, ("choiceAText", "Yes"), ("choiceBText", "No"));
 		prompt.choiceADialouge.dialogue.Add(Line("Yum!"));
 		prompt.choiceBDialouge.dialogue.Add(Line("Suit yourself."));
-		NPC npc = Talker(baker, Line("Cake?"), On(prompt), Line("Bye."));
+		NPC npc = Talker(baker, Line("Cake?"), Event(prompt), Line("Bye."));
 		EngineHost.Step(dt);
 
 		// The question stays up with the choices under it, A marked; the key that brought them up

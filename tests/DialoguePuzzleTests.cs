@@ -1,9 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 using Dir = LeverFlipper.LeverDirection;
 using Slot = Player2DSubInventorySlot.action;
 
@@ -11,56 +10,6 @@ using Slot = Player2DSubInventorySlot.action;
 public class DialoguePuzzleTests
 {
 	const float dt = 0.125f;
-
-	/// <summary>A fresh save and engine; collects the scripts' logged exceptions.</summary>
-	static List<string> Fresh()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player2_5D.fakePlayer = null;
-		Player3D.player = null;
-		PauseController_2D.paused = false;
-		var errors = new List<string>();
-		EngineHost.Log += s => { if (s != null && s.Contains("Exception")) errors.Add(s); };
-		return errors;
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	// NPC -> box (MessageBox, AudioSource) -> container -> text / background / house, as in TalkTests.
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", go.transform);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static NPCMessage Line(string text) { return new NPCMessage { text = text, readSpeed = dt }; }
-	static NPCMessage Event(NPC_Event e) { return new NPCMessage { text = "", eventToPerform = e }; }
-	static string Text(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
-	static bool Open(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).gameObject.activeInHierarchy; }
 
 	static void Next()
 	{

@@ -1,59 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class DialogueTextTests
 {
 	const float dt = 0.05f;
 
-	static void Fresh()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		PauseController_2D.paused = false;
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	// The NPC's box as scenes hold it (see TalkTests): container with text, background, house text.
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", go.transform);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
+	// A line at the game's own read speed (NPCMessage's default), unlike TestScene.Line.
 	static NPCMessage Line(string text) { return new NPCMessage { text = text }; }
-	static NPCMessage Event(NPC_Event e) { return new NPCMessage { text = "", eventToPerform = e }; }
-	static string Text(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
-	static bool Open(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).gameObject.activeInHierarchy; }
 
 	// Lets each line type out, checks it, and presses Return for the next (the last press ends the talk).
 	static void Hear(NPC npc, params string[] lines)

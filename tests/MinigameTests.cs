@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,23 +10,14 @@ public class MinigameTests
 {
 	TerminalSession s;
 
-	// Answers the waiting input, runs until the next one and returns the lines printed meanwhile.
-	string[] Say(string line)
-	{
-		int from = s.Lines.Count;
-		s.Submit(line);
-		Assert.True(s.RunUntilInput(120), "no input after '" + line + "' (step " + Terminal.currentLine + ")");
-		return s.Lines.Skip(from).ToArray();
-	}
+	string[] Say(string line) { return TestScene.Say(s, line, 120); }
 
 	[Fact]
 	public void HubGamesArePlayedOnceEach()
 	{
 		// Without it the memory write throws in every frame of the last RPS round, which never ends.
 		Assert.True(Environment.GetEnvironmentVariable("MONO_IOMAP") == "all", "needs MONO_IOMAP=all, as .ci/run exports");
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
+		TestScene.Fresh();
 		// What the buddy chapter has saved when it reaches the hub (its checkpoint 50).
 		ZPlayerPrefs.SetString("Buddy_Name", "Bolt");
 		ZPlayerPrefs.SetString("Player_Name", "Sam");

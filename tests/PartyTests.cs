@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 using ID = FriendlyEncounterActorInfo.CharacterID;
 using Eq = EquipmentManager.EquipmentList;
 
@@ -13,33 +13,16 @@ public class PartyTests
 
 	static void NewSave()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+		TestScene.UseSave();
 		Reload();
 	}
 
 	// A new scene on the same save: the engine and the game's statics start over.
 	static void Reload()
 	{
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		PauseController_2D.paused = false;
+		TestScene.Reload();
 		ThemBattleController.isFinalFight = false;
 		LevelFade.fade = null;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
 	}
 
 	static PartyFollower Member(string name, ID id, int maxHealth, Transform parent = null)
@@ -78,23 +61,10 @@ public class PartyTests
 	static PartyFollower Slot(PartyManager party, int i) { return party.transform.GetChild(i).GetComponent<PartyFollower>(); }
 	static PartyMember Health(PartyManager party, int i) { return party.transform.GetChild(i).GetComponent<PartyMember>(); }
 
-	// An NPC with its box as scenes hold it (see TalkTests) whose second line performs the event.
+	// An NPC with its box as scenes hold it (see TestScene.Talker) whose second line performs the event.
 	static NPC Talker(GameObject go, NPC_Event evt)
 	{
-		GameObject box = Child("Box", go.transform);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().Add(new NPCMessage { text = "Here.", readSpeed = dt });
-		npc.GetDialogue().Add(new NPCMessage { text = "", eventToPerform = evt });
-		npc.GetDialogue().Add(new NPCMessage { text = "Bye.", readSpeed = dt });
-		return npc;
+		return TestScene.Talker(go, Line("Here."), Event(evt), Line("Bye."));
 	}
 
 	// Talks the NPC through: each line typed, then Return.

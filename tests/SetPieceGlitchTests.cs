@@ -365,6 +365,8 @@ public class SetPieceGlitchTests : IDisposable
 	public void HandReachesBreaksDoorsAndACatchResetsTheChaseAndHallDoorsPush()
 	{
 		NewScene();
+		// The house's floor holds the player up; the stand-in finds no contacts, so no gravity here.
+		Physics.gravity = Vector3.zero;
 		var playerGo = new GameObject("Player");
 		playerGo.AddComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 3f);
 		Player3D player = playerGo.AddComponent<Player3D>();

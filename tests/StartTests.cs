@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,6 +6,7 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestScene;
 
 /// <summary>The jobs of the terminal scene run from the console start (TerminalSession).</summary>
 public class StartTests : IDisposable
@@ -18,22 +18,11 @@ public class StartTests : IDisposable
 	/// does), then the start.</summary>
 	TerminalSession Start(Action prepareSave = null)
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", save);
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
+		TestScene.Fresh(save);
 		prepareSave?.Invoke();
 		var session = new TerminalSession();
 		session.Start();
 		return session;
-	}
-
-	/// <summary>Submits a line and returns the lines printed until the next prompt.</summary>
-	static List<string> Say(TerminalSession s, string line)
-	{
-		int n = s.Lines.Count;
-		s.Submit(line);
-		Assert.True(s.RunUntilInput());
-		return s.Lines.Skip(n).ToList();
 	}
 
 	public void Dispose() { if (Directory.Exists(save)) Directory.Delete(save, true); }
@@ -93,10 +82,10 @@ public class StartTests : IDisposable
 		s.RunUntilInput();
 		Assert.Contains("WARNING: This cannot be un-done.", Say(s, "reset"));
 		Terminal before = s.Terminal;
-		List<string> lines = Say(s, "yes");
+		string[] lines = Say(s, "yes");
 		Assert.Equal("RESTARTING SYSTEM MEMORY", lines[1]);
 		Assert.NotSame(before, s.Terminal);
-		Assert.Equal(Banner, lines[lines.Count - 5]);
+		Assert.Equal(Banner, lines[lines.Length - 5]);
 		Assert.Equal(1, ZPlayerPrefs.GetInt("UnlockedSong_2"));
 		Assert.Equal(1, ZPlayerPrefs.GetInt("Unlocked_7"));
 		Assert.False(ZPlayerPrefs.HasKey("Player_Name"));

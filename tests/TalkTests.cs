@@ -1,58 +1,15 @@
-using System;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class TalkTests
 {
 	const float dt = 0.125f;
 
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	// A message box as scenes hold it: hidden until talked through, a container with the text,
-	// the background and the house overlay, and an AudioSource for the talk sound.
-	static MessageBox Box(Transform parent)
-	{
-		GameObject box = Child("Box", parent);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		return box.AddComponent<MessageBox>();
-	}
-
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = Box(go.transform).gameObject;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static NPCMessage Line(string text, float readSpeed = dt) { return new NPCMessage { text = text, readSpeed = readSpeed }; }
-	static string Text(MessageBox box) { return box.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
-	static bool Open(MessageBox box) { return box.transform.GetChild(0).gameObject.activeInHierarchy; }
-
 	[Fact]
 	public void LinesTypeWrapPauseWaitForEventsMoveBoxesAndLoop()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		Player2_5D.player = null;
-		Player3D.player = null;
+		Fresh();
 		Player2D player = new GameObject("Player").AddComponent<Player2D>();
 
 		// A skulk encounter: its event line sends the marching member to its spot, and the member
@@ -71,7 +28,7 @@ public class TalkTests
 		Set(joiner, "mySpotlight", Child("Spotlight", member.transform));
 		NPC npc = Talker(skulk, Line("Hi there", 0.25f), Line("one two house... four"),
 			new NPCMessage { text = "", isEmpty = true, postPauseTime = 1f },
-			new NPCMessage { text = "", eventToPerform = skulk.AddComponent<Event_AddSkulkMember>() }, Line("..."));
+			Event(skulk.AddComponent<Event_AddSkulkMember>()), Line("..."));
 		MessageBox box = npc.GetNPCMessageBox();
 		Set(box, "maxLineCount", 12);
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,14 +6,7 @@ public class TextAdventureTests
 {
 	TerminalSession s;
 
-	// Answers the waiting input and runs until the next one; returns the lines printed meanwhile.
-	string[] Say(string line)
-	{
-		int from = s.Lines.Count;
-		s.Submit(line);
-		Assert.True(s.RunUntilInput(), "no input after '" + line + "'");
-		return s.Lines.Skip(from).ToArray();
-	}
+	string[] Say(string line) { return TestScene.Say(s, line); }
 
 	// A new session on the save, as a restart of the program; the adventure is run from the OS shell.
 	void Launch()
@@ -30,9 +21,7 @@ public class TextAdventureTests
 	// The save the buddy chapter leaves when it hands over to the adventure (GameSection 1, no SceneID).
 	static void NewSave()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName);
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
+		TestScene.Fresh();
 		ZPlayerPrefs.SetString("Buddy_Name", "Bolt");
 		ZPlayerPrefs.SetString("Player_Name", "Sam");
 		ZPlayerPrefs.SetString("Player_Season", "winter");

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 using Random = UnityEngine.Random;
 
 /// <summary>The world's look (issue 6): palettes, sorting, editor-time builders, fading, darkness, night, seasons.</summary>
@@ -16,28 +16,13 @@ public class VisualsTests : IDisposable
 
 	public VisualsTests()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", save);
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null; Player2_5D.player = null; Player3D.player = null; DogFollow.dog = null;
+		TestScene.Fresh(save);
+		DogFollow.dog = null;
 		MusicRegion.canFade = true;
 		Random.InitState(7);
 	}
 
 	public void Dispose() { if (Directory.Exists(save)) Directory.Delete(save, true); }
-
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		FieldInfo f = target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		f.SetValue(target, f.FieldType.IsEnum ? Enum.ToObject(f.FieldType, value) : value);
-	}
 
 	static Sprite Art(string name, int w, int h, params Color[] pixels)
 	{

@@ -36,6 +36,7 @@ namespace UnityEngine
 			objects.Clear(); behaviours.Clear(); pendingDestroy.Clear(); scenesByIndex.Clear(); sceneIndexByName.Clear();
 			sceneToLoad = null; QuitRequested = false; SceneLoaded = null; Log = null;
 			Time.Reset(); Input.Reset(); Application.Reset();
+			Physics.gravity = new Vector3(0f, -9.81f, 0f);
 			activeSceneIndex = 0; activeSceneName = "";
 		}
 
