@@ -113,6 +113,7 @@ public class BadEndingEffectManager : NPC_Event
 
     void Crash()
     {
+        crashing = true;
         // Time stops for the five-second wait below, which counts unscaled time because scaled
         // waits would never finish.
         Time.timeScale = 0f;

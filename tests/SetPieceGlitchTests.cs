@@ -362,6 +362,148 @@ public class SetPieceGlitchTests : IDisposable
 	}
 
 	[Fact]
+	public void BadEndingEffectsEscalateWithTheTalkFreezeAndCrashIntoTheEnding()
+	{
+		NewScene();
+		UnityEngine.Random.InitState(7);
+		// The 3D player as the scene holds it: its camera's children 2/0/0 and 2/0/1 are the black
+		// and white text and box, 8 holds the bodies (each an NPC on its own box), 10 the ending black.
+		var playerGo = new GameObject("Player");
+		Player3D player = playerGo.AddComponent<Player3D>();
+		GameObject camGo = Child("Camera", playerGo.transform);
+		camGo.tag = "MainCamera";
+		camGo.AddComponent<Camera>();
+		AnalogGlitch glitch = camGo.AddComponent<AnalogGlitch>();
+		ObjectShaker camShake = camGo.AddComponent<ObjectShaker>();
+		var retro = camGo.AddComponent<Assets.Scripts.Cam.Effects.RetroSize>();
+		FPSCamera look = camGo.AddComponent<FPSCamera>();
+		for (int i = 0; i < 11; i++) Child("Slot" + i, camGo.transform);
+		Transform bw = Child("BW", camGo.transform.GetChild(2)).transform;
+		ObjectShaker bwText = Child("Text", bw).AddComponent<ObjectShaker>();
+		ObjectShaker bwBox = Child("Box", bw).AddComponent<ObjectShaker>();
+		var bodies = new List<NPC>();
+		for (int i = 0; i < 2; i++)
+		{
+			MessageBox box = TestScene.Box(camGo.transform.GetChild(8));
+			box.enabled = false;
+			NPC body = box.gameObject.AddComponent<NPC>();
+			body.MessageBoxObject = box.gameObject;
+			body.GetDialogue().Add(Line("Why?"));
+			bodies.Add(body);
+		}
+		GameObject black = camGo.transform.GetChild(10).gameObject;
+		black.SetActive(false);
+		var giant = new GameObject("GiantThem");
+		Renderer giantLook = giant.AddComponent<MeshRenderer>();
+		giant.AddComponent<GiantThem>();
+		giant.AddComponent<CharacterGlitch3D>();
+		var errors = new GameObject("Errors");
+		errors.AddComponent<BadEndingErrorManager>();
+		var music = new GameObject("Music").AddComponent<AudioSource>();
+		music.clip = AudioClip.Create("song", 44100 * 600, 1, 44100, false);
+		music.Play();
+
+		// Them talks: 60 lines, the event on line 60, one more after it.
+		var themGo = new GameObject("Them");
+		var lines = Enumerable.Range(0, 60).Select(i => Line("Line " + i)).ToList();
+		BadEndingEffectManager manager = themGo.AddComponent<BadEndingEffectManager>();
+		lines.Add(TestScene.Event(manager));
+		lines.Add(Line("Forgive me."));
+		NPC talk = Talker(themGo, lines.ToArray());
+		MessageBox themBox = talk.GetNPCMessageBox();
+		MessageBoxBreaker breaker = talk.MessageBoxObject.AddComponent<MessageBoxBreaker>();
+		breaker.enabled = false;
+		AudioSource buzz = Child("Buzz", themGo.transform).AddComponent<AudioSource>();
+		AudioSource noise = Child("Static", themGo.transform).AddComponent<AudioSource>();
+		AudioSource hum = Child("Hum", themGo.transform).AddComponent<AudioSource>();
+		noise.enabled = false;
+		buzz.volume = 0.3f;
+		Set(manager, "glitchBuzzSrc", buzz);
+		Set(manager, "staticSrc", noise);
+		Set(manager, "humSrc", hum);
+		Set(manager, "audioList", new[] { music });
+		talk.InitiateDialouge();
+
+		// Up to message 10 the buzz keeps its value; from 11 buzz, jitter and spin follow message / 47.
+		// (currentMessage is set directly, as the script reads it each frame: typing through 50+
+		// lines would be long.)
+		EngineHost.Run(1f, dt);
+		Assert.Equal("Line 0 ", Text(talk));
+		Assert.Equal(0.3f, buzz.volume);
+		Assert.True(bwText.isShaking && bwBox.isShaking);
+		foreach (int at in new[] { 23, 47 })
+		{
+			themBox.currentMessage = at;
+			EngineHost.Step(dt);
+			Assert.Equal(Mathf.Lerp(0f, 0.7f, at / 47f), buzz.volume, 4);
+			Assert.Equal(Mathf.Lerp(1f, 1.5f, at / 47f), buzz.pitch, 4);
+			Assert.Equal(buzz.volume, hum.volume);
+			Assert.Equal(Mathf.Lerp(0.025f, 0.2f, at / 47f), glitch.scanLineJitter, 4);
+			Assert.Equal(Mathf.Lerp(10f, 100f, at / 47f), OldAssetManager.spinSpeed, 3);
+			Assert.True(camShake.isShaking);
+		}
+
+		// Past 47: full buzz, the static, fast spin, the giant fully split and time slowing.
+		themBox.currentMessage = 48;
+		EngineHost.Step(dt);
+		Assert.Equal(1f, buzz.volume);
+		Assert.True(noise.enabled);
+		Assert.Equal(500f, OldAssetManager.spinSpeed);
+		Assert.Equal(1f, giantLook.material.GetFloat("_SplitAmount"));
+		Assert.InRange(Time.timeScale, 0.99f, 0.99999f);
+		Assert.False(breaker.enabled);
+
+		// Time freezes every 4.75 to 8 (scaled) seconds for one real second, the music paused.
+		for (int freeze = 0; freeze < 2; freeze++)
+		{
+			float scaled = 0f;
+			while (Time.timeScale > 0f && scaled < 9f)
+			{
+				EngineHost.Step(dt);
+				scaled += Time.deltaTime;
+			}
+			Assert.InRange(scaled, 4.75f - dt, 8f + dt);
+			Assert.False(music.isPlaying);
+			EngineHost.Run(0.75f, dt);
+			Assert.Equal(0f, Time.timeScale);
+			EngineHost.Run(0.25f, dt);
+			Assert.InRange(Time.timeScale, 0.9f, 0.999f);
+			Assert.True(music.isPlaying);
+		}
+
+		// Past 54 the box breaker turns on.
+		themBox.currentMessage = 59;
+		EngineHost.Step(dt);
+		Assert.True(breaker.enabled);
+
+		// The event line crashes: five real seconds at time 0, then the ending.
+		float slowed = Time.timeScale;
+		EngineHost.PressKey(KeyCode.Return);
+		EngineHost.Step(dt);
+		Assert.Equal(60, themBox.currentMessage);
+		EngineHost.Run(4.75f, dt);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(black.activeSelf);
+		Assert.False(bodies[0].initiated);
+		EngineHost.Run(0.25f, dt);
+		Assert.True(black.activeSelf);
+		Assert.False(errors.activeSelf);
+		Assert.False(music.isPlaying);
+		Assert.False(player.enabled || look.enabled);
+		Assert.Equal(600, retro.horizontalResolution);
+		Assert.Equal(400, retro.verticalResolution);
+		Assert.InRange(Time.timeScale, slowed - 0.01f, slowed);
+		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_FORGIVE_ME"));
+		Assert.All(bodies, b => Assert.True(b.initiated && b.GetNPCMessageBox().enabled));
+		Assert.Equal(61, themBox.currentMessage);
+		EngineHost.Run(2f, dt);
+		Assert.All(bodies, b => Assert.Equal("Why? ", Text(b)));
+		Assert.Equal("Forgive me. ", themBox.GetCurrentString());
+		// Once it has crashed the escalation is over: time is not frozen again.
+		for (int i = 0; i < 80; i++) { EngineHost.Step(dt); Assert.NotEqual(0f, Time.timeScale); }
+	}
+
+	[Fact]
 	public void HandReachesBreaksDoorsAndACatchResetsTheChaseAndHallDoorsPush()
 	{
 		NewScene();
