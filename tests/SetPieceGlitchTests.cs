@@ -1,27 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Kino;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 using Forms = System.Windows.Forms;
 
 public class SetPieceGlitchTests : IDisposable
 {
 	const float dt = 0.125f;
-
-	void NewScene()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		Dispose();
-	}
 
 	// The set pieces lock the game's statics; they are let go for the tests that follow.
 	public void Dispose()
@@ -34,37 +23,8 @@ public class SetPieceGlitchTests : IDisposable
 		EncounterController.currentEncounter = null;
 	}
 
-	static GameObject Child(string name, Transform parent)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	// An NPC with its box as scenes hold it (see TalkTests).
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", go.transform);
-		box.SetActive(false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static NPCMessage Line(string text) { return new NPCMessage { text = text, readSpeed = 0.025f }; }
-	static string Text(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
+	// The set pieces' lines read fast.
+	static NPCMessage Line(string text) { return TestScene.Line(text, 0.025f); }
 
 	// A prefab lives outside the running scene: kept under an inactive holder.
 	static GameObject Prefab(string name)
@@ -117,7 +77,7 @@ public class SetPieceGlitchTests : IDisposable
 	[Fact]
 	public void DogMessagesSpreadFreezeThenCrashSavesAndQuitsAfterThreeDialogs()
 	{
-		NewScene();
+		Fresh();
 		ZPlayerPrefs.SetString("Buddy_Name", "Rex");
 		ZPlayerPrefs.SetString("Player_Name", "Sam");
 		Player2_5D player = Party();
@@ -216,7 +176,7 @@ public class SetPieceGlitchTests : IDisposable
 	[Fact]
 	public void FinalFightStripsScrollBlackFadesAndGronchoCrashesIntoTheEndingFight()
 	{
-		NewScene();
+		Fresh();
 		// The background's strips come every 0.5 s at a random height, faster by extraSpeed, and
 		// go when they pass x -30.
 		GameObject strip = Prefab("Strip");
@@ -337,7 +297,7 @@ public class SetPieceGlitchTests : IDisposable
 	[Fact]
 	public void BadEndingErrorsPopUpOneByOneAndShake()
 	{
-		NewScene();
+		Fresh();
 		var errors = new GameObject("Errors");
 		errors.SetActive(false);
 		for (int i = 0; i < 3; i++)
@@ -364,7 +324,7 @@ public class SetPieceGlitchTests : IDisposable
 	[Fact]
 	public void BadEndingEffectsEscalateWithTheTalkFreezeAndCrashIntoTheEnding()
 	{
-		NewScene();
+		Fresh();
 		UnityEngine.Random.InitState(7);
 		// The 3D player as the scene holds it: its camera's children 2/0/0 and 2/0/1 are the black
 		// and white text and box, 8 holds the bodies (each an NPC on its own box), 10 the ending black.
@@ -506,7 +466,7 @@ public class SetPieceGlitchTests : IDisposable
 	[Fact]
 	public void HandReachesBreaksDoorsAndACatchResetsTheChaseAndHallDoorsPush()
 	{
-		NewScene();
+		Fresh();
 		// The house's floor holds the player up; the stand-in finds no contacts, so no gravity here.
 		Physics.gravity = Vector3.zero;
 		var playerGo = new GameObject("Player");

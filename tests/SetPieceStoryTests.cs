@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 // Issue 7, jobs 4 to 7: Rudy's escort and return, Scroobert and Skewer, digging and the shed eyes,
 // and the 2.5D glitches.
@@ -11,61 +10,14 @@ public class SetPieceStoryTests
 {
 	const float dt = 0.125f;
 
-	static void Fresh()
-	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		PauseController_2D.paused = false;
-		PauseController_2D.canPause = true;
-		RudyController_2D.walking = false;
-		TortleyGlitchNPC.originalColors = null;
-	}
-
-	static GameObject Child(string name, Transform parent, bool active = true)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.SetActive(active);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	// A message box as scenes hold it (see TalkTests): container with text, background and house text.
-	static NPC Talker(GameObject go, params NPCMessage[] lines) { return Talker(go, go.transform, lines); }
-
-	// The box under boxAt: set pieces that count their own children keep theirs elsewhere.
-	static NPC Talker(GameObject go, Transform boxAt, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", boxAt, false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static NPCMessage Line(string text) { return new NPCMessage { text = text, readSpeed = 0.01f }; }
-	static NPCMessage Do(NPC_Event e) { return new NPCMessage { text = "", eventToPerform = e }; }
+	// The set pieces' lines read fast.
+	static NPCMessage Line(string text) { return TestScene.Line(text, 0.01f); }
 	static List<NpcDialougeChain> Chains(params NPCMessage[][] chains)
 	{
 		var list = new List<NpcDialougeChain>();
 		foreach (NPCMessage[] lines in chains) list.Add(new NpcDialougeChain { dialogue = new List<NPCMessage>(lines) });
 		return list;
 	}
-	static string Text(NPC npc) { return npc.MessageBoxObject.transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text; }
 	static void Next() { EngineHost.PressKey(KeyCode.Return); EngineHost.Run(2 * dt, dt); }
 	static Sprite Art() { return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero); }
 	static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) { Assert.True(Vector3.Distance(expected, actual) <= tolerance, expected + " != " + actual); }
@@ -156,7 +108,7 @@ public class SetPieceStoryTests
 		NPC npc = Talker(rudy);
 		Child("Name", rudy.transform);
 		GameObject marker = Child("Marker", rudy.transform);
-		rudy.AddComponent<NPCDialougeCustomizer>().dialougeList = Chains(new[] { Line("Follow me."), Do(walk) });
+		rudy.AddComponent<NPCDialougeCustomizer>().dialougeList = Chains(new[] { Line("Follow me."), Event(walk) });
 		NPCIdleController idle = rudy.AddComponent<NPCIdleController>();
 		Set(walk, "leftPathPointsParent", PathOf((new Vector3(0, -2, 0), RudyPathNode.Direction.DOWN), (new Vector3(-2, -2, 0), RudyPathNode.Direction.LEFT)));
 		Set(walk, "rightPathPointsParent", PathOf((new Vector3(2, 0, 0), RudyPathNode.Direction.RIGHT)));
@@ -235,7 +187,7 @@ public class SetPieceStoryTests
 		SpriteRenderer homeSprite = home.AddComponent<SpriteRenderer>();
 		home.AddComponent<AudioSource>();
 		var back = home.AddComponent<RudyReturnController>();
-		NPC homeNpc = Talker(home, Line("Home."), Do(back), Line("Got him!"), Do(back), Line("Done."));
+		NPC homeNpc = Talker(home, Line("Home."), Event(back), Line("Got him!"), Event(back), Line("Done."));
 		Set(back, "normalMoveSpeed", 0.5f);
 		Set(back, "fastMoveSpeed", 4f);
 		foreach (var (field, go) in new[] { ("originalSittingDog", sitting), ("runningDog", running), ("junkSittingDog", junkDog), ("oldJunkPile", old1), ("oldJunkPile2", old2), ("newJunkPile", newPile), ("anvil", anvil) })
@@ -284,7 +236,7 @@ public class SetPieceStoryTests
 			var steps = go.AddComponent<ScroobertController_2D>();
 			NPC npc = Talker(go);
 			var customizer = go.AddComponent<NPCDialougeCustomizer>();
-			customizer.dialougeList = Chains(new[] { Line("Go away."), Do(steps) }, new[] { Line("Come in."), Do(steps), Line("She waits.") });
+			customizer.dialougeList = Chains(new[] { Line("Go away."), Event(steps) }, new[] { Line("Come in."), Event(steps), Line("She waits.") });
 			Set(steps, "targetOffset", new Vector3(1, 0, 0));
 			Set(steps, "grandmaDoor", door);
 			Set(steps, "openSprite", open);
@@ -349,7 +301,7 @@ public class SetPieceStoryTests
 		var skewer = Child("Skewer", new GameObject("Alley").transform);
 		BoxCollider2D skewerCollider = skewer.AddComponent<BoxCollider2D>();
 		var hider = skewer.AddComponent<SkewerController_2D>();
-		NPC skewerNpc = Talker(skewer, Line("Later."), Do(hider));
+		NPC skewerNpc = Talker(skewer, Line("Later."), Event(hider));
 		Set(hider, "hidePosition", new Vector3(0, 5, 0));
 		Set(hider, "showPosition", new Vector3(0, 1, 0));
 		Set(hider, "moveSpeed", 2f);
@@ -386,7 +338,7 @@ public class SetPieceStoryTests
 		}
 		GameObject bone = Spot(Vector3.zero, "Bone"), coin = Spot(new Vector3(5, 0, 0), "Coin");
 		var shovel = new GameObject("Shovel");
-		NPC shovelNpc = Talker(shovel, Line("You dig."), Do(shovel.AddComponent<ShovelDig_2D>()), Line("Found it!"));
+		NPC shovelNpc = Talker(shovel, Line("You dig."), Event(shovel.AddComponent<ShovelDig_2D>()), Line("Found it!"));
 		shovelNpc.InitiateDialouge();
 		EngineHost.Run(1.25f, dt);
 		Next();
@@ -407,7 +359,7 @@ public class SetPieceStoryTests
 			eye.transform.localPosition = new Vector3(i, 0, 0);
 			eye.AddComponent<ShedEyeMover>();
 		}
-		NPC shedNpc = Talker(shed, new GameObject("Narrator").transform, Do(eyes), Line("Eyes!"));
+		NPC shedNpc = Talker(shed, new GameObject("Narrator").transform, Event(eyes), Line("Eyes!"));
 		int Open() { int n = 0; for (int i = 0; i < shed.transform.childCount; i++) if (shed.transform.GetChild(i).gameObject.activeSelf) n++; return n; }
 		shedNpc.InitiateDialouge();
 		foreach (var (wait, open) in new[] { (0.25f, 1), (0.75f, 2), (0.75f, 3), (1.375f, 3), (0.125f, 4) })
@@ -764,7 +716,7 @@ public class SetPieceStoryTests
 		var tortley = new GameObject("Tortley");
 		var start = tortley.AddComponent<TortleyGlitchNPC>();
 		var undo = tortley.AddComponent<TortleyGlitchDisable>();
-		NPC npc = Talker(tortley, Do(start), Line("a"), Line("b"), Line("c"), Line("d"), Line("e"), Line("f"), Line("g"), Do(undo), Line("Better."));
+		NPC npc = Talker(tortley, Event(start), Line("a"), Line("b"), Line("c"), Line("d"), Line("e"), Line("f"), Line("g"), Event(undo), Line("Better."));
 		foreach (var (field, value) in new (string, object)[] { ("glitchShakers", new List<ObjectShaker> { shaker }), ("blackSpook", spook), ("coloredWorld", colored), ("blackWhiteWorld", greyWorld),
 			("playerReturnPos", new Vector3(0, 0, 3)), ("partyMemberAPos", new Vector3(1, 0, 2)), ("partyMemberBPos", new Vector3(-1, 0, 2)), ("companionPos", new Vector3(0, 0, 1)) })
 			Set(undo, field, value);

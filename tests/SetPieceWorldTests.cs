@@ -1,58 +1,31 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using Kino;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static TestScene;
 using ID = FriendlyEncounterActorInfo.CharacterID;
 
 public class SetPieceWorldTests
 {
 	const float dt = 0.125f;
-	static readonly List<string> errors = new List<string>();
+	// The scripts' logged exceptions since the last NewSave or Reload, kept to fail the test.
+	static List<string> errors;
 
+	// A fresh save and engine (see TestScene.Fresh), the random numbers seeded.
 	static void NewSave()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+		UseSave();
 		Reload();
 	}
 
-	// A new scene on the same save: the engine and the game's statics start over; a script's
-	// exception (logged by the engine, which goes on) is kept to fail the test.
+	// A new scene on the same save (see TestScene.Reload), the random numbers seeded again.
 	static void Reload()
 	{
-		EngineHost.Reset();
-		ZPlayerPrefs.Initialize("Potatoes", "Molasses");
-		errors.Clear();
-		EngineHost.Log += s => { if (s != null && s.Contains("Exception")) errors.Add(s); };
-		Player2D.player = null;
-		Player2_5D.player = null;
-		Player3D.player = null;
-		PartyManager.manager = null;
-		SlashController.controller = null;
-		SlashController.overrideSlash = false;
-		WorldLoader_2_5.worldLoader = null;
-		LevelFade.fade = null;
-		PauseController_2D.paused = false;
-		PauseController_2D.canPause = true;
-		ThemBattleController.isFinalFight = false;
+		errors = TestScene.Reload();
 		UnityEngine.Random.InitState(7);
-	}
-
-	static GameObject Child(string name, Transform parent, bool active = true)
-	{
-		var go = new GameObject(name);
-		go.transform.SetParent(parent, false);
-		go.SetActive(active);
-		return go;
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	// Adds a component with its serialized fields (name, value, name, value...).
@@ -85,25 +58,8 @@ public class SetPieceWorldTests
 		return s;
 	}
 
-	static NPCMessage Line(string text) { return new NPCMessage { text = text, readSpeed = dt }; }
-
-	// An NPC with its box as scenes hold it (see TalkTests).
-	static NPC Talker(GameObject go, params NPCMessage[] lines)
-	{
-		GameObject box = Child("Box", go.transform, false);
-		Transform container = Child("Container", box.transform).transform;
-		Child("Text", container).AddComponent<TextMesh>();
-		Child("Background", container).AddComponent<SpriteRenderer>();
-		Child("House", container).AddComponent<TextMesh>();
-		box.AddComponent<AudioSource>();
-		box.AddComponent<MessageBox>();
-		NPC npc = go.AddComponent<NPC>();
-		npc.MessageBoxObject = box;
-		npc.GetDialogue().AddRange(lines);
-		return npc;
-	}
-
-	static string Text(NPC npc) { return npc.GetNPCMessageBox().transform.GetChild(0).GetChild(0).GetComponent<TextMesh>().text.Trim(); }
+	// The box's text, trimmed.
+	static string Text(NPC npc) { return TestScene.Text(npc).Trim(); }
 
 	// An NPC whose dialogues (lines "<name> <dialogue>.<line>") a customizer hands it.
 	static NPCDialougeCustomizer Customized(string name, Transform parent, int dialogues, int lines)

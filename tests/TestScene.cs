@@ -6,6 +6,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+// The tests share the engine stand-in's and the game's statics: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>What the scene tests share: a fresh save and engine, objects as scenes hold them, talking them through.</summary>
 public static class TestScene
 {
@@ -42,10 +45,11 @@ public static class TestScene
 		return errors;
 	}
 
-	public static GameObject Child(string name, Transform parent)
+	public static GameObject Child(string name, Transform parent, bool active = true)
 	{
 		var go = new GameObject(name);
 		go.transform.SetParent(parent, false);
+		go.SetActive(active);
 		return go;
 	}
 
@@ -71,9 +75,12 @@ public static class TestScene
 	}
 
 	/// <summary>An NPC with its box (see Box) and its lines: NPC -> box (MessageBox, AudioSource) -> container.</summary>
-	public static NPC Talker(GameObject go, params NPCMessage[] lines)
+	public static NPC Talker(GameObject go, params NPCMessage[] lines) { return Talker(go, go.transform, lines); }
+
+	/// <summary>The same with the box under boxAt: set pieces that count their own children keep theirs elsewhere.</summary>
+	public static NPC Talker(GameObject go, Transform boxAt, params NPCMessage[] lines)
 	{
-		GameObject box = Box(go.transform).gameObject;
+		GameObject box = Box(boxAt).gameObject;
 		NPC npc = go.AddComponent<NPC>();
 		npc.MessageBoxObject = box;
 		npc.GetDialogue().AddRange(lines);
