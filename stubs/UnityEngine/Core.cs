@@ -14,9 +14,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float fixedDeltaTime = 0.02f;
-		public static float fixedTime { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 
@@ -40,7 +37,6 @@ namespace UnityEngine
 		static string queuedText = "";
 		public static string inputString { get; private set; } = "";
 		public static Vector3 mousePosition;
-		public static Vector2 mouseScrollDelta;
 		public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		internal static void Queue(KeyCode key, bool press, bool tap) { queued.Add(Tuple.Create(key, press, tap)); }
@@ -69,15 +65,9 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
 		public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
 		static KeyCode Parse(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", ""), true); }
-		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0 || inputString.Length > 0; } }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return Mathf.Sign(GetAxis(axisName)) * (GetAxis(axisName) == 0 ? 0 : 1); }
-		public static bool GetButton(string name) { return false; }
-		public static bool GetButtonDown(string name) { return false; }
 	}
 
 	public enum KeyCode
@@ -98,18 +88,12 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, WindowsEditor, OSXPlayer, LinuxPlayer }
-
 	public static class Application
 	{
 		public static event Func<bool> wantsToQuit;
 		public static event Action quitting;
 		public static bool isPlaying = true;
-		public static bool isEditor = false;
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
 		public static string version = "1.0";
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string dataPath { get { return Path.Combine(persistentDataPath, "Data"); } }
 		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		/// <summary>UNITY_PERSISTENT_DATA_PATH when set, else ~/.config/unity3d/game.</summary>
@@ -140,19 +124,14 @@ namespace UnityEngine
 			quitting?.Invoke();
 			EngineHost.QuitAccepted();
 		}
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { EngineHost.WriteLog(message?.ToString()); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
-		public static void LogError(object message, Object context) { Log(message); }
 		/// <summary>Also written to standard error, so a script's exception is seen.</summary>
 		public static void LogException(Exception e) { Console.Error.WriteLine(e); Log(e); }
-		public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
 		public static void DrawRay(Vector3 a, Vector3 b, Color c = default(Color), float d = 0) { }
 	}
 
@@ -225,14 +204,11 @@ namespace UnityEngine
 	{
 		public static int width = 1280;
 		public static int height = 720;
-		public static bool fullScreen;
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
 	public static class Cursor
 	{
 		public static bool visible = true;
-		public static CursorLockMode lockState;
 	}
 
 	public class YieldInstruction { }
@@ -242,7 +218,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public abstract class CustomYieldInstruction : System.Collections.IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
@@ -272,14 +247,10 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class MultilineAttribute : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -287,7 +258,6 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type a, Type b) { m_Type0 = a; m_Type1 = b; }
 	}
-	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
@@ -303,7 +273,6 @@ namespace UnityEngine.SceneManagement
 	{
 		public int buildIndex { get; internal set; }
 		public string name { get; internal set; }
-		public bool isLoaded { get { return true; } }
 	}
 
 	public enum LoadSceneMode { Single, Additive }
@@ -315,6 +284,5 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
 		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { EngineHost.RequestScene(sceneBuildIndex); }
 		public static Scene GetActiveScene() { return new Scene { buildIndex = EngineHost.activeSceneIndex, name = EngineHost.activeSceneName }; }
-		public static int sceneCountInBuildSettings { get { return sceneNames.Count; } }
 	}
 }

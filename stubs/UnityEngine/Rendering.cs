@@ -47,8 +47,6 @@ namespace UnityEngine
 		{
 			for (int j = 0; j < bh; j++) for (int i = 0; i < bw; i++) SetPixel(x + i, y + j, colors[j * bw + i]);
 		}
-		public Color32[] GetPixels32() { return Array.ConvertAll(pixels, c => (Color32)c); }
-		public void SetPixels32(Color32[] colors) { SetPixels(Array.ConvertAll(colors, c => (Color)c)); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 
@@ -144,7 +142,6 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		public static Shader Find(string name) { return new Shader { name = name }; }
-		public static int PropertyToID(string name) { return name.GetHashCode(); }
 	}
 
 	public class Material : Object
@@ -161,8 +158,6 @@ namespace UnityEngine
 		public float GetFloat(string name) { return props.TryGetValue(name, out object v) ? (float)v : 0f; }
 		public void SetTexture(string name, Texture value) { props[name] = value; }
 		public Texture GetTexture(string name) { return props.TryGetValue(name, out object v) ? (Texture)v : null; }
-		public void SetVector(string name, Vector4 value) { props[name] = value; }
-		public bool HasProperty(string name) { return props.ContainsKey(name); }
 	}
 
 	public class Renderer : Component
@@ -180,10 +175,7 @@ namespace UnityEngine
 		}
 		Material m_material;
 		public Material material { get { return m_material ?? (m_material = new Material((Shader)null)); } set { m_material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public bool isVisible { get { return enabled; } }
 	}
 
 	public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
@@ -206,9 +198,7 @@ namespace UnityEngine
 		public int frontSortingOrder, backSortingOrder;
 	}
 
-	public class MeshFilter : Component { public Mesh mesh; public Mesh sharedMesh; }
 	public class MeshRenderer : Renderer { }
-	public class Mesh : Object { public Vector3[] vertices; public int[] triangles; public Vector2[] uv; public Color[] colors; }
 
 	public class Font : Object { }
 
@@ -218,7 +208,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Color color = Color.white;
-		public int fontSize;
 	}
 
 	/// <summary>The scene's fog; kept, not drawn.</summary>
@@ -229,8 +218,6 @@ namespace UnityEngine
 		public static float fogEndDistance = 300f;
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public Color backgroundColor;
@@ -239,8 +226,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float aspect = 16f / 9f;
-		public CameraClearFlags clearFlags;
-		public int cullingMask = -1;
 		public Matrix4x4 projectionMatrix = Matrix4x4.identity;
 
 		/// <summary>Screen pixels (Screen.width x Screen.height, origin bottom left) to the world, z units in front of the camera.</summary>
@@ -280,8 +265,6 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 	}
 
-	public class RuntimeAnimatorController : Object { }
-
 	/// <summary>Keeps its parameters and triggers; plays nothing.</summary>
 	public class Animator : Behaviour
 	{
@@ -289,15 +272,10 @@ namespace UnityEngine
 		public readonly HashSet<string> triggers = new HashSet<string>();
 		public readonly List<string> played = new List<string>();
 		public float speed = 1f;
-		public RuntimeAnimatorController runtimeAnimatorController;
 		public void SetTrigger(string name) { triggers.Add(name); played.Add(name); }
 		public void ResetTrigger(string name) { triggers.Remove(name); }
-		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
 		public void Play(string stateName) { played.Add(stateName); }
 		public void Play(string stateName, int layer) { played.Add(stateName); }
 		public void Play(string stateName, int layer, float normalizedTime) { played.Add(stateName); }
@@ -319,8 +297,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		float startedAt = -1f;
 		bool paused;
 		float pausedAt;
@@ -345,7 +321,6 @@ namespace UnityEngine
 		public void UnPause() { if (paused) { startedAt += Time.time - pausedAt; paused = false; } }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 	}
 
 	public static class ScreenCapture

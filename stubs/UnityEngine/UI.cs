@@ -17,8 +17,6 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current;
-		public GameObject currentSelectedGameObject;
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 	}
 }
 
@@ -28,24 +26,17 @@ namespace UnityEngine.UI
 	{
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 	public class MaskableGraphic : Graphic { }
-
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public Font font;
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
 	}
 
 	public class RawImage : MaskableGraphic
@@ -103,16 +94,12 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Scrollbar : Selectable { public float value; public float size; }
-
 	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
 	{
 		public RectTransform content;
 		public RectTransform viewport;
 		public float scrollSensitivity = 1f;
 		public bool horizontal = true, vertical = true;
-		public float verticalNormalizedPosition;
-		public Scrollbar verticalScrollbar;
 		public virtual void OnBeginDrag(PointerEventData eventData) { }
 		public virtual void OnDrag(PointerEventData eventData) { }
 		public virtual void OnEndDrag(PointerEventData eventData) { }
