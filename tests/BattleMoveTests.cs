@@ -71,8 +71,8 @@ public class BattleMoveTests
 		return encounter;
 	}
 
-	// A party member with its move menu, its key prompt box and its spot 4 units ahead of it.
-	static FriendlyEncounterActor Friend(EncounterController encounter, string name, float x)
+	// What every battler carries, standing at x.
+	static GameObject Body(string name, float x)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.position = new Vector3(x, 0f, 0f);
@@ -81,6 +81,13 @@ public class BattleMoveTests
 		go.AddComponent<CharacterSpriteInterpolater>();
 		go.AddComponent<ObjectShaker>();
 		go.AddComponent<ModifierController>();
+		return go;
+	}
+
+	// A party member with its move menu, its key prompt box and its spot 4 units ahead of it.
+	static FriendlyEncounterActor Friend(EncounterController encounter, string name, float x)
+	{
+		GameObject go = Body(name, x);
 		go.AddComponent<BoxCollider>();
 		FriendlyEncounterActor actor = go.AddComponent<FriendlyEncounterActor>();
 		Set(actor, "maxHealth", 100);
@@ -109,13 +116,7 @@ public class BattleMoveTests
 
 	static T Enemy<T>(EncounterController encounter, string name, float x) where T : EnemyEncounterMove
 	{
-		GameObject go = new GameObject(name);
-		go.transform.position = new Vector3(x, 0f, 0f);
-		go.AddComponent<Animator>();
-		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<CharacterSpriteInterpolater>();
-		go.AddComponent<ObjectShaker>();
-		go.AddComponent<ModifierController>();
+		GameObject go = Body(name, x);
 		EnemyEncounterActor actor = go.AddComponent<EnemyEncounterActor>();
 		T move = go.AddComponent<T>();
 		Set(actor, "basicAttack", move);
