@@ -1,7 +1,9 @@
 // The console start: runs the terminal scene with stdin/stdout. Each finished line is written as it
-// appears; whenever an input field waits, its prompt is written and a line is read from stdin.
+// appears; whenever an input field waits, its prompt is written and a line is read from stdin, while
+// frames run on in real time.
 using System;
 using System.Text;
+using System.Threading.Tasks;
 
 public static class Program
 {
@@ -14,7 +16,10 @@ public static class Program
 		while (session.RunUntilInput(float.MaxValue))
 		{
 			Console.Write(session.WaitingInput.text);
-			string line = Console.ReadLine();
+			// The game's clock runs on while the player types.
+			Task<string> typed = Task.Run(() => Console.ReadLine());
+			if (!session.RunUntilTyped(typed)) break;
+			string line = typed.Result;
 			if (line == null) return 0;
 			if (Console.IsInputRedirected) Console.WriteLine(line);
 			session.Submit(line);

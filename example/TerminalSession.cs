@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,6 +35,7 @@ public class TerminalSession
 
 	readonly List<KeyValuePair<TextPrinter, Text>> typing = new List<KeyValuePair<TextPrinter, Text>>();
 	readonly HashSet<int> seen = new HashSet<int>();
+	// What each message box, and each pair of rock-paper-scissors texts, last printed.
 	readonly Dictionary<int, string> boxLines = new Dictionary<int, string>();
 
 	public void Start()
@@ -69,6 +72,20 @@ public class TerminalSession
 			if (Ended || t >= maxSeconds) return false;
 			Step();
 		}
+		return true;
+	}
+
+	/// <summary>Runs frames in step with real time until the line is typed, so that the game's clock runs while
+	/// the player types; false when the game ended first.</summary>
+	public bool RunUntilTyped(Task<string> typed)
+	{
+		var clock = System.Diagnostics.Stopwatch.StartNew();
+		for (double stepped = 0; !typed.IsCompleted; Thread.Sleep(1))
+			for (double now = clock.Elapsed.TotalSeconds; stepped + FrameTime <= now; stepped += FrameTime)
+			{
+				if (Ended) return false;
+				Step();
+			}
 		return true;
 	}
 
@@ -126,10 +143,24 @@ public class TerminalSession
 			string shown = Flat(container.GetChild(0).GetComponent<TextMesh>().text);
 			bool done = npc != null && container.gameObject.activeSelf && shown.Length > 0 && box.currentMessage < npc.GetDialogue().Count
 				&& shown == Flat(npc.GetDialogue()[box.currentMessage].text);
-			boxLines.TryGetValue(box.GetInstanceID(), out string last);
-			if (done && shown != last) Print(shown);
-			boxLines[box.GetInstanceID()] = done ? shown : null;
+			PrintNew(box.GetInstanceID(), shown, done);
 		}
+		// Rock-paper-scissors shows the hands played and the scores in texts of its own, the player's
+		// beside the buddy's.
+		foreach (RPS_Controller rps in UnityEngine.Object.FindObjectsOfType<RPS_Controller>())
+			foreach (GameObject[] pair in new[] { new[] { rps.playerTurnText, rps.buddyTurnText }, new[] { rps.playerScoreText, rps.buddyScoreText } })
+			{
+				string player = Flat(pair[0].GetComponent<Text>().text), buddy = Flat(pair[1].GetComponent<Text>().text);
+				PrintNew(pair[0].GetInstanceID(), player + " | " + buddy, player.Length > 0 && buddy.Length > 0);
+			}
+	}
+
+	// Prints what the object shows once it is whole and differs from what it last printed.
+	void PrintNew(int id, string shown, bool whole)
+	{
+		boxLines.TryGetValue(id, out string last);
+		if (whole && shown != last) Print(shown);
+		boxLines[id] = whole ? shown : null;
 	}
 
 	void Print(string line)

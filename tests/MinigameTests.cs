@@ -65,7 +65,11 @@ public class MinigameTests
 		Say("3");
 		Say("start");
 		RPS_Controller rps = UnityEngine.Object.FindObjectOfType<RPS_Controller>();
-		for (int i = 0; i < 6; i++) said = Say("rock");
+		string[] rounds = Enumerable.Range(0, 6).SelectMany(i => said = Say("rock")).ToArray();
+		// The console shows each round's hands and the scores as they change.
+		Assert.Equal("ROCK | PAPER", rounds[0]);
+		Assert.Equal("Sam Rounds won: 0 | Bolt Rounds won: 1", rounds[1]);
+		Assert.Contains("ROCK | SCISSORS", rounds);
 		Assert.Same(s.Scene.OutParent.parent, rps.transform.parent);
 		Assert.Equal(0, rps.transform.GetSiblingIndex());
 		Assert.Contains("[buddy] Oof, you got lucky on that one!", said);

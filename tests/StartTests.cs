@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -142,6 +143,17 @@ public class StartTests : IDisposable
 		Assert.Equal(n, s.Lines.Count);
 		Assert.True(ZPlayerPrefs.HasKey("Chapter1_Time"));
 		Assert.Equal(DateTime.Now.Day, ZPlayerPrefs.GetInt("PreviousDate_Day"));
+	}
+
+	// The console start waits for a typed line with the game's clock running: the buddy's time goes on.
+	[Fact]
+	public void WhileALineIsTyped_GameTimePasses()
+	{
+		TerminalSession s = Start(() => ZPlayerPrefs.SetInt("buddyExists", 1));
+		s.RunUntilInput();
+		double before = TerminalScene.Get<double>(s.Terminal, "friendshipTimer");
+		Assert.True(s.RunUntilTyped(Task.Delay(1000).ContinueWith(t => "help")));
+		Assert.InRange(TerminalScene.Get<double>(s.Terminal, "friendshipTimer") - before, 0.8, 1.5);
 	}
 
 	// Job 6: credits
