@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds the rooms of the 3D chase house. allRooms holds the rooms built so far; the chase's
-/// reset clears them (ClearAllRooms), restarts the room count and shows the tall man again.
+/// Holds the 3D chase house's rooms for the chase's reset; it builds none. allRooms holds the rooms
+/// others put there (the reset's new start room), ClearAllRooms destroys them, tallMan is the tall
+/// man's renderer the reset shows again, and ResetRoomCount zeroes roomCount, which nothing reads.
 /// </summary>
 public class ChaseHouseBuilder : MonoBehaviour
 {

@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Opens an input box for the NPC on this object and waits on this line until the player sends
 /// the input. The typing component is put on the box object each time (a box takes itself off
-/// when its input is sent): a plain InputBox, or one that matches the answers. The box asks
-/// for a response by index (InsertResponse), which then plays next.
+/// when its input is sent): a plain InputBox, one that matches the answers, or one that hands
+/// the typed name to the NumbleyBirthdayManager on this object. A matching box asks for a
+/// response by index (InsertResponse), which then plays next.
 /// </summary>
 public class Event_OpenInputBox : NPC_Event
 {
@@ -13,7 +14,8 @@ public class Event_OpenInputBox : NPC_Event
 	{
 		None,
 		AnswerSpecific,
-		AnswerResponsePair
+		AnswerResponsePair,
+		Birthday
 	}
 
 	[SerializeField]
@@ -41,6 +43,10 @@ public class Event_OpenInputBox : NPC_Event
 			AnswerResponsePair_InputBox pair = inputBoxObject.AddComponent<AnswerResponsePair_InputBox>();
 			pair.SetAnswer(answers);
 			box = pair;
+		}
+		else if (matching == Matching.Birthday)
+		{
+			box = inputBoxObject.AddComponent<Birthday_InputBox>();
 		}
 		else
 		{

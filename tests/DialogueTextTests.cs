@@ -206,7 +206,12 @@ public class DialogueTextTests
 		Set(digits, "doubleDigitTransform", twoDigits);
 		var customizer = go.AddComponent<NPCDialougeCustomizer>();
 		customizer.dialougeList.Add(new NpcDialougeChain { dialogue = Enumerable.Range(0, 22).Select(i => Line("")).ToList() });
-		customizer.dialougeList.Add(new NpcDialougeChain { dialogue = { Line("Whose birthday?"), Line("") } });
+		// The second talk opens the birthday input box, then says the password.
+		GameObject input = InputBoxObject();
+		var ask = go.AddComponent<Event_OpenInputBox>();
+		Set(ask, "inputBoxObject", input);
+		Set(ask, "matching", Event_OpenInputBox.Matching.Birthday);
+		customizer.dialougeList.Add(new NpcDialougeChain { dialogue = { Event(ask), Line("") } });
 		customizer.currentDialougeID = 1;
 		var birthdays = go.AddComponent<NumbleyBirthdayManager>();
 		Set(birthdays, "notSureResponse", new List<NPCMessage> { Line("Hmm, not sure.") });
@@ -220,14 +225,16 @@ public class DialogueTextTests
 		Assert.InRange(password, 1000, 9998);
 		Assert.Equal("You better remember this number: " + password, customizer.dialougeList[0].dialogue[21].text);
 
-		// Nothing in src calls SubmitCharacter (the birthday input box is not here); called as it would, with the typed name.
+		// A name typed into the box gets its birthday; one Numbley does not know gets the not-sure line.
 		numbley.InitiateDialouge();
-		birthdays.SubmitCharacter("zed");
-		Hear(numbley, "Whose birthday? ", "Zed's Birthday is " + month + " 23rd. ", "Don't forget the password: " + password + " ");
+		Assert.True(input.activeSelf);
+		Type("zed");
+		Assert.False(input.activeSelf);
+		Hear(numbley, "Zed's Birthday is " + month + " 23rd. ", "Don't forget the password: " + password + " ");
 		Assert.False(numbley.initiated);
 
 		numbley.InitiateDialouge();
-		birthdays.SubmitCharacter("Bob");
-		Hear(numbley, "Whose birthday? ", "Hmm, not sure. ", "Don't forget the password: " + password + " ");
+		Type("Bob");
+		Hear(numbley, "Hmm, not sure. ", "Don't forget the password: " + password + " ");
 	}
 }

@@ -172,6 +172,40 @@ public class PartyTests
 	}
 
 	[Fact]
+	public void AJoinWithAGlitchEndsWhenTheGlitchHasGlitchedIn()
+	{
+		NewSave();
+		PartyManager party = Party();
+		var grin = new GameObject("GrinWorld");
+		grin.AddComponent<BoxCollider>();
+		grin.AddComponent<SpriteRenderer>();
+		var join = grin.AddComponent<Event_JoinParty>();
+		join.characterID = ID.GRIN;
+		GameObject split = Child("Glitch", grin.transform);
+		Child("Slice", split.transform).AddComponent<SpriteRenderer>();
+		SplitGlitch glitch = split.AddComponent<SplitGlitch>();
+		glitch.intensity = 3f;
+		NPC npc = Talker(grin, join);
+		EngineHost.Step(dt);
+
+		// Grin joins on the event line; the talk holds while the glitch calms down.
+		npc.InitiateDialouge();
+		EngineHost.Run(1f, dt);
+		EngineHost.PressKey(KeyCode.Return);
+		EngineHost.Step(dt);
+		Assert.Equal(ID.GRIN, Slot(party, 1).ID);
+		Assert.True(split.activeSelf);
+		Assert.InRange(glitch.intensity, 0.1f, 2.9f);
+		Assert.False(Open(npc));
+		EngineHost.Run(1f, dt);
+		Assert.Equal((false, 0f), (split.activeSelf, glitch.intensity));
+		Assert.Equal("Bye. ", Text(npc));
+		EngineHost.PressKey(KeyCode.Return);
+		EngineHost.Run(1f, dt);
+		Assert.False(npc.initiated);
+	}
+
+	[Fact]
 	public void EquipmentIsAddedRemovedReplacedInsertedEquippedAndFoundByEnumAndName()
 	{
 		NewSave();
