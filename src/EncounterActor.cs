@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Someone in a battle, party member or enemy: its name for the narrator, and the temporary health
 /// an Emotional_Barrier gives (AddBarrier), which takes hits before the actor does until it is used
-/// up or the modifier goes (RemoveBarrier).
+/// up or the modifier goes (RemoveBarrier). Holds and Misses tell the moves and hits whether a
+/// modifier acts.
 /// </summary>
 public class EncounterActor : MonoBehaviour
 {
@@ -35,6 +36,24 @@ public class EncounterActor : MonoBehaviour
 		int absorbed = Mathf.Min(barrier, amount);
 		barrier -= absorbed;
 		return amount - absorbed;
+	}
+
+	/// <summary>
+	/// Whether the object (an actor, or a move on it) holds the modifier; as for Stinky, the check
+	/// is ModifierController.CheckModifier, which also flashes the modifier's icon.
+	/// </summary>
+	public static bool Holds(Component actor, Modifier.MODIFIER modifier)
+	{
+		return actor.GetComponent<ModifierController>() != null && actor.GetComponent<ModifierController>().CheckModifier(modifier);
+	}
+
+	/// <summary>
+	/// Whether an attack from the object misses: a Dumb_And_Dizzy one misses half the time (its
+	/// narration says only "might").
+	/// </summary>
+	public static bool Misses(Component attacker)
+	{
+		return Holds(attacker, Modifier.MODIFIER.Dumb_And_Dizzy) && Random.Range(0, 2) == 0;
 	}
 
 	/// <summary>

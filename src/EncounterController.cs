@@ -11,7 +11,8 @@ using UnityEngine;
 /// for the narrator. A party member's turn opens its moveSelectionWindow and performs the move
 /// picked there (BeginMove ... EndMove); an enemy performs one of its moves (PrepareMove ...
 /// EndMove). A move calls EndTurn when it is over. The battle ends when every enemy's FP is full
-/// or nobody in the party stands: the encounter's object is switched off and the player is free.
+/// or nobody in the party stands: the encounter's object is switched off, the player is free and
+/// the postFightNPC of the EncounterInitiator that started the battle talks.
 /// </summary>
 public class EncounterController : MonoBehaviour
 {
@@ -53,6 +54,11 @@ public class EncounterController : MonoBehaviour
 	/// Where the companion dog sits during this encounter.
 	/// </summary>
 	public Transform DogSpot;
+
+	/// <summary>
+	/// What started this battle (set by it); its postFightNPC talks when the battle ends.
+	/// </summary>
+	public EncounterInitiator initiator;
 
 	private TurnState state;
 
@@ -225,6 +231,10 @@ public class EncounterController : MonoBehaviour
 			Player2D.player.UnfreezePlayer();
 		}
 		gameObject.SetActive(false);
+		if (initiator != null)
+		{
+			initiator.postFightNPC.InitiateDialouge(false, true);
+		}
 	}
 
 	/// <summary>

@@ -38,10 +38,15 @@ public class EnemyEncounterActor : EncounterActor
 	}
 
 	/// <summary>
-	/// A hit: what gets past a barrier (unless ignored) fills the FP.
+	/// A hit: what gets past a barrier (unless ignored) fills the FP; an Insecure enemy takes half
+	/// as much again (its narration says only "more").
 	/// </summary>
 	public void TakeDamage(int amount, float shakeIntensity, bool ignoreBarrier = false)
 	{
+		if (Holds(this, Modifier.MODIFIER.Insecure))
+		{
+			amount = amount * 3 / 2;
+		}
 		if (!ignoreBarrier)
 		{
 			amount = ThroughBarrier(amount);

@@ -155,13 +155,16 @@ public class EnemyEncounterMove : MonoBehaviour
 
 	/// <summary>
 	/// Hits the target (or the given party member): the move's damage, halved if they are
-	/// blocking, nothing if perfectly blocking. A hit that can end the move ends it when nobody in
-	/// the party is left standing.
+	/// blocking, nothing if perfectly blocking. The modifiers have their say: a dizzy enemy may miss
+	/// (EncounterActor.Misses); one in an Existential_Crisis hits itself instead half the time (its
+	/// narration says only "might"), as it does when the target's Positive_Attitude reflects the
+	/// hit; one in Unconditional_Love heals its lover instead. A hit that can end the move ends it
+	/// when nobody in the party is left standing.
 	/// </summary>
 	public virtual void PerformDamage(bool canEndMove = true, FriendlyEncounterActor targetActor = null)
 	{
 		FriendlyEncounterActor target = targetActor != null ? targetActor : currentFriendlyTarget;
-		if (target == null)
+		if (target == null || EncounterActor.Misses(this))
 		{
 			return;
 		}
@@ -174,7 +177,18 @@ public class EnemyEncounterMove : MonoBehaviour
 		{
 			amount = damage / 2;
 		}
-		target.TakeDamage(amount, hitShake);
+		if (EncounterActor.Holds(this, Modifier.MODIFIER.Existential_Crisis) && Random.Range(0, 2) == 0 || EncounterActor.Holds(target, Modifier.MODIFIER.Positive_Attitude))
+		{
+			GetComponent<EnemyEncounterActor>().TakeDamage(amount, hitShake);
+		}
+		else if (EncounterActor.Holds(this, Modifier.MODIFIER.Unconditional_Love) && GetComponent<ModifierController>().GetLover() == target)
+		{
+			target.Heal(amount, true);
+		}
+		else
+		{
+			target.TakeDamage(amount, hitShake);
+		}
 		if (canEndMove && !EncounterController.currentEncounter.friendlyTeam.Exists(f => f.GetHealth() > 0))
 		{
 			EndMove();

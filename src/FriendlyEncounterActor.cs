@@ -108,10 +108,14 @@ public class FriendlyEncounterActor : EncounterActor
 	}
 
 	/// <summary>
-	/// A hit: what gets past a barrier (unless ignored) comes off the health.
+	/// A hit: what gets past a barrier (unless ignored) comes off the health; Muscle_Memory halves it.
 	/// </summary>
 	public void TakeDamage(int amount, float shakeIntensity, bool ignoreBarrier = false)
 	{
+		if (Holds(this, Modifier.MODIFIER.Muscle_Memory))
+		{
+			amount /= 2;
+		}
 		if (!ignoreBarrier)
 		{
 			amount = ThroughBarrier(amount);

@@ -264,6 +264,7 @@ public class FriendlyEncounterMove : MonoBehaviour
 	/// <summary>
 	/// Deals the move's damage (or the given amount, when not -1) to its current target, or to
 	/// the given enemy when atCurrentTarget is false; the enemy shakes with the given intensity.
+	/// Kudos doubles it; a dizzy member may miss (EncounterActor.Misses).
 	/// </summary>
 	public void PerformDamage(bool atCurrentTarget, EnemyEncounterActor target, float shakeIntensity, int damageAmount = -1, bool ignoreBarrier = false)
 	{
@@ -271,11 +272,16 @@ public class FriendlyEncounterMove : MonoBehaviour
 		{
 			target = currentEnemyTarget;
 		}
-		if (target == null)
+		if (target == null || EncounterActor.Misses(this))
 		{
 			return;
 		}
-		target.TakeDamage(damageAmount >= 0 ? damageAmount : damage, shakeIntensity, ignoreBarrier);
+		int amount = damageAmount >= 0 ? damageAmount : damage;
+		if (EncounterActor.Holds(this, Modifier.MODIFIER.Kudos))
+		{
+			amount *= 2;
+		}
+		target.TakeDamage(amount, shakeIntensity, ignoreBarrier);
 	}
 
 	public void PlaySound(AudioClip clip)
