@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player of the 2.5D world, and the stand-in player (fakePlayer) that some scenes move
-/// instead of it.
+/// instead of it. Unfrozen, it walks on the ground (x and z) with WASD or the arrows at its speed,
+/// and the talk key starts the talk of the NPC in front.
 /// </summary>
 public class Player2_5D : MonoBehaviour
 {
@@ -24,6 +25,11 @@ public class Player2_5D : MonoBehaviour
 	public bool isMoving;
 	[SerializeField]
 	private float speed = 3f;
+	// How near an NPC hears the talk key.
+	[SerializeField]
+	private float reach = 1f;
+	// The frame of the last unfreeze: the key that ended a talk then starts none.
+	private int unfrozenFrame = -1;
 
 	private void Awake()
 	{
@@ -45,6 +51,39 @@ public class Player2_5D : MonoBehaviour
 	public void UnfreezePlayer()
 	{
 		frozen = false;
+		unfrozenFrame = Time.frameCount;
+	}
+
+	private void Update()
+	{
+		int held = Player2D.HeldDirection();
+		isMoving = !frozen && held >= 0;
+		if (frozen)
+		{
+			return;
+		}
+		if (isMoving)
+		{
+			currentDir = (direction)held;
+			transform.position += Ahead() * speed * Time.deltaTime;
+		}
+		if (CanInteract() && Player2D.TalkPressed(unfrozenFrame))
+		{
+			foreach (RaycastHit hit in Physics.RaycastAll(transform.position, Ahead(), reach))
+			{
+				if (!hit.collider.isTrigger && !hit.transform.IsChildOf(transform))
+				{
+					Player2D.Talk(hit.transform);
+					break;
+				}
+			}
+		}
+	}
+
+	// The way the player faces on the ground: up is forward (z), right is x.
+	private Vector3 Ahead()
+	{
+		return currentDir == direction.UP ? Vector3.forward : currentDir == direction.DOWN ? -Vector3.forward : currentDir == direction.LEFT ? Vector3.left : Vector3.right;
 	}
 
 	public bool Frozen()

@@ -391,7 +391,7 @@ public class SetPieceStoryTests
 		Camera cam = MainCamera(Color.green);
 		PartyManager party = Party();
 		Player2_5D player = Player25D();
-		player.isMoving = true;
+		player.SetSpeed(0f); // the test puts the player where it walks to
 		// The hallway's cells: two shaking walls, the split-glitching floor, the cell's trigger, its door.
 		var hall = new GameObject("Hallway");
 		hall.SetActive(false);

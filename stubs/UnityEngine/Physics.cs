@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: colliders, rigidbodies, Physics2D, the nav mesh and its agent. Physics2D
 // ray casts test the enabled 2D box colliders (axis-aligned, scaled, rotation ignored) and edge colliders
-// of the active objects. A rigidbody flies by its velocity under gravity (EngineHost steps them after
-// Update); no contacts are found: trigger/collision messages are sent by the host or a test (SendMessage,
-// with a Collision made by the stand-in's own constructor).
+// of the active objects; Physics ray casts test the boxes (bounds) of the enabled 3D colliders. A rigidbody
+// flies by its velocity under gravity (EngineHost steps them after Update); no contacts are found:
+// trigger/collision messages are sent by the host or a test (SendMessage, with a Collision made by the
+// stand-in's own constructor).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -31,9 +32,52 @@ namespace UnityEngine
 		}
 	}
 
+	public struct RaycastHit
+	{
+		public Collider collider { get; internal set; }
+		public float distance { get; internal set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+		/// <summary>Every enabled collider of an active object whose box the ray meets within maxDistance, nearest first (a ray starting inside a box meets it at 0).</summary>
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity)
+		{
+			Vector3 dir = direction.normalized;
+			return CastAll<Collider>(c => !c.enabled ? -1f : CastBox(new[] { origin.x, origin.y, origin.z }, new[] { dir.x, dir.y, dir.z },
+				new[] { c.bounds.min.x, c.bounds.min.y, c.bounds.min.z }, new[] { c.bounds.max.x, c.bounds.max.y, c.bounds.max.z }, maxDistance))
+				.Select(h => new RaycastHit { collider = h.Key, distance = h.Value }).ToArray();
+		}
+
+		/// <summary>Each component T of the active objects with the distance cast gives it (a miss: below 0), nearest first; the misses left out.</summary>
+		internal static IEnumerable<KeyValuePair<T, float>> CastAll<T>(System.Func<T, float> cast) where T : Component
+		{
+			return EngineHost.AllObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<T>())
+				.Select(c => new KeyValuePair<T, float>(c, cast(c))).Where(h => h.Value >= 0f).OrderBy(h => h.Value);
+		}
+
+		/// <summary>Distance along the ray (direction normalized) to where it enters the axis-aligned box min..max (one value an axis), or -1.</summary>
+		internal static float CastBox(float[] origin, float[] direction, float[] min, float[] max, float distance)
+		{
+			float enter = 0f, exit = distance;
+			for (int axis = 0; axis < origin.Length; axis++)
+			{
+				float o = origin[axis], d = direction[axis];
+				if (Mathf.Abs(d) < 1e-9f)
+				{
+					if (o < min[axis] || o > max[axis]) return -1f;
+					continue;
+				}
+				float t1 = (min[axis] - o) / d, t2 = (max[axis] - o) / d;
+				enter = Mathf.Max(enter, Mathf.Min(t1, t2));
+				exit = Mathf.Min(exit, Mathf.Max(t1, t2));
+				if (enter > exit) return -1f;
+			}
+			return enter;
+		}
 	}
 
 	/// <summary>Moves its object by its velocity each frame, the velocity gaining gravity.</summary>
@@ -89,22 +133,7 @@ namespace UnityEngine
 			Vector3 s = transform.lossyScale;
 			Vector2 center = (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y);
 			Vector2 half = new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) * 0.5f;
-			float enter = 0f, exit = distance;
-			for (int axis = 0; axis < 2; axis++)
-			{
-				float o = axis == 0 ? origin.x : origin.y, d = axis == 0 ? direction.x : direction.y;
-				float min = (axis == 0 ? center.x - half.x : center.y - half.y), max = (axis == 0 ? center.x + half.x : center.y + half.y);
-				if (Mathf.Abs(d) < 1e-9f)
-				{
-					if (o < min || o > max) return -1f;
-					continue;
-				}
-				float t1 = (min - o) / d, t2 = (max - o) / d;
-				enter = Mathf.Max(enter, Mathf.Min(t1, t2));
-				exit = Mathf.Min(exit, Mathf.Max(t1, t2));
-				if (enter > exit) return -1f;
-			}
-			return enter;
+			return Physics.CastBox(new[] { origin.x, origin.y }, new[] { direction.x, direction.y }, new[] { center.x - half.x, center.y - half.y }, new[] { center.x + half.x, center.y + half.y }, distance);
 		}
 	}
 
@@ -144,18 +173,8 @@ namespace UnityEngine
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity)
 		{
 			Vector2 dir = direction.normalized;
-			var hits = new List<RaycastHit2D>();
-			foreach (GameObject go in EngineHost.AllObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				foreach (Collider2D c in go.GetComponents<Collider2D>())
-				{
-					if (!c.enabled) continue;
-					float t = c.Cast(origin, dir, distance);
-					if (t >= 0f) hits.Add(new RaycastHit2D { collider = c, point = origin + dir * t, distance = t });
-				}
-			}
-			return hits.OrderBy(h => h.distance).ToArray();
+			return Physics.CastAll<Collider2D>(c => c.enabled ? c.Cast(origin, dir, distance) : -1f)
+				.Select(h => new RaycastHit2D { collider = h.Key, point = origin + dir * h.Value, distance = h.Value }).ToArray();
 		}
 
 		/// <summary>The nearest hit of RaycastAll, or no hit (collider null).</summary>
