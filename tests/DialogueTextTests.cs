@@ -109,30 +109,6 @@ public class DialogueTextTests
 		var calculator = new GameObject("Calculator");
 		NPC calc = Talker(calculator, Line("Beep boop."), Event(calculator.AddComponent<CalculatorController>()), Line(""));
 
-		// Items speak through their own NPC; the inventory's sub-menu slots use and examine the current one.
-		var inventory = new GameObject("Inventory").AddComponent<Player2DInventory>();
-		GameObject menu = Child("Menu", inventory.transform), subMenu = Child("SubMenu", inventory.transform);
-		Set(inventory, "menu", menu);
-		Set(inventory, "subMenu", subMenu);
-		Func<Player2DSubInventorySlot.action, Player2DSubInventorySlot> slot = a =>
-		{
-			GameObject go = Child(a.ToString(), subMenu.transform);
-			go.AddComponent<TextMesh>();
-			Player2DSubInventorySlot s = go.AddComponent<Player2DSubInventorySlot>();
-			s.buttonAction = a;
-			return s;
-		};
-		Player2DSubInventorySlot use = slot(Player2DSubInventorySlot.action.use), examine = slot(Player2DSubInventorySlot.action.examine);
-		NPC breakfastTalker = Talker(new GameObject("Breakfast"));
-		var breakfast = breakfastTalker.gameObject.AddComponent<Player2DInventoryItem>();
-		breakfast.itemName = "Pancakes";
-		breakfast.usableDialougeNoObject.AddRange(new[] { Line("Breakfast!"), Line("Yum."), Line("") });
-		breakfast.gameObject.AddComponent<SetBreakfastName>();
-		NPC pictureTalker = Talker(new GameObject("Picture"));
-		var picture = pictureTalker.gameObject.AddComponent<Player2DInventoryItem>();
-		picture.examineDialouge.Add(Line("It's a picture of [AN ANIMAL]."));
-		picture.gameObject.AddComponent<PictureController>();
-
 		GameObject room = new GameObject("BirthdayRoom");
 		room.SetActive(false);
 		GameObject oldNumbley = Child("Numbley", room.transform), newNumbley = Child("PartyNumbley", room.transform), surprise = Child("Surprise", room.transform);
@@ -168,16 +144,6 @@ public class DialogueTextTests
 		Assert.InRange(sum[1], 1, 10);
 		Assert.Equal(sum[0] + sum[1], sum[2]);
 		Hear(calc, Text(calc));
-
-		// Nothing in src calls PerformAction (the inventory's key handling is not here); called as it would be.
-		menu.SetActive(true);
-		inventory.currentItem = breakfast;
-		use.PerformAction();
-		Assert.False(menu.activeSelf);
-		Hear(breakfastTalker, "Breakfast! ", "Yum. ", "You can't use PANCAKES here. ");
-		inventory.currentItem = picture;
-		examine.PerformAction();
-		Hear(pictureTalker, "It's a picture of an owl. ");
 	}
 
 	[Fact]

@@ -545,7 +545,7 @@ public class VisualsTests : IDisposable
 		Set(home, "bwTransform", bwHome.transform);
 		Set(home, "coloredTransform", colorHome.transform);
 
-		var player = new GameObject("Player").AddComponent<Player3D>();
+		var player = new GameObject("Player", typeof(Rigidbody)).AddComponent<Player3D>();
 		var glitch = Child("Camera", player.transform).AddComponent<Kino.AnalogGlitch>();
 		GameObject chair = new GameObject("Chair"), table = new GameObject("Table"), bwRoom = new GameObject("Room BW");
 		bwRoom.SetActive(false);
