@@ -30,8 +30,8 @@ public class Player2DInventory : MonoBehaviour
 
 	private void Update()
 	{
-		// Shut, it only listens for I.
-		if (PauseController_2D.paused || !isOpen && !Input.GetKeyDown(KeyCode.I))
+		// Shut, it only listens for I, and not while locked or the player is frozen.
+		if (PauseController_2D.paused || !isOpen && (!Input.GetKeyDown(KeyCode.I) || locked || PauseController_2D.PlayerFrozen()))
 		{
 			return;
 		}
@@ -42,7 +42,7 @@ public class Player2DInventory : MonoBehaviour
 		{
 			Close();
 		}
-		else if (Input.GetKeyDown(KeyCode.I) && !locked && !PauseController_2D.PlayerFrozen())
+		else if (!isOpen)
 		{
 			PauseController_2D.FreezePlayer(true);
 			isOpen = true;
@@ -50,12 +50,12 @@ public class Player2DInventory : MonoBehaviour
 			itemIndex = 0;
 			currentItem = items.Count > 0 ? items[0].GetComponent<Player2DInventoryItem>() : null;
 		}
-		else if (isOpen && !subMenu.activeSelf && step != 0 && items.Count > 0)
+		else if (!subMenu.activeSelf && step != 0 && items.Count > 0)
 		{
 			itemIndex = (itemIndex + step + items.Count) % items.Count;
 			currentItem = items[itemIndex].GetComponent<Player2DInventoryItem>();
 		}
-		else if (isOpen && !subMenu.activeSelf && confirm && currentItem != null)
+		else if (!subMenu.activeSelf && confirm && currentItem != null)
 		{
 			subMenu.SetActive(true);
 			slots[slotIndex].Deselect();
