@@ -164,7 +164,8 @@ public class BadEndingEffectManager : NPC_Event
         foreach (AudioSource audio in audioList) {
             audio.UnPause();
         }
-        Time.timeScale = timeSet;
+        // A crash begun during this freeze keeps time stopped until its own countdown ends.
+        if (!crashing) Time.timeScale = timeSet;
     }
 
     /// <summary>

@@ -436,8 +436,12 @@ public class SetPieceGlitchTests : IDisposable
 		EngineHost.Step(dt);
 		Assert.True(breaker.enabled);
 
-		// The event line crashes: five real seconds at time 0, then the ending.
+		// The event line crashes: five real seconds at time 0, then the ending. A freeze that is
+		// still on when it comes does not end the crash's stop after its one second.
 		float slowed = Time.timeScale;
+		Set(manager, "freezeTimer", 0f);
+		EngineHost.Step(dt);
+		Assert.Equal(0f, Time.timeScale);
 		EngineHost.PressKey(KeyCode.Return);
 		EngineHost.Step(dt);
 		Assert.Equal(60, themBox.currentMessage);
