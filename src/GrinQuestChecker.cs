@@ -11,9 +11,9 @@ public class GrinQuestChecker : MonoBehaviour
 
     void Start()
     {
-        // The value is written just before it is read, so the first branch is always taken.
-        ZPlayerPrefs.SetInt("NervousLover", 2);
-        if(ZPlayerPrefs.GetInt("NervousLover") == 2)
+        // The saved quest outcome: 2 is the completed quest.
+        int nervousLover = ZPlayerPrefs.GetInt("NervousLover");
+        if(nervousLover == 2)
         {
             completedQuestGrin.gameObject.SetActive(true);
         }

@@ -132,6 +132,7 @@ public class SetPieceWorldTests
 		NewSave();
 		foreach (string key in new[] { "GateOpen", "ForestGlitchTrigger", "DaroldSaved", "usedTeeth" }) ZPlayerPrefs.SetInt(key, 1);
 		ZPlayerPrefs.SetInt("PartyMemberHealth_0", 4);
+		ZPlayerPrefs.SetInt("NervousLover", 1);
 		ZPlayerPrefs.SetString("Mood", "sad");
 		string[] items = { "eye", "toe", "wing" };
 		for (int i = 0; i < 3; i++) ZPlayerPrefs.SetString("CauldronItem" + (i + 1), items[i]);
@@ -203,8 +204,8 @@ public class SetPieceWorldTests
 		Assert.True(trees == null);
 		Assert.True(tint.enabled);
 		Assert.NotSame(grey, googan.GetComponent<SpriteRenderer>().sprite);
-		Assert.Equal(new[] { true, false, false }, new[] { completed.activeSelf, skipped.activeSelf, stolen.activeSelf });
-		Assert.Equal(2, ZPlayerPrefs.GetInt("NervousLover"));
+		Assert.Equal(new[] { false, true, false }, new[] { completed.activeSelf, skipped.activeSelf, stolen.activeSelf });
+		Assert.Equal(1, ZPlayerPrefs.GetInt("NervousLover"));
 		Assert.Equal(new[] { false, true }, new[] { normalCrank.activeSelf, tavernCrank.activeSelf });
 		Assert.False(shovel.activeSelf || shovelCollider.enabled || wallCollider.enabled);
 		Assert.Same(teeth, wall.GetComponent<SpriteRenderer>().sprite);
