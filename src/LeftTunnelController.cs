@@ -78,12 +78,12 @@ public class LeftTunnelController : MonoBehaviour
             dog.SetActive(false);
         }
 
-        // Runs after the foundDog block, so with visitedBoat unset this reactivates the
-        // not-visited paddle the foundDog block just hid.
+        // Runs after the foundDog block, so the not-visited paddle is shown only while the dog
+        // has not been found, as in Start.
         if (ZPlayerPrefs.HasKey("visitedBoat") == false || ZPlayerPrefs.GetInt("visitedBoat") != 1)
         {
             paddle_HasVisitedBoat.SetActive(false);
-            paddle_HasNotVisitedBoat.SetActive(true);
+            paddle_HasNotVisitedBoat.SetActive(ZPlayerPrefs.GetInt("foundDog") != 1);
             paddle = paddle_HasNotVisitedBoat;
         }
 

@@ -684,6 +684,13 @@ public class SetPieceStoryTests
 		Assert.NotEqual(player.transform.position, warning.transform.position);
 		EngineHost.Run(1.5f, dt);
 		Assert.Equal(player.transform.position, warning.transform.position);
+
+		// The dog found (the boat never visited): back here without the paddle, none lies here.
+		ZPlayerPrefs.SetInt("foundDog", 1);
+		inventory.items.RemoveAll(item => item.name == "paddle");
+		tunnel.SetActive(false);
+		tunnel.SetActive(true);
+		Assert.False(notVisited.activeSelf || visited.activeSelf || dog.activeSelf);
 	}
 
 	// Job 7: undoing Tortley's glitch, and the glitch island
