@@ -15,7 +15,7 @@ public class BuddyHandController3D : MonoBehaviour
     private Vector3 originalArmScale, originalSubArmScale, originalHandSpotScale, originalBuddyHandScale, originalBuddyHandModelScale;
     private float doorEnterTime, doorTimer = 1f;
     private Vector3 doorStartPos;
-    private Quaternion startRot;
+    private Quaternion startRot, spawnParentRotation;
     private float lookAtTimer;
 
     [SerializeField]
@@ -86,6 +86,7 @@ public class BuddyHandController3D : MonoBehaviour
 
         spawnLocalPosition = transform.localPosition;
         spawnParentPosition = transform.parent.localPosition;
+        spawnParentRotation = transform.parent.localRotation;
 
         transform.parent = originalArmParent;
 
@@ -297,9 +298,10 @@ public class BuddyHandController3D : MonoBehaviour
         outsideOfHouse = true;
 
         // The arm is briefly reparented so its saved spawn positions are applied relative to the
-        // door chunk, then detached again.
+        // door chunk, put back at its spawn rotation, then detached again.
         transform.parent = doorArmChunk;
         transform.parent.localPosition = spawnParentPosition;
+        transform.parent.localRotation = spawnParentRotation;
         transform.localPosition = spawnLocalPosition;
         transform.localEulerAngles = Vector3.zero;
         doorArmChunk.localScale = new Vector3(1f, 1f, 14.4f);

@@ -505,6 +505,7 @@ public class SetPieceGlitchTests : IDisposable
 		var armRoot = new GameObject("ArmRoot");
 		armRoot.SetActive(false);
 		GameObject chunk = Child("DoorArmChunk", armRoot.transform);
+		chunk.transform.localEulerAngles = new Vector3(0f, 90f, 0f);
 		chunk.AddComponent<MeshRenderer>();
 		GameObject arm = Child("Arm", chunk.transform);
 		arm.AddComponent<AudioSource>();
@@ -578,6 +579,7 @@ public class SetPieceGlitchTests : IDisposable
 		Assert.True(builder.tallMan.enabled);
 		Assert.True(them.enabled);
 		Assert.Equal(14.4f, arm.transform.localScale.z, 3); // its spawn length: reset, then kept through the door chunk's stretch
+		Assert.Equal(90f, chunk.transform.localEulerAngles.y, 3); // the door's turn undone
 		GameObject room = Assert.Single(builder.allRooms);
 		Assert.Same(startHouse, room.transform.parent);
 		Assert.Equal(new Vector3(0f, 0f, 4f), room.transform.localPosition);
