@@ -144,9 +144,8 @@ public class MayorHallwayGlitch : MonoBehaviour
                 forwardTimer = 0;
                 if (Input.GetKey(KeyCode.S) || Input.GetKey(KeyCode.DownArrow))
                 {
-                    // forwardTimer was just zeroed above, so this branch only ever accumulates
-                    // backTimer.
-                    if (forwardTimer >= .5f)
+                    // Holding back must also last half a second before distance accrues.
+                    if (backTimer >= .5f)
                     {
                         UpdateDistance();
                         UpdateFloorShake();
@@ -270,12 +269,11 @@ public class MayorHallwayGlitch : MonoBehaviour
             return;
 
         // Glitches start at half the target distance; with target 100 and distance 75 the lerp
-        // factor is (75 - 50) / 100 = 0.25, so at most 0.5 is reached and never the configured
-        // maximum.
+        // factor is (75 - 50) / 50 = 0.5, and the configured maximum is reached at the target.
         if (currentDistance > targetDistance / 2)
         {
-            var itsAHorror = Mathf.Lerp(0, maxFloorShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance));
-            currentWallShakeIntensity = Mathf.Lerp(0, maxWallShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance));
+            var itsAHorror = Mathf.Lerp(0, maxFloorShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance / 2));
+            currentWallShakeIntensity = Mathf.Lerp(0, maxWallShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance / 2));
 
             foreach (Transform tran in this.transform)
             {

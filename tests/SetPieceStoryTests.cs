@@ -446,13 +446,13 @@ public class SetPieceStoryTests
 		Next();
 
 		// Walking forward in a cell moves the back cell ahead again; held forward, the glitches grow
-		// (the floor's up to half its maximum, at the target distance).
+		// (the floor's up to its maximum, at the target distance).
 		EngineHost.HoldKey(KeyCode.W);
 		EngineHost.Step(dt);
 		hall.transform.GetChild(1).GetChild(3).SendMessage("OnTriggerStay", player.GetComponent<BoxCollider>());
 		Assert.Equal("30,40,50", Cells());
 		EngineHost.Run(2.5f, dt);
-		Assert.Equal(0.5f, hall.transform.GetChild(0).GetChild(2).GetComponent<SplitGlitch>().intensity, 3);
+		Assert.Equal(1f, hall.transform.GetChild(0).GetChild(2).GetComponent<SplitGlitch>().intensity, 3);
 		Assert.True(hall.transform.GetChild(0).GetChild(0).GetComponent<ObjectShaker>().isShaking);
 
 		// At the target distance a door shows on the front cell, which comes within 10 of the player.
