@@ -47,8 +47,8 @@ public class DogMessageGlitch : MonoBehaviour
 				this.curDelay = this.dogMessageEvents[this.curIndex].pauseAfter;
 				this.SpawnBox(this.dogMessageEvents[this.curIndex].delayTillFix);
 				this.curIndex++;
-				// crashDelay is decremented once here in the frame the last box spawns; the
-				// countdown then continues in the isFrozen block below.
+				// crashDelay is decremented once here in the frame the last box spawns; from the
+				// next frame the countdown continues in the isFrozen block below.
 				if (this.curIndex >= this.dogMessageEvents.Length)
 				{
 					this.Freeze();
@@ -62,7 +62,7 @@ public class DogMessageGlitch : MonoBehaviour
 		}
 		// Only true after Freeze, so Crash runs about crashDelay seconds (4 by default) after the
 		// last box.
-		if (this.isFrozen)
+		else if (this.isFrozen)
 		{
 			this.crashDelay -= Time.deltaTime;
 			if (this.crashDelay <= 0f)

@@ -90,6 +90,7 @@ public class ScroobertController_2D : NPC_Event
 					if (Vector2.Distance (transform.position, doorPos) < 0.1)
 					{
 						canMove = false;
+						movingUp = false;
 						LockDoor ();
 						EndEvent ();
 					}

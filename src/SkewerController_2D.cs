@@ -27,9 +27,8 @@ public class SkewerController_2D : NPC_Event
 
 			if(Vector3.Distance(transform.localPosition, hidePosition) < 0.05f)
 			{
-				// Snaps to hidePosition in world space, although the movement above works in local
-				// space.
-				transform.position = hidePosition;
+				// Snaps to hidePosition in local space, as the movement above.
+				transform.localPosition = hidePosition;
 				isLeaving = false;
 
 				// The event ends only if dialogue started it; a direct Leave call just hides.
