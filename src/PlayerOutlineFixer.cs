@@ -29,6 +29,7 @@ public class PlayerOutlineFixer : MonoBehaviour
         // Reads the whole source texture, so the copy covers every frame on a sprite sheet, not
         // just this sprite's rect.
         Color[] pixels = sprite.texture.GetPixels();
+        Destroy(sprite);
 
         for (int i = 0; i < pixels.Length; i++)
         {
@@ -44,6 +45,12 @@ public class PlayerOutlineFixer : MonoBehaviour
         Texture2D texture = new Texture2D(textureMain.width, textureMain.height);
         texture.filterMode = FilterMode.Point;
         texture.wrapMode = TextureWrapMode.Clamp;
+        // The outline made for the previous frame goes with its texture.
+        if (GetComponent<SpriteRenderer>().sprite != null && GetComponent<SpriteRenderer>().sprite.name == "OUTLINE")
+        {
+            Destroy(GetComponent<SpriteRenderer>().sprite.texture);
+            Destroy(GetComponent<SpriteRenderer>().sprite);
+        }
         // The new sprite reuses the source rect, which lines up only because the new texture has
         // the same size as the source texture.
         GetComponent<SpriteRenderer>().sprite = Sprite.Create(texture, curSprite.rect, new Vector2(0.5f, 0.5f), curSprite.pixelsPerUnit, 1, SpriteMeshType.FullRect, curSprite.border);

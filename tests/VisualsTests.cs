@@ -168,10 +168,13 @@ public class VisualsTests : IDisposable
 		Assert.Same(idle, mask.sprite);
 		Same(body.color, copy.color);
 		Same(new Color(0.6495f, 0.1495f, 0.1495f), Px(copy, 0));
+		Sprite idleOutline = outline.sprite;
+		Texture2D idleOutlineTexture = idleOutline.texture;
 
 		body.sprite = walk;
 		body.flipX = false;
 		EngineHost.Step(dt);
+		Assert.True(idleOutline == null && idleOutlineTexture == null);
 		Same(Color.clear, Px(outline, 0));
 		Same(Outline, Px(outline, 1));
 		Assert.False(outline.flipX);
