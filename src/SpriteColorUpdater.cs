@@ -17,6 +17,7 @@ public class SpriteColorUpdater : MonoBehaviour
 
     public Sprite baseSprite;
     private Sprite curSprite;
+    private Sprite previewedSprite;
 
     [SerializeField]
     private bool            setCurrentAsBase;
@@ -131,6 +132,7 @@ public class SpriteColorUpdater : MonoBehaviour
         // GetPixels reads the whole source texture, not just this sprite's rect, so the base
         // texture must be readable.
         Color[] pixels = newSprite.texture.GetPixels();
+        DestroyImmediate(newSprite);
 
         // Do the color swap
         for (int i = 0; i < pixels.Length; i++)
@@ -178,6 +180,14 @@ public class SpriteColorUpdater : MonoBehaviour
         texture2D.SetPixels(pixels);
         texture2D.Apply();
         GetComponent<SpriteRenderer>().sprite.name  = "COLORED_" + baseSprite.name;
+        // The previous preview goes with its texture (DestroyImmediate, as the preview also runs in
+        // the editor), unless it has been taken as the base sprite.
+        if (previewedSprite != null && previewedSprite != baseSprite)
+        {
+            DestroyImmediate(previewedSprite.texture);
+            DestroyImmediate(previewedSprite);
+        }
+        previewedSprite                             = GetComponent<SpriteRenderer>().sprite;
         curSprite                                   = GetComponent<SpriteRenderer>().sprite;
     }
 

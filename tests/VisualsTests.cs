@@ -91,6 +91,14 @@ public class VisualsTests : IDisposable
 		Same(Color.white, Px(kid, 0));
 		Same(Dark, Px(kid, 1));
 		Same(Color.clear, Px(kid, 2));
+
+		Set(updater, "previewSprite", true);
+		EngineHost.Step(dt);
+		Sprite preview = kid.sprite;
+		Texture2D previewTexture = preview.texture;
+		Same(Color.green, Px(kid, 0));
+		EngineHost.Step(dt);
+		Assert.True(preview == null && previewTexture == null);
 	}
 
 	// Job 2
