@@ -127,9 +127,11 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         {
             return null;
         }
-        if(environmentSprites.ContainsKey(baseSprite.name))
+        // A sprite desaturated by saturationLevel is kept apart from the full-colour one.
+        string key = saturationLevel == 1 ? baseSprite.name : baseSprite.name + "_SATURATION_" + saturationLevel;
+        if(environmentSprites.ContainsKey(key))
         {
-            return environmentSprites[baseSprite.name];
+            return environmentSprites[key];
         }
         
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
@@ -167,7 +169,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         // ignoreEnvironmentAdd skips caching, so each such call builds a new texture.
         if(!ignoreEnvironmentAdd)
         {
-            environmentSprites.Add(baseSprite.name, newTexSprite);
+            environmentSprites.Add(key, newTexSprite);
         }
         return newTexSprite;
     }
@@ -217,7 +219,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         // Perceived brightness from the weights 0.299, 0.587, 0.114; each channel is then moved
         // toward it when saturation is below 1 and away from it when above.
         float P = Mathf.Sqrt(original.r * original.r * Pr + original.g * original.g * Pg + original.b * original.b * Pb);
-        Color newColor = new Color(1,1,1);
+        Color newColor = new Color(1,1,1,original.a);
         newColor.r = P + (original.r - P) * saturation;
         newColor.g = P + (original.g - P) * saturation;
         newColor.b = P + (original.b - P) * saturation;

@@ -29,6 +29,7 @@ public class EnvironmentSpriteGrabber : MonoBehaviour
     public void SetSaturation(float val)
     {
         GetComponent<SpriteRenderer>().sprite = EnvironmentSpriteFactory.GetSprite(originalSprite, pivotPoint,false,isBilinear,val);
+        curSprite = GetComponent<SpriteRenderer>().sprite;
     }
 
     public void UpdateSprite()

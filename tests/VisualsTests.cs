@@ -136,6 +136,15 @@ public class VisualsTests : IDisposable
 		Same(Color.gray, Px(tree, 1));
 		Assert.Equal(FilterMode.Point, tree.sprite.texture.filterMode);
 		Assert.Same(tree.sprite, EnvironmentSpriteFactory.GetSprite(Art("tree", 1, 1, Color.red), SpriteColorUpdater.PivotPoint.Center));
+		var treeLook = tree.GetComponent<EnvironmentSpriteGrabber>();
+		treeLook.animated = true;
+		treeLook.SetSaturation(0);
+		Sprite greyTree = tree.sprite;
+		EngineHost.Step(dt);
+		Assert.Same(greyTree, tree.sprite);
+		float grey = Mathf.Sqrt(0.114f);
+		Same(new Color(grey, grey, grey, 0.5f), Px(tree, 0));
+		Same(Color.gray, Px(tree, 1));
 		Same(new Color(1, 0.92156863f, 0.015686275f, 0.5f), Px(flower, 0));
 		Same(new Color(1, 1, 1, 0.5f), Px(rock, 0));
 		Same(new Color(0, 0, 0.5f, 0.5f), sky.backgroundColor);
