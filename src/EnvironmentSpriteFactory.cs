@@ -107,9 +107,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Texture2D newTex = new Texture2D(baseSprite.texture.width, baseSprite.texture.height);
         newTex.filterMode = FilterMode.Point;
         newTex.wrapMode = TextureWrapMode.Clamp;
-        // Only Bottom changes the pivot; any other value, BottomRight included, gives a centred
-        // pivot here.
-        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : new Vector2(0.5f, 0.5f);
+        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : pivot == SpriteColorUpdater.PivotPoint.BottomRight ? new Vector2(0,0) : new Vector2(0.5f, 0.5f);
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();
@@ -376,7 +374,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Texture2D newTex = new Texture2D(baseSprite.texture.width, baseSprite.texture.height);
         newTex.filterMode = FilterMode.Point;
         newTex.wrapMode = TextureWrapMode.Clamp;
-        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : new Vector2(0.5f, 0.5f);
+        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : pivot == SpriteColorUpdater.PivotPoint.BottomRight ? new Vector2(0,0) : new Vector2(0.5f, 0.5f);
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();

@@ -163,6 +163,10 @@ public class SpriteColorUpdater : MonoBehaviour
         {
             pivotToUse      = new Vector2(0.5f, 0.5f);
         }
+        else if (pivot == PivotPoint.BottomRight)
+        {
+            pivotToUse      = new Vector2(0, 0);
+        }
         else
         {
             pivotToUse      = customPivot;
@@ -288,6 +292,10 @@ public class SpriteColorUpdater : MonoBehaviour
         else if (pivot == PivotPoint.Center)
         {
             pivotToUse = new Vector2(0.5f, 0.5f);
+        }
+        else if (pivot == PivotPoint.BottomRight)
+        {
+            pivotToUse = new Vector2(0, 0);
         }
         else
         {

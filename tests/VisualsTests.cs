@@ -91,12 +91,17 @@ public class VisualsTests : IDisposable
 		Same(Color.white, Px(kid, 0));
 		Same(Dark, Px(kid, 1));
 		Same(Color.clear, Px(kid, 2));
+		Set(updater, "pivot", "BottomRight");
+		Set(updater, "customPivot", new Vector2(0.5f, 1f));
+		updater.DisableBlackWhite();
+		Assert.Equal(Vector2.zero, kid.sprite.pivot);
 
 		Set(updater, "previewSprite", true);
 		EngineHost.Step(dt);
 		Sprite preview = kid.sprite;
 		Texture2D previewTexture = preview.texture;
 		Same(Color.green, Px(kid, 0));
+		Assert.Equal(Vector2.zero, preview.pivot);
 		EngineHost.Step(dt);
 		Assert.True(preview == null && previewTexture == null);
 	}
@@ -130,7 +135,9 @@ public class VisualsTests : IDisposable
 		Camera sky = MainCamera(Vector3.zero), greySky = new GameObject("BW Camera").AddComponent<Camera>();
 		sky.gameObject.AddComponent<EnvironmentSpriteGrabber>();
 		greySky.gameObject.AddComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+		flower.GetComponent<EnvironmentSpriteGrabber>().pivotPoint = rock.GetComponent<EnvironmentSpriteGrabber>().pivotPoint = SpriteColorUpdater.PivotPoint.BottomRight;
 		EngineHost.Step(dt);
+		Assert.Equal((Vector2.zero, Vector2.zero), (flower.sprite.pivot, rock.sprite.pivot));
 
 		Same(new Color(0, 0, 1, 0.5f), Px(tree, 0));
 		Same(Color.gray, Px(tree, 1));
