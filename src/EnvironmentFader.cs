@@ -219,6 +219,9 @@ public class EnvironmentFader : MonoBehaviour
             {
                 environmentSprites.Remove(sprite);
             }
+            // The area takes over sprites the player fades or that are fading back.
+            playerEnvironmentSprites.Remove(sprite);
+            removeablePlayerEnvironmentSprites.Remove(sprite);
         }
     }
 

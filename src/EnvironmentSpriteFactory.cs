@@ -35,6 +35,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         SecureSaveSetup.Unlock();
         environmentSprites = new Dictionary<string, Sprite>();
         blackWhiteSprites = new Dictionary<string, Sprite>();
+        environmentTextures = new Dictionary<string, Texture2D>();
         myFactory = this;
         // Matching ignores case; if no palette name matches, currentPalette stays as before and
         // the recolour calls need it set.
@@ -78,17 +79,18 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         {
             return null;
         }
-        // The cache is keyed by sprite name only, shared with GetSprite, so same-named sprites, or
-        // a name already recoloured the other way, return the cached result.
-        if(environmentSprites.ContainsKey(baseSprite.name))
+        // The cache is keyed by sprite name, apart from GetSprite's, so same-named sprites return
+        // the cached result.
+        if(environmentSprites.ContainsKey("FAVORITE_" + baseSprite.name))
         {
-            return environmentSprites[baseSprite.name];
+            return environmentSprites["FAVORITE_" + baseSprite.name];
         }
         
         // GetPixels reads the whole texture, so atlas sprites recolour the full sheet, and the
         // rect then picks the same region back out.
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -111,7 +113,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();
-        environmentSprites.Add(baseSprite.name, newTexSprite);
+        environmentSprites.Add("FAVORITE_" + baseSprite.name, newTexSprite);
         return newTexSprite;
     }
 
@@ -134,6 +136,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -148,6 +151,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                     {
                         pixels[l] = ChangeSaturation(pixels[l], saturationLevel);
                     }
+                    break;
                 }
             }
         }
@@ -320,6 +324,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                     // Swapped pixels take alpha 1 from the Color constructor, unlike the sprite
                     // versions, which keep the source alpha.
                     pixels[l] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b);
+                    break;
                 }
             }
         }
@@ -358,6 +363,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -366,6 +372,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                 if(SameColor(pair.originalColor, pixels[l]))
                 {
                     pixels[l] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pixels[l].a);
+                    break;
                 }
             }
         }

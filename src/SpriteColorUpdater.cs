@@ -139,11 +139,12 @@ public class SpriteColorUpdater : MonoBehaviour
         {
             foreach (ColorSwapPair pair in colorSwaps)
             {
-                // Every matching pair is applied in turn, so an earlier swap's result can be
-                // matched again by a later pair.
+                // The first matching pair is applied, so a swapped pixel is not matched again by a
+                // later pair.
                 if (SameColor(pair.originalColor, pixels[i]))
                 {
                     pixels[i] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pair.newColor.a);
+                    break;
                 }
             }
         }
@@ -244,6 +245,7 @@ public class SpriteColorUpdater : MonoBehaviour
             baseSprite.border);
 
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         if (!isBlackWhite)
         {
@@ -255,6 +257,7 @@ public class SpriteColorUpdater : MonoBehaviour
                     if (SameColor(pair.originalColor, pixels[i]))
                     {
                         pixels[i] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pair.newColor.a);
+                        break;
                     }
                 }
             }

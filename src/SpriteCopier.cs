@@ -37,6 +37,10 @@ public class SpriteCopier : MonoBehaviour
         {
             // In sprite-only mode, flip, colour, camera lock and mask handling are all skipped.
             transform.GetComponent<SpriteRenderer>().sprite = sourceSpriteRenderer.sprite;
+            if (onlyOnce == true)
+            {
+                enabled = false;
+            }
             return;
         }
 
