@@ -35,6 +35,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         SecureSaveSetup.Unlock();
         environmentSprites = new Dictionary<string, Sprite>();
         blackWhiteSprites = new Dictionary<string, Sprite>();
+        environmentTextures = new Dictionary<string, Texture2D>();
         myFactory = this;
         // Matching ignores case; if no palette name matches, currentPalette stays as before and
         // the recolour calls need it set.
@@ -78,17 +79,18 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         {
             return null;
         }
-        // The cache is keyed by sprite name only, shared with GetSprite, so same-named sprites, or
-        // a name already recoloured the other way, return the cached result.
-        if(environmentSprites.ContainsKey(baseSprite.name))
+        // The cache is keyed by sprite name, apart from GetSprite's, so same-named sprites return
+        // the cached result.
+        if(environmentSprites.ContainsKey("FAVORITE_" + baseSprite.name))
         {
-            return environmentSprites[baseSprite.name];
+            return environmentSprites["FAVORITE_" + baseSprite.name];
         }
         
         // GetPixels reads the whole texture, so atlas sprites recolour the full sheet, and the
         // rect then picks the same region back out.
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -107,13 +109,11 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Texture2D newTex = new Texture2D(baseSprite.texture.width, baseSprite.texture.height);
         newTex.filterMode = FilterMode.Point;
         newTex.wrapMode = TextureWrapMode.Clamp;
-        // Only Bottom changes the pivot; any other value, BottomRight included, gives a centred
-        // pivot here.
-        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : new Vector2(0.5f, 0.5f);
+        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : pivot == SpriteColorUpdater.PivotPoint.BottomRight ? new Vector2(0,0) : new Vector2(0.5f, 0.5f);
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();
-        environmentSprites.Add(baseSprite.name, newTexSprite);
+        environmentSprites.Add("FAVORITE_" + baseSprite.name, newTexSprite);
         return newTexSprite;
     }
 
@@ -127,13 +127,16 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         {
             return null;
         }
-        if(environmentSprites.ContainsKey(baseSprite.name))
+        // A sprite desaturated by saturationLevel is kept apart from the full-colour one.
+        string key = saturationLevel == 1 ? baseSprite.name : baseSprite.name + "_SATURATION_" + saturationLevel;
+        if(environmentSprites.ContainsKey(key))
         {
-            return environmentSprites[baseSprite.name];
+            return environmentSprites[key];
         }
         
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -148,6 +151,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                     {
                         pixels[l] = ChangeSaturation(pixels[l], saturationLevel);
                     }
+                    break;
                 }
             }
         }
@@ -167,7 +171,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         // ignoreEnvironmentAdd skips caching, so each such call builds a new texture.
         if(!ignoreEnvironmentAdd)
         {
-            environmentSprites.Add(baseSprite.name, newTexSprite);
+            environmentSprites.Add(key, newTexSprite);
         }
         return newTexSprite;
     }
@@ -217,7 +221,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         // Perceived brightness from the weights 0.299, 0.587, 0.114; each channel is then moved
         // toward it when saturation is below 1 and away from it when above.
         float P = Mathf.Sqrt(original.r * original.r * Pr + original.g * original.g * Pg + original.b * original.b * Pb);
-        Color newColor = new Color(1,1,1);
+        Color newColor = new Color(1,1,1,original.a);
         newColor.r = P + (original.r - P) * saturation;
         newColor.g = P + (original.g - P) * saturation;
         newColor.b = P + (original.b - P) * saturation;
@@ -320,6 +324,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                     // Swapped pixels take alpha 1 from the Color constructor, unlike the sprite
                     // versions, which keep the source alpha.
                     pixels[l] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b);
+                    break;
                 }
             }
         }
@@ -358,6 +363,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         
         Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -366,6 +372,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                 if(SameColor(pair.originalColor, pixels[l]))
                 {
                     pixels[l] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pixels[l].a);
+                    break;
                 }
             }
         }
@@ -374,7 +381,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Texture2D newTex = new Texture2D(baseSprite.texture.width, baseSprite.texture.height);
         newTex.filterMode = FilterMode.Point;
         newTex.wrapMode = TextureWrapMode.Clamp;
-        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : new Vector2(0.5f, 0.5f);
+        Vector2 newPivot = pivot == SpriteColorUpdater.PivotPoint.Bottom ? new Vector2(0.5f, 0) : pivot == SpriteColorUpdater.PivotPoint.BottomRight ? new Vector2(0,0) : new Vector2(0.5f, 0.5f);
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();

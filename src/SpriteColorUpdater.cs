@@ -17,6 +17,7 @@ public class SpriteColorUpdater : MonoBehaviour
 
     public Sprite baseSprite;
     private Sprite curSprite;
+    private Sprite previewedSprite;
 
     [SerializeField]
     private bool            setCurrentAsBase;
@@ -131,17 +132,19 @@ public class SpriteColorUpdater : MonoBehaviour
         // GetPixels reads the whole source texture, not just this sprite's rect, so the base
         // texture must be readable.
         Color[] pixels = newSprite.texture.GetPixels();
+        DestroyImmediate(newSprite);
 
         // Do the color swap
         for (int i = 0; i < pixels.Length; i++)
         {
             foreach (ColorSwapPair pair in colorSwaps)
             {
-                // Every matching pair is applied in turn, so an earlier swap's result can be
-                // matched again by a later pair.
+                // The first matching pair is applied, so a swapped pixel is not matched again by a
+                // later pair.
                 if (SameColor(pair.originalColor, pixels[i]))
                 {
                     pixels[i] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pair.newColor.a);
+                    break;
                 }
             }
         }
@@ -161,6 +164,10 @@ public class SpriteColorUpdater : MonoBehaviour
         {
             pivotToUse      = new Vector2(0.5f, 0.5f);
         }
+        else if (pivot == PivotPoint.BottomRight)
+        {
+            pivotToUse      = new Vector2(0, 0);
+        }
         else
         {
             pivotToUse      = customPivot;
@@ -178,6 +185,14 @@ public class SpriteColorUpdater : MonoBehaviour
         texture2D.SetPixels(pixels);
         texture2D.Apply();
         GetComponent<SpriteRenderer>().sprite.name  = "COLORED_" + baseSprite.name;
+        // The previous preview goes with its texture (DestroyImmediate, as the preview also runs in
+        // the editor), unless it has been taken as the base sprite.
+        if (previewedSprite != null && previewedSprite != baseSprite)
+        {
+            DestroyImmediate(previewedSprite.texture);
+            DestroyImmediate(previewedSprite);
+        }
+        previewedSprite                             = GetComponent<SpriteRenderer>().sprite;
         curSprite                                   = GetComponent<SpriteRenderer>().sprite;
     }
 
@@ -230,6 +245,7 @@ public class SpriteColorUpdater : MonoBehaviour
             baseSprite.border);
 
         Color[] pixels = newSprite.texture.GetPixels();
+        Destroy(newSprite);
 
         if (!isBlackWhite)
         {
@@ -241,6 +257,7 @@ public class SpriteColorUpdater : MonoBehaviour
                     if (SameColor(pair.originalColor, pixels[i]))
                     {
                         pixels[i] = new Color(pair.newColor.r, pair.newColor.g, pair.newColor.b, pair.newColor.a);
+                        break;
                     }
                 }
             }
@@ -278,6 +295,10 @@ public class SpriteColorUpdater : MonoBehaviour
         else if (pivot == PivotPoint.Center)
         {
             pivotToUse = new Vector2(0.5f, 0.5f);
+        }
+        else if (pivot == PivotPoint.BottomRight)
+        {
+            pivotToUse = new Vector2(0, 0);
         }
         else
         {

@@ -91,6 +91,19 @@ public class VisualsTests : IDisposable
 		Same(Color.white, Px(kid, 0));
 		Same(Dark, Px(kid, 1));
 		Same(Color.clear, Px(kid, 2));
+		Set(updater, "pivot", "BottomRight");
+		Set(updater, "customPivot", new Vector2(0.5f, 1f));
+		updater.DisableBlackWhite();
+		Assert.Equal(Vector2.zero, kid.sprite.pivot);
+
+		Set(updater, "previewSprite", true);
+		EngineHost.Step(dt);
+		Sprite preview = kid.sprite;
+		Texture2D previewTexture = preview.texture;
+		Same(Color.green, Px(kid, 0));
+		Assert.Equal(Vector2.zero, preview.pivot);
+		EngineHost.Step(dt);
+		Assert.True(preview == null && previewTexture == null);
 	}
 
 	// Job 2
@@ -122,12 +135,23 @@ public class VisualsTests : IDisposable
 		Camera sky = MainCamera(Vector3.zero), greySky = new GameObject("BW Camera").AddComponent<Camera>();
 		sky.gameObject.AddComponent<EnvironmentSpriteGrabber>();
 		greySky.gameObject.AddComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+		flower.GetComponent<EnvironmentSpriteGrabber>().pivotPoint = rock.GetComponent<EnvironmentSpriteGrabber>().pivotPoint = SpriteColorUpdater.PivotPoint.BottomRight;
 		EngineHost.Step(dt);
+		Assert.Equal((Vector2.zero, Vector2.zero), (flower.sprite.pivot, rock.sprite.pivot));
 
 		Same(new Color(0, 0, 1, 0.5f), Px(tree, 0));
 		Same(Color.gray, Px(tree, 1));
 		Assert.Equal(FilterMode.Point, tree.sprite.texture.filterMode);
 		Assert.Same(tree.sprite, EnvironmentSpriteFactory.GetSprite(Art("tree", 1, 1, Color.red), SpriteColorUpdater.PivotPoint.Center));
+		var treeLook = tree.GetComponent<EnvironmentSpriteGrabber>();
+		treeLook.animated = true;
+		treeLook.SetSaturation(0);
+		Sprite greyTree = tree.sprite;
+		EngineHost.Step(dt);
+		Assert.Same(greyTree, tree.sprite);
+		float grey = Mathf.Sqrt(0.114f);
+		Same(new Color(grey, grey, grey, 0.5f), Px(tree, 0));
+		Same(Color.gray, Px(tree, 1));
 		Same(new Color(1, 0.92156863f, 0.015686275f, 0.5f), Px(flower, 0));
 		Same(new Color(1, 1, 1, 0.5f), Px(rock, 0));
 		Same(new Color(0, 0, 0.5f, 0.5f), sky.backgroundColor);
@@ -168,10 +192,13 @@ public class VisualsTests : IDisposable
 		Assert.Same(idle, mask.sprite);
 		Same(body.color, copy.color);
 		Same(new Color(0.6495f, 0.1495f, 0.1495f), Px(copy, 0));
+		Sprite idleOutline = outline.sprite;
+		Texture2D idleOutlineTexture = idleOutline.texture;
 
 		body.sprite = walk;
 		body.flipX = false;
 		EngineHost.Step(dt);
+		Assert.True(idleOutline == null && idleOutlineTexture == null);
 		Same(Color.clear, Px(outline, 0));
 		Same(Outline, Px(outline, 1));
 		Assert.False(outline.flipX);
