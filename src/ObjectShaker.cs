@@ -55,6 +55,13 @@ public class ObjectShaker : MonoBehaviour
 
     public void InitiateShake(float intensity, bool isLocal = false)
     {
+        // A running shake of the other kind is ended first, so its origin is put back in its own
+        // space before the new origin is taken.
+        if (isShaking == true && this.isLocal != isLocal)
+        {
+            StopShake();
+        }
+
         if (GetComponent<Camera2D>() != null)
         {
             if(isLocal == true)
@@ -99,7 +106,12 @@ public class ObjectShaker : MonoBehaviour
     public void StopShake()
     {
         shakeIntensity = 0;
-        isShaking = false;
+        if (isShaking == true)
+        {
+            // With no intensity left, Shake ends the shake now: the object goes back to its
+            // origin and a local camera is handed back to Camera2D.
+            Shake();
+        }
     }
 
     void Shake()

@@ -330,6 +330,22 @@ public class DialoguePuzzleTests
 		Assert.Null(cam.transform.parent);
 		Assert.True(Vector3.Distance(cam.transform.position, new Vector3(1f, 2f, -10f)) < 1e-5f);
 		Assert.True(constant.isShaking);
+
+		// A local shake turned into a world one, or the reverse, shakes about where the camera is and
+		// hands it back to Camera2D; so does StopShake in the middle of a local shake.
+		Vector3 home = new Vector3(1f, 2f, -10f);
+		shaker.InitiateShake(0.2f, true);
+		EngineHost.Run(0.06f, step);
+		shaker.InitiateShake(0.2f);
+		EngineHost.Run(1f, step);
+		Assert.True(follow.enabled && cam.transform.parent == null && Vector3.Distance(cam.transform.position, home) < 1e-5f);
+		shaker.InitiateShake(0.2f);
+		EngineHost.Run(0.06f, step);
+		shaker.InitiateShake(0.2f, true);
+		EngineHost.Run(0.06f, step);
+		Assert.InRange(Vector3.Distance(cam.transform.position, home), 0f, 0.2f * 1.5f);
+		shaker.StopShake();
+		Assert.True(follow.enabled && cam.transform.parent == null && Vector3.Distance(cam.transform.position, home) < 1e-5f);
 		Assert.Empty(errors);
 	}
 }
