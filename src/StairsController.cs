@@ -72,8 +72,10 @@ public class StairsController : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            // Leaving the trigger at either end snaps the player back to startY.
-            Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, startY, Player2_5D.player.transform.localPosition.z);
+            // Leaving the trigger past the top end (factor 0 or less, as in OnTriggerStay) leaves
+            // the player at endY; leaving it anywhere else snaps the player back to startY.
+            float interpolater = useXAxis ? (Player2_5D.player.transform.localPosition.x - endX) / (startX - endX) : (Player2_5D.player.transform.localPosition.z - endZ) / (startZ - endZ);
+            Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, interpolater <= 0f ? endY : startY, Player2_5D.player.transform.localPosition.z);
         }
     }
 

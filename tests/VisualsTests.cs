@@ -662,6 +662,9 @@ public class VisualsTests : IDisposable
 		Assert.Equal(2f - 2f * 1.1f / 4.2f, player.transform.position.y, 4);
 		stairs.SendMessage("OnTriggerExit", body);
 		Assert.Equal(0f, player.transform.position.y);
+		player.transform.position = new Vector3(0, 2, 4.3f);
+		stairs.SendMessage("OnTriggerExit", body);
+		Assert.Equal(2f, player.transform.position.y);
 
 		// Teleport: the glitch hides the sprite and its collider, shakes its slices harder, moves and calms where it lands.
 		SpriteRenderer npc = Shown("Glitchy", a);
