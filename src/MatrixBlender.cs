@@ -20,10 +20,10 @@ public class MatrixBlender : MonoBehaviour
         complete = true;
         for (int i = 0; i < 16; i++)
         {
-            if(ret[i] != to[i])
+            if(Mathf.Abs(ret[i] - to[i]) > 0.0001f)
             {
-                // Complete becomes true only on a frame that starts with every element already
-                // equal, which can take a long time because of floating point.
+                // Complete becomes true on a frame that starts with every element within 0.0001 of
+                // its target, since the lerp can stall a few float steps short of exact equality.
                 complete = false;
             }
             ret[i] = Mathf.Lerp(ret[i], to[i], time * Time.deltaTime);

@@ -605,6 +605,10 @@ public class VisualsTests : IDisposable
 		switcher.SwapToPerspective(true);
 		EngineHost.Run(2f, 1 / 60f);
 		Assert.Equal(perspective, cam.projectionMatrix);
+		// At the slow default rate the lerp stalls a few float steps short; the blend still ends on the target.
+		switcher.SwapToOrthographic();
+		EngineHost.Run(30f, 0.05f);
+		Assert.Equal(ortho, cam.projectionMatrix);
 	}
 
 	// Job 10
