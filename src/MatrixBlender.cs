@@ -6,16 +6,16 @@ using UnityEngine;
 public class MatrixBlender : MonoBehaviour
 {
     /// <summary>
-    /// Static, so every MatrixBlender shares one completion flag and one blend can end another
-    /// blend early.
+    /// Each MatrixBlender has its own completion flag, so one camera's blend cannot end or extend
+    /// another's.
     /// </summary>
-    static bool complete = false;
+    bool complete = false;
 
     /// <summary>
     /// Eases each element toward its target by time * deltaTime per frame, so it slows as it gets
     /// closer; duration acts as a rate, not a length in seconds.
     /// </summary>
-    public static Matrix4x4 MatrixLerp(ref Matrix4x4 ret, Matrix4x4 to, float time)
+    public Matrix4x4 MatrixLerp(ref Matrix4x4 ret, Matrix4x4 to, float time)
     {
         complete = true;
         for (int i = 0; i < 16; i++)
