@@ -390,7 +390,7 @@ public class WaterBuilder : MonoBehaviour
             else if (lastPiece.localEulerAngles.y == 270)
             {
                 GameObject newOutCorner = Instantiate(outsideCornerPrefab, this.transform);
-                newOutCorner.transform.localPosition = lastPiece.localPosition + new Vector3(-.25f, 0, 2.125f);
+                newOutCorner.transform.localPosition = lastPiece.localPosition + new Vector3(.25f, 0, 2.125f);
                 newOutCorner.transform.localEulerAngles = new Vector3(90, 180, 0);
                 newOutCorner.name = "OUTSIDE CORNER";
             }

@@ -277,6 +277,14 @@ public class VisualsTests : IDisposable
 		}
 		SpriteRenderer[] surfaces = pieces.Select(p => p.GetChild(0).GetComponent<SpriteRenderer>()).ToArray();
 		Assert.Equal((fill, true, null, false), (surfaces[4].sprite, surfaces[4].enabled, surfaces[3].sprite, surfaces[3].enabled));
+		// Turning right after the inside corner facing 270 steps 0.25 aside and 2.125 along, as the turned pattern gives.
+		foreach (string button in new[] { "deleteLast", "deleteLast", "turnRight" })
+		{
+			Set(builder, button, true);
+			EngineHost.Step(dt);
+		}
+		Assert.Equal("OUTSIDE CORNER", path.transform.GetChild(3).name);
+		Near(new Vector3(4.175f, 0, 2.8f), path.transform.GetChild(3).localPosition);
 
 		var masks = new GameObject("Water Masks");
 		var fixer = masks.AddComponent<WaterMaskFixer>();
