@@ -38,8 +38,8 @@ public class WaterBuilder : MonoBehaviour
         {
             // DestroyImmediate is used because ExecuteInEditMode runs in the editor, where
             // deferred Destroy is not allowed.
-            DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
             deleteLast = false;
+            DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
         }
         // Steps run in this order, so several ticked boxes in one update all act on the newest
         // last child in turn.
