@@ -129,7 +129,7 @@ public class GrassGenerator : MonoBehaviour {
                 if (t2.Equals(t))
                     continue;
 
-                if (Vector2.Distance(t.position, t2.position) < 0.15f && gameObject.activeInHierarchy)
+                if (Vector2.Distance(t.position, t2.position) < 0.15f && t.gameObject.activeInHierarchy)
                 {
                     t2.gameObject.SetActive(false);
                 }

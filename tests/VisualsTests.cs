@@ -351,6 +351,12 @@ public class VisualsTests : IDisposable
 		Assert.Contains(plants, p => p.sprite == pine);
 		Assert.All(plants, p => Assert.True(p.gameObject.activeSelf && p.color == new Color(1, 1, 1, 0.85f) && p.sortingLayerName == "Background" && p.sortingOrder == -500));
 		Assert.All(plants, p => Assert.True(p.transform.position.x >= 0 && p.transform.position.x <= 4 && p.transform.position.y >= 0 && p.transform.position.y <= 4 && plants.All(o => o == p || Vector2.Distance(o.transform.position, p.transform.position) >= 0.15f)));
+		// Two items on one spot: only one of them goes.
+		meadow.transform.GetChild(0).position = meadow.transform.GetChild(1).position = new Vector3(2, 2);
+		Set(grass, "foliageAmount", 2);
+		Set(grass, "generate", true);
+		EngineHost.Step(dt);
+		Assert.Equal(1, foliage.childCount);
 
 		SpriteRenderer ghost = Shown("Ghost", Art("ghost", 1, 4, Color.red, Color.red, Color.red, Color.red));
 		ghost.transform.localEulerAngles = new Vector3(0, 0, 10);
