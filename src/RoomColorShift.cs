@@ -11,8 +11,8 @@ public class RoomColorShift : MonoBehaviour
     private bool transitioningToBW; 
     private bool transitioningToColor;
     /// <summary>
-    /// Shared by both transitions and never reset, so only the first transition gets the
-    /// 0.25-second lead before the swap. Later ones swap immediately and end in a single frame.
+    /// Shared by both transitions and set back to 0.5 when one ends, so each transition gets the
+    /// 0.25-second lead before the swap.
     /// </summary>
     private float transitionTimer = 0.5f;
 
@@ -31,6 +31,7 @@ public class RoomColorShift : MonoBehaviour
             if (transitionTimer <= 0f){
                 Player3D.player.transform.GetChild(0).GetComponent<Kino.AnalogGlitch>().colorDrift = 0f;
                 transitioningToBW = false;
+                transitionTimer = 0.5f;
             }
         }
 
@@ -46,6 +47,7 @@ public class RoomColorShift : MonoBehaviour
             if (transitionTimer <= 0f){
                 Player3D.player.transform.GetChild(0).GetComponent<Kino.AnalogGlitch>().colorDrift = 0f;
                 transitioningToColor = false;
+                transitionTimer = 0.5f;
             }
         }
     }

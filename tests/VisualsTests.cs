@@ -579,7 +579,7 @@ public class VisualsTests : IDisposable
 		Assert.Equal(0f, glitch.colorDrift);
 		shift.ShiftToColor();
 		EngineHost.Step(dt);
-		Assert.Equal((0f, true, false), (glitch.colorDrift, chair.activeSelf, bwRoom.activeSelf));
+		Assert.Equal((0.75f, false, true), (glitch.colorDrift, chair.activeSelf, bwRoom.activeSelf));
 
 		var camGlitch = MainCamera(Vector3.zero).gameObject.AddComponent<Kino.AnalogGlitch>();
 		var overlay = new GameObject("BW Overlay");
