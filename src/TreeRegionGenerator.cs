@@ -192,8 +192,8 @@ public class TreeRegionGenerator : MonoBehaviour {
                     tree.GetComponent<SpriteRenderer>().sprite = treeSprites[0];
                 }
 
-                // Even-odd test: counts boundary edges hit to the right, so 0 or 2 hits mean
-                // outside and the tree is removed; other counts keep it.
+                // Even-odd test: counts boundary edges hit to the right, so an even count means
+                // outside and the tree is removed; odd counts keep it.
                 RaycastHit2D[] hits = Physics2D.RaycastAll(tree.transform.position, Vector2.right);
                 int hitCount = 0;
 
@@ -205,7 +205,7 @@ public class TreeRegionGenerator : MonoBehaviour {
                     }
                 }
 
-                if(hitCount == 0 || hitCount == 2)
+                if(hitCount % 2 == 0)
                 {
                     DestroyImmediate(tree);
                 }
