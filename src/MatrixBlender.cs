@@ -6,24 +6,24 @@ using UnityEngine;
 public class MatrixBlender : MonoBehaviour
 {
     /// <summary>
-    /// Static, so every MatrixBlender shares one completion flag and one blend can end another
-    /// blend early.
+    /// Each MatrixBlender has its own completion flag, so one camera's blend cannot end or extend
+    /// another's.
     /// </summary>
-    static bool complete = false;
+    bool complete = false;
 
     /// <summary>
     /// Eases each element toward its target by time * deltaTime per frame, so it slows as it gets
     /// closer; duration acts as a rate, not a length in seconds.
     /// </summary>
-    public static Matrix4x4 MatrixLerp(ref Matrix4x4 ret, Matrix4x4 to, float time)
+    public Matrix4x4 MatrixLerp(ref Matrix4x4 ret, Matrix4x4 to, float time)
     {
         complete = true;
         for (int i = 0; i < 16; i++)
         {
-            if(ret[i] != to[i])
+            if(Mathf.Abs(ret[i] - to[i]) > 0.0001f)
             {
-                // Complete becomes true only on a frame that starts with every element already
-                // equal, which can take a long time because of floating point.
+                // Complete becomes true on a frame that starts with every element within 0.0001 of
+                // its target, since the lerp can stall a few float steps short of exact equality.
                 complete = false;
             }
             ret[i] = Mathf.Lerp(ret[i], to[i], time * Time.deltaTime);

@@ -38,8 +38,8 @@ public class WaterBuilder : MonoBehaviour
         {
             // DestroyImmediate is used because ExecuteInEditMode runs in the editor, where
             // deferred Destroy is not allowed.
-            DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
             deleteLast = false;
+            DestroyImmediate(transform.GetChild(transform.childCount - 1).gameObject);
         }
         // Steps run in this order, so several ticked boxes in one update all act on the newest
         // last child in turn.
@@ -390,7 +390,7 @@ public class WaterBuilder : MonoBehaviour
             else if (lastPiece.localEulerAngles.y == 270)
             {
                 GameObject newOutCorner = Instantiate(outsideCornerPrefab, this.transform);
-                newOutCorner.transform.localPosition = lastPiece.localPosition + new Vector3(-.25f, 0, 2.125f);
+                newOutCorner.transform.localPosition = lastPiece.localPosition + new Vector3(.25f, 0, 2.125f);
                 newOutCorner.transform.localEulerAngles = new Vector3(90, 180, 0);
                 newOutCorner.name = "OUTSIDE CORNER";
             }

@@ -304,6 +304,14 @@ public class VisualsTests : IDisposable
 		}
 		SpriteRenderer[] surfaces = pieces.Select(p => p.GetChild(0).GetComponent<SpriteRenderer>()).ToArray();
 		Assert.Equal((fill, true, null, false), (surfaces[4].sprite, surfaces[4].enabled, surfaces[3].sprite, surfaces[3].enabled));
+		// Turning right after the inside corner facing 270 steps 0.25 aside and 2.125 along, as the turned pattern gives.
+		foreach (string button in new[] { "deleteLast", "deleteLast", "turnRight" })
+		{
+			Set(builder, button, true);
+			EngineHost.Step(dt);
+		}
+		Assert.Equal("OUTSIDE CORNER", path.transform.GetChild(3).name);
+		Near(new Vector3(4.175f, 0, 2.8f), path.transform.GetChild(3).localPosition);
 
 		var masks = new GameObject("Water Masks");
 		var fixer = masks.AddComponent<WaterMaskFixer>();
@@ -370,6 +378,12 @@ public class VisualsTests : IDisposable
 		Assert.Contains(plants, p => p.sprite == pine);
 		Assert.All(plants, p => Assert.True(p.gameObject.activeSelf && p.color == new Color(1, 1, 1, 0.85f) && p.sortingLayerName == "Background" && p.sortingOrder == -500));
 		Assert.All(plants, p => Assert.True(p.transform.position.x >= 0 && p.transform.position.x <= 4 && p.transform.position.y >= 0 && p.transform.position.y <= 4 && plants.All(o => o == p || Vector2.Distance(o.transform.position, p.transform.position) >= 0.15f)));
+		// Two items on one spot: only one of them goes.
+		meadow.transform.GetChild(0).position = meadow.transform.GetChild(1).position = new Vector3(2, 2);
+		Set(grass, "foliageAmount", 2);
+		Set(grass, "generate", true);
+		EngineHost.Step(dt);
+		Assert.Equal(1, foliage.childCount);
 
 		SpriteRenderer ghost = Shown("Ghost", Art("ghost", 1, 4, Color.red, Color.red, Color.red, Color.red));
 		ghost.transform.localEulerAngles = new Vector3(0, 0, 10);
@@ -592,7 +606,7 @@ public class VisualsTests : IDisposable
 		Assert.Equal(0f, glitch.colorDrift);
 		shift.ShiftToColor();
 		EngineHost.Step(dt);
-		Assert.Equal((0f, true, false), (glitch.colorDrift, chair.activeSelf, bwRoom.activeSelf));
+		Assert.Equal((0.75f, false, true), (glitch.colorDrift, chair.activeSelf, bwRoom.activeSelf));
 
 		var camGlitch = MainCamera(Vector3.zero).gameObject.AddComponent<Kino.AnalogGlitch>();
 		var overlay = new GameObject("BW Overlay");
@@ -632,6 +646,10 @@ public class VisualsTests : IDisposable
 		switcher.SwapToPerspective(true);
 		EngineHost.Run(2f, 1 / 60f);
 		Assert.Equal(perspective, cam.projectionMatrix);
+		// At the slow default rate the lerp stalls a few float steps short; the blend still ends on the target.
+		switcher.SwapToOrthographic();
+		EngineHost.Run(30f, 0.05f);
+		Assert.Equal(ortho, cam.projectionMatrix);
 	}
 
 	// Job 10
@@ -689,6 +707,9 @@ public class VisualsTests : IDisposable
 		Assert.Equal(2f - 2f * 1.1f / 4.2f, player.transform.position.y, 4);
 		stairs.SendMessage("OnTriggerExit", body);
 		Assert.Equal(0f, player.transform.position.y);
+		player.transform.position = new Vector3(0, 2, 4.3f);
+		stairs.SendMessage("OnTriggerExit", body);
+		Assert.Equal(2f, player.transform.position.y);
 
 		// Teleport: the glitch hides the sprite and its collider, shakes its slices harder, moves and calms where it lands.
 		SpriteRenderer npc = Shown("Glitchy", a);
