@@ -111,10 +111,10 @@ public class InputBox : MonoBehaviour
 
     public virtual void SubmitInput()
     {
-        // Runs on listener before the null check, so listener must be set by now.
-        listener.GetComponent<NPC>().ParsePlayerPrefs();
+        // A box opened without a listener only closes.
         if (listener != null)
         {
+            listener.GetComponent<NPC>().ParsePlayerPrefs();
             listener.GetComponent<NPC>().GetNPCMessageBox().Read();
         }
         // Removes this component, then hides the object; enabling it again will not bring the box

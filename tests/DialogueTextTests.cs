@@ -88,6 +88,12 @@ public class DialogueTextTests
 		Assert.Equal("", Typed(input));
 		Type("rex");
 		Hear(specific, "That's not it. ", "Bye. ");
+
+		// A box with no listener set only closes when its input is sent.
+		input.AddComponent<InputBox>();
+		input.SetActive(true);
+		Type("hi");
+		Assert.False(input.activeSelf);
 	}
 
 	[Fact]
