@@ -195,10 +195,15 @@ public class LeverFlipper : MonoBehaviour
             LeverDirection loadedDir = (LeverDirection)ZPlayerPrefs.GetInt(LeverID);
             if (loadedDir != currentDirection)
             {
-                // Only a single silent flip is applied, so the lever ends on the saved direction
-                // only when one step from the current direction reaches it; flipDir and
-                // includeNeutral decide that step.
+                // flipDir points a Neutral lever at the saved side (1 Left, 0 Right); Left and
+                // Right are two steps apart when includeNeutral is set, so a second silent flip
+                // may follow.
+                flipDir = loadedDir == LeverDirection.Left ? 1 : 0;
                 Flip(false);
+                if (loadedDir != currentDirection)
+                {
+                    Flip(false);
+                }
             }
         }
         UpdateTalkAnimations();
@@ -257,11 +262,16 @@ public class LeverFlipper : MonoBehaviour
 
     public void Reset()
     {
-        // Like the load path, this takes only one step back toward the original direction, and it
-        // still counts the flip, saves the position and runs the lever event.
+        // Like the load path, this takes one or two silent steps back to the original direction,
+        // and it still counts the flips, saves the position and runs the lever event.
         if (currentDirection != originalDirection)
         {
+            flipDir = originalDirection == LeverDirection.Left ? 1 : 0;
             Flip(false);
+            if (currentDirection != originalDirection)
+            {
+                Flip(false);
+            }
         }
     }
 
@@ -306,6 +316,7 @@ public class LeverFlipper : MonoBehaviour
                 if (includeNeutral)
                 {
                     currentDirection = LeverDirection.Neutral;
+                    GetComponent<SpriteRenderer>().sprite = neutralSprite;
                 }
                 else
                 {
@@ -319,6 +330,7 @@ public class LeverFlipper : MonoBehaviour
                 if (includeNeutral)
                 {
                     currentDirection = LeverDirection.Neutral;
+                    GetComponent<SpriteRenderer>().sprite = neutralSprite;
                 }
                 else
                 {
@@ -353,7 +365,7 @@ public class LeverFlipper : MonoBehaviour
         // controller sees this lever's new direction.
         PerformLeverEvent(playSound);
 
-        if(startNPC && GetComponent<NPC>() != null)
+        if(startNPC && playSound && GetComponent<NPC>() != null)
         {
             GetComponent<NPC>().InitiateDialouge(overrideText: false, hasImportance: true);
         }
@@ -374,10 +386,10 @@ public class LeverFlipper : MonoBehaviour
                 puzzleCompleted = true;
                 transform.parent.GetComponent<LeverPuzzleController>().CompletePuzzle();
             }
-            else if ((isRightLever && flipCount < 5) || (isRightLever && flipCount > 15))
+            else if (playSounds && ((isRightLever && flipCount < 5) || (isRightLever && flipCount > 15)))
             {
                 // The right lever speaks on flips 1 to 4 and again from flip 16 onward; flips 5 to
-                // 15 stay silent.
+                // 15 stay silent, and so do silent flips (loading, Reset).
                 GetComponent<Animator>().ResetTrigger("lever_talk_neutral");
                 GetComponent<Animator>().ResetTrigger("lever_idle_neutral");
                 GetComponent<Animator>().ResetTrigger("lever_talk_flipped");

@@ -47,6 +47,11 @@ public class DialoguePuzzleTests
 		NPC aTalk = Talker(a.gameObject, Line("Ow!"));
 		LeverFlipper b = Lever(cage.transform, "LeverB", Dir.Right, Dir.Neutral, neutral, flipped);
 		NPC door = Talker(new GameObject("CageDoor"), Line("Clank!"));
+		// A talking right lever outside the puzzle's list, saved two steps from the scene's side.
+		LeverFlipper c = Lever(cage.transform, "LeverC", Dir.Left, Dir.Left, neutral, flipped);
+		Set(c, "isRightLever", true);
+		NPC cTalk = Talker(c.gameObject, Line("Hey!"));
+		ZPlayerPrefs.SetInt("LeverC", (int)Dir.Right);
 		Set(cage, "levers", new[] { a, b });
 		Set(cage, "leverDoorNPC", door);
 		SpriteRenderer aSprite = a.GetComponent<SpriteRenderer>();
@@ -56,6 +61,13 @@ public class DialoguePuzzleTests
 		Assert.Same(neutral, b.GetComponent<SpriteRenderer>().sprite);
 		Assert.Same(flipped, aSprite.sprite);
 		Assert.False(aSprite.flipX);
+		// The saved lever takes both steps silently: no talk, the player free; Reset takes it back.
+		Assert.Equal(Dir.Right, c.GetDirection());
+		Assert.Equal((int)Dir.Right, ZPlayerPrefs.GetInt("LeverC"));
+		Assert.False(cTalk.initiated || player.Frozen());
+		c.Reset();
+		Assert.Equal(Dir.Left, c.GetDirection());
+		Assert.False(cTalk.initiated || player.Frozen());
 
 		// A sword hit flips the lever (SlashController, whose OnTriggerEnter calls Flip, is not in
 		// this build): Right -> Neutral, saved, and the talking lever complains.
