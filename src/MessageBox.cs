@@ -120,7 +120,10 @@ public class MessageBox : MonoBehaviour
             }
             else if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
             {
-                Player3D.UnFreeze();
+                if (!speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                {
+                    Player3D.UnFreeze();
+                }
             }
             else if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
             {
@@ -525,8 +528,9 @@ public class MessageBox : MonoBehaviour
             if (containsHouse)
             {
                 // Builds an overlay string in which only the word "house" is visible and every
-                // other word becomes spaces of the same length. Periods are removed first.
-                string[] array = targetString.Replace(".", string.Empty).Split();
+                // other word becomes spaces of the same length. Periods become spaces first, so the
+                // overlay is as long as the typed text.
+                string[] array = targetString.Replace('.', ' ').Split();
                 string text = string.Empty;
                 string[] array2 = array;
                 foreach (string text2 in array2)
@@ -795,8 +799,9 @@ public class MessageBox : MonoBehaviour
             // If a word would push the line past the limit, the word just appended is cut off at
             // the last space, a newline is added, and i-- reprocesses the same word as the first
             // word of the new line. For example, with a limit of 32, a 30-character line followed
-            // by "hello" gives 35, so "hello" moves to the next line and starts it at 5.
-            if (num > maxLineCount)
+            // by "hello" gives 35, so "hello" moves to the next line and starts it at 5. A word
+            // longer than the limit that already starts its line keeps that line to itself.
+            if (num > maxLineCount && num > text2.Length)
             {
                 i--;
                 text = text.Remove(text.LastIndexOf(" "));
@@ -860,8 +865,8 @@ public class MessageBox : MonoBehaviour
             }
         }
         // The first line belongs to another box, so it is handed over in the same way as in Read
-        // and the player is frozen here. This path expects the target box's parent to have an NPC,
-        // because speakingNPC is dereferenced after the handover.
+        // and the player is frozen here. A target box whose parent has no NPC keeps npc as the
+        // speaker, as Read keeps the previous one.
         if ((UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)null && (UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)this)
         {
             if ((UnityEngine.Object)messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != (UnityEngine.Object)null)
@@ -870,7 +875,7 @@ public class MessageBox : MonoBehaviour
             }
             else
             {
-                speakingNPC = null;
+                speakingNPC = npc;
             }
             messages[currentMessage].specificMessageBox.gameObject.SetActive(true);
             messages[currentMessage].specificMessageBox.speakingNPC = speakingNPC;

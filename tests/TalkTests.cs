@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static TestScene;
@@ -9,7 +10,7 @@ public class TalkTests
 	[Fact]
 	public void LinesTypeWrapPauseWaitForEventsMoveBoxesAndLoop()
 	{
-		Fresh();
+		List<string> errors = Fresh();
 		Player2D player = new GameObject("Player").AddComponent<Player2D>();
 
 		// A skulk encounter: its event line sends the marching member to its spot, and the member
@@ -44,6 +45,8 @@ public class TalkTests
 		EngineHost.PressKey(KeyCode.Return);
 		EngineHost.Run(3.5f, dt);
 		Assert.Equal("one two\nhouse...\nfour ", Text(box));
+		// The house overlay shows only that word, in step with the typed letters.
+		Assert.Equal("        house        ", box.transform.GetChild(0).GetChild(2).GetComponent<TextMesh>().text);
 
 		EngineHost.PressKey(KeyCode.E);
 		EngineHost.Run(0.5f, dt);
@@ -65,6 +68,27 @@ public class TalkTests
 		Assert.False(player.Frozen());
 		Assert.False(npc.initiated);
 
+		// A word longer than a line keeps a line of its own.
+		NPC sign = Talker(new GameObject("Sign"), Line("Supercalifragilisticexpialidocious is long", 0.05f));
+		sign.InitiateDialouge();
+		Until(sign, "Supercalifragilisticexpialidocious\nis long ", null);
+		EngineHost.PressKey(KeyCode.Return);
+		EngineHost.Step(dt);
+		Assert.False(Open(sign));
+
+		// A first line given to a box whose holder is no NPC is said there for the NPC that started
+		// the talk, and its end frees the player.
+		MessageBox board = Box(new GameObject("Board").transform);
+		NPC crier = Talker(new GameObject("Crier"), new NPCMessage { text = "Hear ye", readSpeed = dt, specificMessageBox = board });
+		crier.InitiateDialouge();
+		EngineHost.Run(1.5f, dt);
+		Assert.Equal("Hear ye ", Text(board));
+		Assert.True(player.Frozen());
+		EngineHost.PressKey(KeyCode.Return);
+		EngineHost.Step(dt);
+		Assert.False(Open(board));
+		Assert.False(player.Frozen() || crier.initiated);
+
 		// A looping NPC never closes: after its last line it goes back to the top, where Read
 		// steps past line 0 as it does for every line it shows.
 		NPC looper = Talker(new GameObject("Looper"), Line("Hi"), Line("Loop one"), Line("Loop two"));
@@ -77,5 +101,16 @@ public class TalkTests
 			EngineHost.PressKey(KeyCode.Return);
 		}
 		Assert.True(player.Frozen());
+
+		// Stopped in the 3D part, a talk whose NPC keeps the player frozen leaves them frozen.
+		new GameObject("Player3D", typeof(Rigidbody)).AddComponent<Player3D>();
+		NPC guard = Talker(new GameObject("Guard"), Line("Halt"));
+		guard.keepPlayerFrozen = true;
+		guard.InitiateDialouge(false, true);
+		EngineHost.Step(dt);
+		guard.GetNPCMessageBox().Stop();
+		Assert.False(Open(guard));
+		Assert.True(Player3D.frozen);
+		Assert.Empty(errors);
 	}
 }
