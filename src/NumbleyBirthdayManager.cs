@@ -125,7 +125,7 @@ public class NumbleyBirthdayManager : MonoBehaviour
 	
 	void SetupBirthdays()
     {
-        // Recreated each time so AddBirthday's Add does not throw on keys left by an earlier run.
+        // Recreated each time so no keys are left by an earlier run.
         birthdayDataDictionary = new Dictionary<string, BirthdayInfo>();
         AddBirthday("Bean", 11, 21, 1941);
         AddBirthday("Grin", 2, 16, 1966);
@@ -242,8 +242,8 @@ public class NumbleyBirthdayManager : MonoBehaviour
                 break;
         }
 
-        // Player and buddy use year 0. Dictionary.Add throws if either saved name duplicates a key
-        // above or each other.
+        // Player and buddy use year 0. A saved name equal to a key above (or the buddy's equal to the
+        // player's) takes that key's place.
         AddBirthday(ZPlayerPrefs.GetString("Player_Name"), monthNum, ZPlayerPrefs.GetInt("Player_Day"), 0);
 
         //Buddy Data
@@ -301,7 +301,7 @@ public class NumbleyBirthdayManager : MonoBehaviour
                 return;
             }
         }
-        else if (ArrayContains(input.Split(), "milo") || ArrayContains(input.Split(), ZPlayerPrefs.GetString("Animal_Name").ToLower()))
+        else if (ArrayContains(input.Split(), "milo") || (ZPlayerPrefs.GetString("Animal_Name").Length > 0 && ArrayContains(input.Split(), ZPlayerPrefs.GetString("Animal_Name").ToLower())))
         {
             GetComponent<NPC>().InsertDialouge(miloResponse);
             return;
@@ -360,8 +360,8 @@ public class NumbleyBirthdayManager : MonoBehaviour
         foreach (string s in nameSplit)
         {
             // Capitalises each underscore-separated part: King_Raff becomes "King Raff". An empty
-            // part, as from a double underscore, would throw here.
-            nameString += s.ToCharArray()[0].ToString().ToUpper() + s.Substring(1);
+            // part, as from a double underscore, adds nothing.
+            nameString += s.Length > 0 ? s.ToCharArray()[0].ToString().ToUpper() + s.Substring(1) : s;
             nameString += " ";
         }
 
@@ -402,6 +402,6 @@ public class NumbleyBirthdayManager : MonoBehaviour
 
     void AddBirthday(string characterName, int monthNumber, int dayNumber, int year)
     {
-        birthdayDataDictionary.Add(characterName, new BirthdayInfo(monthNumber, dayNumber, year));
+        birthdayDataDictionary[characterName] = new BirthdayInfo(monthNumber, dayNumber, year);
     }
 }

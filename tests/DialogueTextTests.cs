@@ -161,6 +161,10 @@ public class DialogueTextTests
 		ZPlayerPrefs.SetString("Player_Name", "Zed");
 		ZPlayerPrefs.SetString("Player_Month", month.ToLower());
 		ZPlayerPrefs.SetInt("Player_Day", 23);
+		// The buddy goes by a name Numbley already knows.
+		ZPlayerPrefs.SetString("Buddy_Name", "Tim");
+		ZPlayerPrefs.SetInt("Buddy_BirthMonth", month == "May" ? 5 : 4);
+		ZPlayerPrefs.SetInt("Buddy_BirthDay", 2);
 
 		var go = new GameObject("Numbley");
 		NPC numbley = Talker(go);
@@ -208,5 +212,10 @@ public class DialogueTextTests
 		numbley.InitiateDialouge();
 		Type("Bob");
 		Hear(numbley, "Hmm, not sure. ", "Don't forget the password: " + password + " ");
+
+		// The saved name takes the known one's place.
+		numbley.InitiateDialouge();
+		Type("tim");
+		Hear(numbley, "Tim's Birthday is " + month + " 2nd. ", "Don't forget the password: " + password + " ");
 	}
 }
