@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Slows time to 1% for one real-time second. The serialized freezeTime is passed in but never
-/// read. realtimeSinceStartup is used because scaled time would barely advance.
+/// Slows time to 1% for freezeTime real-time seconds (one unless set). realtimeSinceStartup is
+/// used because scaled time would barely advance.
 /// </summary>
 public class Event_FreezeTime : NPC_Event
 {
     [SerializeField]
-    float freezeTime;
+    float freezeTime = 1f;
 
     public override void DoEvent()
     {
@@ -20,7 +20,7 @@ public class Event_FreezeTime : NPC_Event
     {
         Time.timeScale = 0.01f;
 
-        float pauseEndTime = Time.realtimeSinceStartup + 1;
+        float pauseEndTime = Time.realtimeSinceStartup + waitTime;
         while (Time.realtimeSinceStartup < pauseEndTime)
         {
             yield return 0;

@@ -168,9 +168,8 @@ public class InputBox : MonoBehaviour
                 {
                     newText += "\n";
                 }
-                // The counter resets even when a word moved, so the moved letters are not counted
-                // on the new line.
-                lettersOnCurrentLine = 0;
+                // The counter restarts at the letters already on the new line (a moved word's).
+                lettersOnCurrentLine = newText.Length - newText.LastIndexOf('\n') - 1;
                 
             }
         }
