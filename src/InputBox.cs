@@ -111,10 +111,10 @@ public class InputBox : MonoBehaviour
 
     public virtual void SubmitInput()
     {
-        // Runs on listener before the null check, so listener must be set by now.
-        listener.GetComponent<NPC>().ParsePlayerPrefs();
+        // A box opened without a listener only closes.
         if (listener != null)
         {
+            listener.GetComponent<NPC>().ParsePlayerPrefs();
             listener.GetComponent<NPC>().GetNPCMessageBox().Read();
         }
         // Removes this component, then hides the object; enabling it again will not bring the box
@@ -168,9 +168,8 @@ public class InputBox : MonoBehaviour
                 {
                     newText += "\n";
                 }
-                // The counter resets even when a word moved, so the moved letters are not counted
-                // on the new line.
-                lettersOnCurrentLine = 0;
+                // The counter restarts at the letters already on the new line (a moved word's).
+                lettersOnCurrentLine = newText.Length - newText.LastIndexOf('\n') - 1;
                 
             }
         }
