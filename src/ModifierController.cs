@@ -248,7 +248,8 @@ public class ModifierController : MonoBehaviour
 
     /// <summary>
     /// Adds a modifier unless one of the same type is present; a duplicate is ignored and its
-    /// cooldown is not refreshed. loaded=true skips the narration and the cooldown reset, keeping
+    /// cooldown is not refreshed. A debuff on a Decently_Healthy actor is only narrated as
+    /// ignored. loaded=true skips the narration and the cooldown reset, keeping
     /// the stored turn count.
     /// </summary>
     public void ApplyModifier(Modifier.MODIFIER modName, int coolDown = 0, bool loaded = false)
@@ -256,9 +257,9 @@ public class ModifierController : MonoBehaviour
         // Do not apply Effects if the game is on the final fight
         if (ThemBattleController.isFinalFight)
             return;
-        // FetchBuff returns the shared template in ModifierList, so the same Modifier instance is
-        // added to every actor that gets this type, and its cooldown is shared too.
-        Modifier mod = ModifierList.FetchBuff(modName);
+        // FetchBuff returns the shared template in ModifierList; each actor gets its own copy, so
+        // its cooldown is its own.
+        Modifier mod = ModifierList.FetchBuff(modName)?.Copy();
         if (mod != null)
         {
             Modifier ex = ContainsModifier(modName);
@@ -288,7 +289,8 @@ public class ModifierController : MonoBehaviour
                         GetComponent<EnemyEncounterActor>().AddBarrier();
                     }
                 }
-                appliedModifiers.Add(mod);
+                if (mod.buffType != Modifier.MODIFIER_TYPE.DEBUFF || ContainsModifier(Modifier.MODIFIER.Decently_Healthy) == null)
+                    appliedModifiers.Add(mod);
             }
         }
         else
@@ -333,7 +335,7 @@ public class ModifierController : MonoBehaviour
         bool decentlyHealthy = false;
 
         // CheckModifier also runs the Decently_Healthy effect and starts a forced icon. The debuff
-        // is still added to the list afterwards; only its description is replaced.
+        // is then not added to the list (ApplyModifier); its description is replaced.
         if (mod.buffType == Modifier.MODIFIER_TYPE.DEBUFF && CheckModifier(Modifier.MODIFIER.Decently_Healthy))
         {
             NPCMessage m3 = new NPCMessage();

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Serialized template data for one modifier type. currentTurns is runtime state kept on the shared
-/// instance.
+/// Serialized template data for one modifier type. currentTurns is runtime state kept on each
+/// actor's copy (Copy).
 /// </summary>
 [System.Serializable]
 public class Modifier
@@ -73,6 +73,11 @@ public class Modifier
     public int GetFrameCount()
     {
         return modifierIconFrames.Count;
+    }
+
+    public Modifier Copy()
+    {
+        return (Modifier)MemberwiseClone();
     }
 }
 

@@ -54,7 +54,8 @@ public class BattleTests
 			Mod(Modifier.MODIFIER.Good_Vibes, Modifier.MODIFIER_TYPE.BUFF, 2),
 			Mod(Modifier.MODIFIER.Emotional_Barrier, Modifier.MODIFIER_TYPE.BUFF, 3),
 			Mod(Modifier.MODIFIER.Decently_Healthy, Modifier.MODIFIER_TYPE.BUFF, 3),
-			Mod(Modifier.MODIFIER.Butterflies, Modifier.MODIFIER_TYPE.DEBUFF, 1) });
+			Mod(Modifier.MODIFIER.Butterflies, Modifier.MODIFIER_TYPE.DEBUFF, 1),
+			Mod(Modifier.MODIFIER.Stinky, Modifier.MODIFIER_TYPE.DEBUFF, 2) });
 		list.SetActive(true);
 
 		GameObject enc = new GameObject("Encounter");
@@ -219,29 +220,37 @@ public class BattleTests
 		b.scroobert.TakeDamage(28, 0f);
 		b.encounter.gameObject.SetActive(true);
 		ModifierController scroobert = b.scroobert.GetComponent<ModifierController>(), groncho = b.groncho.GetComponent<ModifierController>();
+		// Phoney's gift, as SkewerFavor hands it out: Butterflies for Groncho.
+		groncho.ApplyModifier(Modifier.MODIFIER.Butterflies);
 		// Gluggy's glob lands on Groncho (the engine's collision message; nothing in src launches
 		// it): Decently Healthy, and the narrator is to read.
 		GameObject glob = new GameObject("Glob");
 		glob.AddComponent<AudioSource>();
 		glob.AddComponent<Gluggy_TasteMe_Projectile>().Initiate(b.groncho, null);
 		glob.SendMessage("OnCollisionEnter", new Collision(b.groncho.gameObject));
-		// Phoney's gifts, as SkewerFavor hands them out: Butterflies for Groncho (which, healthy,
-		// he ignores in words only: ModifierController keeps the debuff), Good Vibes (given twice,
-		// applied once) and an Emotional Barrier for Scroobert.
-		groncho.ApplyModifier(Modifier.MODIFIER.Butterflies);
+		// Healthy, Groncho ignores a Stinky debuff. Phoney's gifts for Scroobert: Good Vibes
+		// (given twice, applied once) and an Emotional Barrier; and he is Decently Healthy too, on
+		// a cooldown of his own.
+		groncho.ApplyModifier(Modifier.MODIFIER.Stinky);
 		scroobert.ApplyModifier(Modifier.MODIFIER.Good_Vibes);
 		scroobert.ApplyModifier(Modifier.MODIFIER.Good_Vibes);
 		scroobert.ApplyModifier(Modifier.MODIFIER.Emotional_Barrier);
-		Assert.Equal(2, scroobert.appliedModifiers.Count);
+		scroobert.ApplyModifier(Modifier.MODIFIER.Decently_Healthy);
+		Assert.Equal(3, scroobert.appliedModifiers.Count);
+		Assert.DoesNotContain(groncho.appliedModifiers, m => m.modifier == Modifier.MODIFIER.Stinky);
 		// Each modifier's lines are read with its icon over its actor.
 		Assert.Equal(new[] {
+			"BUTTERFLIES appear in Groncho's\nstomach and are trying to eat\ntheir way out.  | - | Butterflies",
+			"They will now take damage for a\nfew turns.  | - | Butterflies",
 			"Groncho is feeling a bit\nhealthier than normal.  | - | Decently_Healthy",
 			"They are immune to all debuffs\nfor a couple turns.  | - | Decently_Healthy",
-			"Groncho ignored the Butterflies\ndebuff because they're so\nhealthy!  | - | Butterflies",
+			"Groncho ignored the Stinky\ndebuff because they're so\nhealthy!  | - | Stinky",
 			"Scroobert is feeling some GOOD\nVIBES right now!  | Good_Vibes | -",
 			"They will heal for a few turns.  | Good_Vibes | -",
 			"Scroobert is getting a little\nbit emotional and has grown an\nEMOTIONAL BARRIER.  | Emotional_Barrier | -",
-			"They will have temporary health\nfor a couple turns.  | Emotional_Barrier | -" }, ReadNarration(b));
+			"They will have temporary health\nfor a couple turns.  | Emotional_Barrier | -",
+			"Scroobert is feeling a bit\nhealthier than normal.  | Decently_Healthy | -",
+			"They are immune to all debuffs\nfor a couple turns.  | Decently_Healthy | -" }, ReadNarration(b));
 		Assert.Equal("- -", Icon(b.scroobert) + " " + Icon(b.groncho));
 		Assert.Equal(12, b.scroobert.GetHealth());
 
@@ -259,7 +268,7 @@ public class BattleTests
 			EngineHost.Run(i == 0 ? 0.3f : 0.5f, dt);
 			shown.Add(Icon(b.scroobert));
 		}
-		Assert.Equal(new[] { "Good_Vibes", "Emotional_Barrier", "Good_Vibes" }, shown);
+		Assert.Equal(new[] { "Good_Vibes", "Emotional_Barrier", "Decently_Healthy" }, shown);
 		Assert.False(b.menu.gameObject.activeSelf);
 		Assert.Equal(0f, b.encounter.battleDarkness.GetComponent<SpriteRenderer>().color.a);
 		EngineHost.ReleaseKey(KeyCode.Tab);
@@ -275,10 +284,10 @@ public class BattleTests
 		Assert.Equal(new[] { "Groncho's BUTTERFLIES have flown\naway.   | - | Butterflies" }, ReadNarration(b));
 		ImSorryTurn(b);
 		// Round two: the last of the Good Vibes heals Scroobert (22, the kick absorbed, + 10), then
-		// they wear off.
+		// they wear off; his Decently Healthy, ticked on his turns only, lasts.
 		Assert.Equal(new[] { "Scroobert is no longer feeling\nGOOD VIBES!  | Good_Vibes | -" }, ReadNarration(b));
 		Assert.Equal(32, b.scroobert.GetHealth());
-		Assert.Equal(Modifier.MODIFIER.Emotional_Barrier, Assert.Single(scroobert.appliedModifiers).modifier);
+		Assert.Equal(new[] { Modifier.MODIFIER.Emotional_Barrier, Modifier.MODIFIER.Decently_Healthy }, scroobert.appliedModifiers.ConvertAll(m => m.modifier).ToArray());
 		Assert.Empty(b.errors);
 	}
 
