@@ -775,8 +775,10 @@ public class PartyManager : MonoBehaviour
         }
 
 
-        // Destroy takes effect at the end of the frame, so the old object stays counted among the
-        // children for the rest of this call; this is why child 3 is used below.
+        // Destroy takes effect at the end of the frame, so the old object is taken out of the
+        // party first; otherwise it stays counted among the children (and is saved as a member)
+        // until then.
+        originalMember.transform.parent = null;
         Destroy(originalMember.gameObject);
         // Moves the new member, which was added as the last child, into the slot it is replacing.
         newMember.transform.SetSiblingIndex(slot);
@@ -786,7 +788,7 @@ public class PartyManager : MonoBehaviour
             // Links the new member into the follow chain: it follows the player, and the member
             // behind it follows the new member.
             transform.GetChild(0).GetComponent<PartyFollower>().SetPreviousListener(newMember.GetComponent<PartyFollower>());
-            transform.GetChild(3).GetComponent<PartyFollower>().SetNextListener(newMember.GetComponent<PartyFollower>());
+            transform.GetChild(2).GetComponent<PartyFollower>().SetNextListener(newMember.GetComponent<PartyFollower>());
             ZPlayerPrefs.SetInt("PartyMember1", (int)charID);
         }
         else

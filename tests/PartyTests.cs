@@ -169,6 +169,18 @@ public class PartyTests
 		Assert.True(recruits[ID.GRIN].GetComponent<SpriteRenderer>().enabled);
 		Assert.True(recruits[ID.GRIN].GetComponent<BoxCollider>().enabled);
 		Assert.True(recruits[ID.GRIN].transform.position == new Vector3(3f, 0f, 0f));
+
+		// Grin joins again (into the empty slot 1); then the last member leaves, and the save holds
+		// the empty slot 2, not Bean.
+		Talk(recruits[ID.GRIN].GetComponent<NPC>());
+		Assert.Equal(new[] { ID.FRIENDO, ID.GRIN, ID.BEAN }, new[] { Slot(party, 0).ID, Slot(party, 1).ID, Slot(party, 2).ID });
+		party.RemovePartyMember(2);
+		Assert.Equal((int)ID.GRIN, ZPlayerPrefs.GetInt("PartyMember1"));
+		Assert.Equal((int)ID.NONE, ZPlayerPrefs.GetInt("PartyMember2"));
+		EngineHost.Step(dt);
+		Assert.Equal(new[] { ID.FRIENDO, ID.GRIN, ID.NONE }, new[] { Slot(party, 0).ID, Slot(party, 1).ID, Slot(party, 2).ID });
+		Assert.Same(Slot(party, 1), Slot(party, 2).GetNextListener());
+		Assert.Same(Slot(party, 2), Slot(party, 1).GetPreviousListener());
 	}
 
 	[Fact]
