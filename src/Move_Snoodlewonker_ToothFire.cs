@@ -28,6 +28,7 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
         {
             characterTooth.Add(i, EncounterController.currentEncounter.friendlyTeam[Random.Range(0, EncounterController.currentEncounter.friendlyTeam.Count)]);
         }
+        teethSrcParent.gameObject.SetActive(true);
         foreach(Transform t in teethSrcParent)
         {
             t.gameObject.SetActive(true);

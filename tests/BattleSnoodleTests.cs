@@ -127,14 +127,14 @@ public class BattleSnoodleTests
 		Assert.Equal(40, friend.GetHealth());
 		snoodle.SendMessage("EndSubwaySmash");
 
-		// The tooth ring (shown by the intro animation) aims at the party, the animation fires the
-		// tooth, which homes in on Scroobert and hurts him when it strikes; the head swings back
-		// and the move ends.
+		// The tooth ring (hidden, as EndToothFire leaves it) shows when the move begins and aims at
+		// the party, the animation fires the tooth, which homes in on Scroobert and hurts him when
+		// it strikes; the head swings back and the move ends.
 		headButtTurn();
 		Assert.Equal(new Vector3(.30f, -.65f, 0f), bottomJaw.localPosition);
 		Assert.Equal(10.49f, bottomJaw.localEulerAngles.z, 3);
 		Assert.Contains("move_toothfire_intro", snoodle.GetComponent<Animator>().triggers);
-		teeth.gameObject.SetActive(true);
+		Assert.True(teeth.gameObject.activeSelf);
 		EngineHost.Step(dt);
 		Assert.True(Vector3.Distance(new Vector3(6f, -1f, 0f).normalized, teeth.GetChild(0).right) < 0.01f);
 		snoodle.SendMessage("FireTooth", 0);
