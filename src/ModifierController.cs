@@ -199,8 +199,7 @@ public class ModifierController : MonoBehaviour
         if (mod != null)
         {
             modifierViewLocked = true;
-            // Awkward_Silence shows no icon on removal, and its removal narration also returns
-            // early without queueing anything.
+            // Awkward_Silence shows no icon here on removal; its removal narration shows it.
             if(mod.modifier != Modifier.MODIFIER.Awkward_Silence)
                ShowIcon(mod, 0, true);
             if (modName == Modifier.MODIFIER.Emotional_Barrier)
@@ -633,9 +632,8 @@ public class ModifierController : MonoBehaviour
                 m.isObject = true;
                 m.readSpeed = 0.02f;
                 m.text = gameObject.GetComponent<EncounterActor>().GetName() + " finally said something funny. They are no longer feeling awkward. At least for now.";
-                // Returns before anything is queued, so this removal is never narrated and the
-                // added event component stays unused.
-                return;
+                dialouge.Add(m);
+                break;
             case Modifier.MODIFIER.Unconditional_Love:
                 m = new NPCMessage();
                 m.isObject = true;

@@ -48,7 +48,7 @@ public class ModifierIcon : MonoBehaviour
                 changeTimer = 0.5f;
                 currentMod = 0;
             }
-            if (mType != myController.appliedModifiers[currentMod].modifier)
+            if (!showingIcon || mType != myController.appliedModifiers[currentMod].modifier)
             {
                 curFrameIndex = 0;
                 DisplayIcon(myController.appliedModifiers[currentMod].modifier);

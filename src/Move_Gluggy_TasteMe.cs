@@ -39,6 +39,7 @@ public class Move_Gluggy_TasteMe : EnemyEncounterMove
             if (endTimer <= 0 && !EncounterController.narratorReading)
             {
                 waitingForEnd = false;
+                endTimer = .75f;
                 EndMove();
             }
         }

@@ -237,9 +237,10 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
             if(currentRoarTimer <= 0)
             {
                 roaring = false;
-                // After snapping back, the MoveTowards below still runs this frame toward the old
-                // roar target.
+                // Snaps back and stops there, so the jaw is not moved toward the old roar target
+                // this frame.
                 jawTransform.localPosition = new Vector3(jawTransform.localPosition.x, startRoarY, jawTransform.localPosition.z);
+                return;
             }
             Vector3 roarTargetPos = new Vector3(jawTransform.localPosition.x, targetRoarY, jawTransform.localPosition.z);
             jawTransform.localPosition = Vector3.MoveTowards(jawTransform.localPosition, roarTargetPos, Time.deltaTime * roarJawSpeed);

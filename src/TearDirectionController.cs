@@ -15,8 +15,10 @@ public class TearDirectionController : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Sprite faces down its velocity; a zero velocity gives no usable direction.
-        transform.rotation = Quaternion.LookRotation(Vector3.forward, -rigidBody.velocity.normalized);
+        // Sprite faces down its velocity; a zero velocity gives no usable direction, so the heading
+        // is kept then.
+        if (rigidBody.velocity != Vector3.zero)
+            transform.rotation = Quaternion.LookRotation(Vector3.forward, -rigidBody.velocity.normalized);
         transform.localScale -= new Vector3(1, 1, 1) * Time.deltaTime * 0.8f;
         if(transform.localScale.x <= 0)
         {
