@@ -199,8 +199,7 @@ public class ModifierController : MonoBehaviour
         if (mod != null)
         {
             modifierViewLocked = true;
-            // Awkward_Silence shows no icon on removal, and its removal narration also returns
-            // early without queueing anything.
+            // Awkward_Silence shows no icon here on removal; its removal narration shows it.
             if(mod.modifier != Modifier.MODIFIER.Awkward_Silence)
                ShowIcon(mod, 0, true);
             if (modName == Modifier.MODIFIER.Emotional_Barrier)
@@ -248,7 +247,8 @@ public class ModifierController : MonoBehaviour
 
     /// <summary>
     /// Adds a modifier unless one of the same type is present; a duplicate is ignored and its
-    /// cooldown is not refreshed. loaded=true skips the narration and the cooldown reset, keeping
+    /// cooldown is not refreshed. A debuff on a Decently_Healthy actor is only narrated as
+    /// ignored. loaded=true skips the narration and the cooldown reset, keeping
     /// the stored turn count.
     /// </summary>
     public void ApplyModifier(Modifier.MODIFIER modName, int coolDown = 0, bool loaded = false)
@@ -256,9 +256,9 @@ public class ModifierController : MonoBehaviour
         // Do not apply Effects if the game is on the final fight
         if (ThemBattleController.isFinalFight)
             return;
-        // FetchBuff returns the shared template in ModifierList, so the same Modifier instance is
-        // added to every actor that gets this type, and its cooldown is shared too.
-        Modifier mod = ModifierList.FetchBuff(modName);
+        // FetchBuff returns the shared template in ModifierList; each actor gets its own copy, so
+        // its cooldown is its own.
+        Modifier mod = ModifierList.FetchBuff(modName)?.Copy();
         if (mod != null)
         {
             Modifier ex = ContainsModifier(modName);
@@ -288,7 +288,8 @@ public class ModifierController : MonoBehaviour
                         GetComponent<EnemyEncounterActor>().AddBarrier();
                     }
                 }
-                appliedModifiers.Add(mod);
+                if (mod.buffType != Modifier.MODIFIER_TYPE.DEBUFF || ContainsModifier(Modifier.MODIFIER.Decently_Healthy) == null)
+                    appliedModifiers.Add(mod);
             }
         }
         else
@@ -333,7 +334,7 @@ public class ModifierController : MonoBehaviour
         bool decentlyHealthy = false;
 
         // CheckModifier also runs the Decently_Healthy effect and starts a forced icon. The debuff
-        // is still added to the list afterwards; only its description is replaced.
+        // is then not added to the list (ApplyModifier); its description is replaced.
         if (mod.buffType == Modifier.MODIFIER_TYPE.DEBUFF && CheckModifier(Modifier.MODIFIER.Decently_Healthy))
         {
             NPCMessage m3 = new NPCMessage();
@@ -631,9 +632,8 @@ public class ModifierController : MonoBehaviour
                 m.isObject = true;
                 m.readSpeed = 0.02f;
                 m.text = gameObject.GetComponent<EncounterActor>().GetName() + " finally said something funny. They are no longer feeling awkward. At least for now.";
-                // Returns before anything is queued, so this removal is never narrated and the
-                // added event component stays unused.
-                return;
+                dialouge.Add(m);
+                break;
             case Modifier.MODIFIER.Unconditional_Love:
                 m = new NPCMessage();
                 m.isObject = true;
