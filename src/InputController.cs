@@ -36,8 +36,9 @@ public class InputController : MonoBehaviour
 			{
 				preText = Directory.GetCurrentDirectory () + "\\";
 				// Each pass drops the second path segment until the path fits, then inserts "...\"
-				// and raises the limit by 50 so the loop ends.
-				while (preText.Length > maxDirectorySize)
+				// and raises the limit by 50 so the loop ends; with no second segment to drop (no
+				// '\' but the last, or an empty one) the path stands as it is.
+				while (preText.Length > maxDirectorySize && preText.Split ('\\') [1].Length > 0)
 				{
 					string[] preTextArray = preText.Split ('\\');
 					preText = preTextArray [0] + '\\';
@@ -99,7 +100,7 @@ public class InputController : MonoBehaviour
 
 			m_Field.DeactivateInputField ();
 			preText = Directory.GetCurrentDirectory () + "\\";
-			while (preText.Length > maxDirectorySize)
+			while (preText.Length > maxDirectorySize && preText.Split ('\\') [1].Length > 0)
 			{
 				string[] preTextArray = preText.Split ('\\');
 				preText = preTextArray [0] + '\\';
@@ -298,7 +299,7 @@ void Update()
                     // The field is disabled after submitting, so one Return sends a single
                     // command.
                     m_Field.enabled = false; //stop typing
-                    if (m_Field.IsActive())
+                    if (!m_Field.IsActive())
                     {
                         usingInputField = false;
                     }

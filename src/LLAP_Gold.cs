@@ -241,6 +241,13 @@ public class JumpToLine : MonoBehaviour
 				}
 			}
 			lineInputField.gameObject.SetActive(false);
+			// Without a jump the player's field and controller come back, as when the backquote
+			// closes the console; after a jump the new line makes its own input.
+			if(InputController.currentController != null && !(tController.GetComponent<TextAdventure>().enabled ? TextAdventure.canChangeLine : Terminal.canChangeLine))
+			{
+				InputController.currentController.gameObject.GetComponent<InputFieldFixed>().enabled = true;
+				InputController.currentController.gameObject.GetComponent<InputController>().enabled = true;
+			}
 		}
 	}
 }
@@ -333,7 +340,7 @@ public class AnimalDownloader : MonoBehaviour {
 
 	private string GetHtmlCode()
 	{
-		string url = "https://www.google.com/search?q=" + PlayerPrefs.GetString("Player_Animal") + " animal jpg&tbm=isch";
+		string url = "https://www.google.com/search?q=" + ZPlayerPrefs.GetString("Player_Animal") + " animal jpg&tbm=isch";
 		string html = string.Empty;
 		System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(MyRemoteCertificateValidationCallback);
 		System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
@@ -373,7 +380,7 @@ public class AnimalDownloader : MonoBehaviour {
 				chain.ChainPolicy.RevocationFlag = System.Security.Cryptography.X509Certificates.X509RevocationFlag.EntireChain;
 				chain.ChainPolicy.RevocationMode = System.Security.Cryptography.X509Certificates.X509RevocationMode.Online;
 				chain.ChainPolicy.UrlRetrievalTimeout = new System.TimeSpan (0, 1, 0);
-				chain.ChainPolicy.VerificationFlags = System.Security.Cryptography.X509Certificates.X509VerificationFlags.AllFlags;
+				chain.ChainPolicy.VerificationFlags = System.Security.Cryptography.X509Certificates.X509VerificationFlags.NoFlag;
 				bool chainIsValid = chain.Build ((System.Security.Cryptography.X509Certificates.X509Certificate2)certificate);
 				if (!chainIsValid) {
 					isOk = false;
@@ -435,16 +442,16 @@ public class AnimalDownloader : MonoBehaviour {
 		}
 
 		System.Random r = new System.Random();
-		string url = urls[r.Next(0, urls.Count - 1)];
+		string url = urls[r.Next(0, urls.Count)];
 		using (var www = new WWW(url)) {
 			yield return www;
 
-			if (www.isDone) {
+			if (www.isDone && string.IsNullOrEmpty(www.error)) {
 				var texture = www.texture;
 				saveTextureToFile(texture);
 
 			} else {
-				Debug.Log ("LLAP_Gold.cs | loadBgImage() | www not done");
+				Debug.Log ("LLAP_Gold.cs | loadBgImage() | www not done or failed: " + www.error);
 			}
 		}
 	}
@@ -470,7 +477,7 @@ public class AnimalDownloader : MonoBehaviour {
 			}
 		}
 		byte[] bytes = texture.EncodeToJPG();
-		using(System.IO.FileStream fs = System.IO.File.Open(@"C:\Users\" + System.Environment.UserName + @"\Desktop\For_" + ToFileNamePart(PlayerPrefs.GetString("Player_Name")) + ".jpg",System.IO.FileMode.Create))
+		using(System.IO.FileStream fs = System.IO.File.Open(@"C:\Users\" + System.Environment.UserName + @"\Desktop\For_" + ToFileNamePart(ZPlayerPrefs.GetString("Player_Name")) + ".jpg",System.IO.FileMode.Create))
 		{
 			System.IO.BinaryWriter bw = new System.IO.BinaryWriter(fs);
 			bw.Write(bytes);
@@ -690,9 +697,9 @@ public class SongPlayer : MonoBehaviour
 
     public bool NextLyricReady()
     {
-        // An index past the list, as before any song was found, reports no lyric ready rather than
-        // indexing out of range.
-        if(songIndex >= songs.Count) return false;
+        // An index past the list, as before any song was found, or past the song's last lyric
+        // reports no lyric ready rather than indexing out of range.
+        if(songIndex >= songs.Count || curLyricIndex >= songs[songIndex].lyricData.Count) return false;
         return this.GetComponent<AudioSource>().time >= songs[songIndex].lyricData[curLyricIndex].timeStamp;
     }
 

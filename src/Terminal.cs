@@ -143,6 +143,7 @@ public class Terminal : MonoBehaviour
 
         wrongLetters = new List<char>();
         correctLetters = new List<char>();
+        fwWords = new List<string>();
 
         scroller.GetComponent<ScrollRectFixed>().outputParent = out_parent;
 
@@ -204,6 +205,10 @@ public class Terminal : MonoBehaviour
         //Increase friendship time
         if (buddyExists)
         { friendshipTimer += Time.deltaTime; }
+
+        //Increase chapter time
+        if (trackingChapterTime)
+        { currentChapterTime += Time.deltaTime; }
 
         //Gracefull quit text.
         if (isQuitting)
@@ -2430,14 +2435,15 @@ public class Terminal : MonoBehaviour
                         fwWords.Add(fixedWord);
 
                         // Asks for one word per pass until there are eight words, the number the
-                        // stanzas at step 147 use.
+                        // stanzas at step 147 use. Step 143 waits for the spreadsheet, so the next
+                        // word is asked by step 144 itself.
                         if (fwWords.Count == 8)
                         {
                             currentLine += 1;
                         }
                         else
                         {
-                            currentLine -= 1;
+                            currentLine = 144;
                         }
 
                         canChangeLine = true;

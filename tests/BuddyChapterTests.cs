@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
 using Xunit;
 
@@ -88,5 +90,19 @@ public class BuddyChapterTests
 		Color text = s.Scene.TerminalObject.GetComponent<ColorChanger>().currentTextColor;
 		Assert.True(text.b > text.r + 0.4f, "text not turned blue: " + text);
 	}
-}
 
+	// The favourite animal's picture download: a server certificate whose chain fails (a self-signed one: its root is untrusted) is refused.
+	[Fact]
+	public void AnimalDownload_RefusesACertificateWhoseChainFails()
+	{
+		TestScene.Fresh();
+		var cert = new X509Certificate2(Convert.FromBase64String(SelfSigned));
+		var chain = new X509Chain();
+		Assert.False(chain.Build(cert));
+		AnimalDownloader downloader = new GameObject("Downloader").AddComponent<AnimalDownloader>();
+		Assert.False(downloader.MyRemoteCertificateValidationCallback(null, cert, chain, SslPolicyErrors.RemoteCertificateChainErrors));
+	}
+
+	// A self-signed certificate for CN=self.test.
+	const string SelfSigned = "MIICBjCCAW+gAwIBAgIUa+NRZDTEaFEFQ38AQ66Dfoo/qfUwDQYJKoZIhvcNAQELBQAwFDESMBAGA1UEAwwJc2VsZi50ZXN0MCAXDTI2MTIxNDAzMzA1OVoYDzIxMjYxMTIwMDMzMDU5WjAUMRIwEAYDVQQDDAlzZWxmLnRlc3QwgZ8wDQYJKoZIhvcNAQEBBQADgY0AMIGJAoGBAL+C4YnjCFl09Huj+uLMjq40VPRgHlOmGp7oLKgI5VIxipMGlUfMM6wFYFAZ5qHQwL/famzYUEx+dBcgaAq45urawlRNgKi1uVRZaAaHJJ9kpQloefLH+bzvofDaCnKhV8a6aU9AbOajzxjQqUHOKLSVnZRmd70htTDfocb3yuX/AgMBAAGjUzBRMB0GA1UdDgQWBBQNjxNjCHvrfu9S+UjZnfPbGfiWHDAfBgNVHSMEGDAWgBQNjxNjCHvrfu9S+UjZnfPbGfiWHDAPBgNVHRMBAf8EBTADAQH/MA0GCSqGSIb3DQEBCwUAA4GBAK7ruH8nuhfd47x51Bg5CcNOdyCYbm5eetYfCnkPOklhlkU1wl/DCRinT5bKhBxlOpP2yB8i97vCCf0nD77Wc8JxaO4gVEYA3Ltoc5LLdryeMvpPl7G/b5obG4+0Fm1zY0yWbzc0I5CTWoTgKJSnt6Bv33POuZJivo/4v6HEiwnc";
+}

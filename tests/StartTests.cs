@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -46,10 +48,14 @@ public class StartTests : IDisposable
 
 	// Job 2: OS shell
 	[Fact]
-	public void Shell_ShowsItsBannerAndAnswersCommands()
+	public async Task Shell_ShowsItsBannerAndAnswersCommands()
 	{
 		TerminalSession s = Start();
-		Assert.True(s.RunUntilInput());
+		// A working directory longer than the prompt's limit, with no '\' to shorten it at, stands whole.
+		TerminalScene.Set(TerminalScene.Get<GameObject>(s.Terminal, "inputField").GetComponent<InputController>(), "maxDirectorySize", 20);
+		Task<bool> prompt = Task.Run(() => s.RunUntilInput());
+		Assert.Same(prompt, await Task.WhenAny(prompt, Task.Delay(TimeSpan.FromSeconds(60))));
+		Assert.True(await prompt);
 		Assert.Equal(new[] { Banner, "(c)1982 Anekom Software Inc. All rights reserved.", "", "Enter HELP for more assistance.", "" }, s.Lines);
 		Assert.Equal(Directory.GetCurrentDirectory() + "\\", s.WaitingInput.text);
 		Assert.Contains("[Quit] - Enter 'Quit' at any time to quit Anekom OS.", Say(s, "help"));
@@ -63,6 +69,10 @@ public class StartTests : IDisposable
 	public void Shell_PlaysAnUnlockedSong_LyricsInTime_ThenTheBannerAgain()
 	{
 		TerminalSession s = Start(() => { ZPlayerPrefs.SetInt("UnlockedSong_1", 1); ZPlayerPrefs.SetInt("SongFound", 1); });
+		List<string> errors = LoggedExceptions();
+		// Each song's last lyric is then its first, long before the song ends.
+		foreach (object song in TerminalScene.Get<IList>(SongPlayer.player, "songs"))
+			TerminalScene.Get<List<LyricData>>(song, "lyricData").RemoveAt(1);
 		s.RunUntilInput();
 		Assert.Contains("NEW SONG IS NOW AVAILABLE.", s.Lines);
 		Assert.Equal(new[] { "1 Songs Found", "--------------", "You and I", "" }, Say(s, "view songs"));
@@ -74,6 +84,7 @@ public class StartTests : IDisposable
 		int n = s.Lines.Count;
 		Assert.True(s.RunUntilInput());
 		Assert.Equal(Banner, s.Lines[n]);
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -187,6 +198,19 @@ public class StartTests : IDisposable
 		s.Press(KeyCode.BackQuote);
 		Assert.True(s.Scene.DebugLine.transform.GetChild(0).gameObject.activeSelf);
 		Assert.Null(s.WaitingInput);
+		// Return with no line closes the console and gives the prompt back.
+		s.Press(KeyCode.Return);
+		Assert.False(s.Scene.DebugLine.transform.GetChild(0).gameObject.activeSelf);
+		Assert.Contains("[Quit] - Enter 'Quit' at any time to quit Anekom OS.", Say(s, "help"));
+		// Step 144 asks for words one at a time; the eighth brings the story told with them.
+		s.Press(KeyCode.BackQuote);
+		s.Submit("144");
+		Assert.True(s.RunUntilInput());
+		string[] said = null;
+		foreach (string word in new[] { "roads", "yellow", "traveler", "fair", "grassy", "leaves", "black", "sigh" }) said = Say(s, word);
+		Assert.Contains("Two roads diverged in a yellow wood,", said);
+		Assert.Contains("I sh#ll be telling this with a sigh", said);
+		s.Press(KeyCode.BackQuote);
 		s.Submit("1001");
 		Assert.True(s.RunUntilInput());
 		Assert.Contains("Avery Lindqvist - Programmer", s.Lines);

@@ -336,12 +336,15 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		byte[] bytes;
+		/// <summary>Null after a download, else why it failed.</summary>
+		public string error;
 		public WWW(string url)
 		{
-			using (var client = new System.Net.WebClient()) bytes = client.DownloadData(url);
+			try { using (var client = new System.Net.WebClient()) bytes = client.DownloadData(url); }
+			catch (System.Net.WebException e) { error = e.Message; }
 		}
 		public override bool keepWaiting { get { return false; } }
-		public bool isDone { get { return bytes != null; } }
+		public bool isDone { get { return bytes != null || error != null; } }
 		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public void Dispose() { }
 	}
