@@ -1762,7 +1762,7 @@ public class TextAdventure : MonoBehaviour
                 case -402:
                     if (ZPlayerPrefs.HasKey("Inventory"))
                     {
-                        string[] savedItems = ZPlayerPrefs.GetString("Inventory").Split(',');
+                        string[] savedItems = ZPlayerPrefs.GetString("Inventory").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (string item in savedItems)
                         {
                             print("Added " + item);
@@ -3003,6 +3003,7 @@ public class TextAdventure : MonoBehaviour
                     }
                     else if (subject.Equals("house"))
                     {
+                        ZPlayerPrefs.SetInt("previousLine", currentLine);
                         currentLine = 519;
                         canChangeLine = true;
                     }

@@ -3,8 +3,10 @@ using UnityEngine.UI;
 
 public class Webcam_Test : MonoBehaviour {
 
+	WebCamTexture FrontCam;
+
 	void Start () {
-        WebCamTexture FrontCam = new WebCamTexture();
+        FrontCam = new WebCamTexture();
         FrontCam.requestedWidth = 640;
         FrontCam.requestedHeight = 360;
 		FrontCam.Play();
@@ -12,5 +14,10 @@ public class Webcam_Test : MonoBehaviour {
 		if (FrontCam.isPlaying) {
             GetComponent<RawImage>().material.mainTexture = FrontCam;
 		}
+	}
+
+	// The camera is stopped with the object, so the device does not keep running, locked.
+	void OnDestroy () {
+		if (FrontCam != null) FrontCam.Stop();
 	}
 }

@@ -66,6 +66,10 @@ public class TextAdventureTests
 		Assert.Equal(new[] { "[buddy] Welcome back, Sam!", "[buddy] Ok, so here's where we left off...",
 			"Back in the lawn, you can see a HOUSE, a SHED, a PLAYGROUND, and a POND in the forest." }, s.Lines.Skip(s.Lines.IndexOf("WELCOME BACK TO...") + 5));
 		Assert.Equal(new[] { "In your inventory you have...", "shovel" }, Say("inventory"));
+
+		// At the pond, a look at the house comes back to the pond.
+		Assert.Contains("Planks creak as you step onto the dock.", Say("go pond"));
+		Assert.Equal(new[] { "The house looks brand new and much warmer than out here.", "You swear for a second there was something in the window, looking back at you." }, Say("look at house"));
 	}
 
 	[Fact]
