@@ -81,9 +81,10 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         }
         // The cache is keyed by sprite name, apart from GetSprite's, so same-named sprites return
         // the cached result.
-        if(environmentSprites.ContainsKey("FAVORITE_" + baseSprite.name))
+        string key = "FAVORITE_" + baseSprite.name;
+        if(environmentSprites.ContainsKey(key))
         {
-            return environmentSprites["FAVORITE_" + baseSprite.name];
+            return environmentSprites[key];
         }
         
         // GetPixels reads the whole texture, so atlas sprites recolour the full sheet, and the
@@ -113,7 +114,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         Sprite newTexSprite = Sprite.Create(newTex, baseSprite.rect, newPivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
         newTex.SetPixels(pixels);
         newTex.Apply();
-        environmentSprites.Add("FAVORITE_" + baseSprite.name, newTexSprite);
+        environmentSprites.Add(key, newTexSprite);
         return newTexSprite;
     }
 
