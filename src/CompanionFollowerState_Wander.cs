@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.AI;
 
 /// <summary>
 /// Wander walks to random points near the dog while the player is neither too close nor too far.
@@ -56,7 +57,13 @@ public class CompanionFollowerState_Wander : CompanionFollowerState
             z = 0;
         }
 
-        // The goal is not checked against the NavMesh, so it can lie where the agent cannot reach.
+        // The goal is cut short where the NavMesh ends between the dog and it, at a wall or the
+        // mesh's edge, so the dog can always arrive.
+        NavMeshHit edgeHit;
+        if (NavMesh.Raycast(origin, origin + new Vector3(x, 0, z), out edgeHit, NavMesh.AllAreas))
+        {
+            return edgeHit.position;
+        }
         return origin + new Vector3(x, 0, z);
     }
 

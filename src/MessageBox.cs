@@ -573,11 +573,11 @@ public class MessageBox : MonoBehaviour
     public void Read()
     {
         pitchIndex = 3;
-        // Looping NPCs wrap back to index 0 at the end. The increment in the else branch then runs
-        // before anything is shown.
+        // Looping NPCs wrap back to one before index 0 at the end, as the increment in the else
+        // branch then runs before anything is shown.
         if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && speakingNPC.GetComponent<NPC>().Loop && currentMessage >= messages.Count - 1)
         {
-            currentMessage = 0;
+            currentMessage = -1;
         }
         // This is the end of the conversation. It releases the player unless the NPC ignores the
         // freeze or keeps the player frozen, hides the box, clears both text meshes, and resets

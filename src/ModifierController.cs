@@ -694,6 +694,11 @@ public class ModifierController : MonoBehaviour
                 message.isObject = true;
             }
         }
+        // With no narration queued, no HIDE ICON line will take down the icon RemoveModifier showed.
+        else
+        {
+            HideVisual();
+        }
     }
 
     public void EnableKudos()

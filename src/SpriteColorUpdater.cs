@@ -222,6 +222,7 @@ public class SpriteColorUpdater : MonoBehaviour
         isBlackWhite = true;
         // Clearing the cache forces every frame to be rebuilt in the new mode, since the keys
         // don't record which mode made them.
+        DestroyCachedSprites();
         coloredSprites = new Dictionary<string, Sprite>();
         UpdateSprite();
     }
@@ -229,8 +230,27 @@ public class SpriteColorUpdater : MonoBehaviour
     public void DisableBlackWhite()
     {
         isBlackWhite = false;
+        DestroyCachedSprites();
         coloredSprites = new Dictionary<string, Sprite>();
         UpdateSprite();
+    }
+
+    // The cached sprites go with their textures when the cache is cleared, unless one has been
+    // taken as the base sprite.
+    private void DestroyCachedSprites()
+    {
+        if (coloredSprites == null)
+        {
+            return;
+        }
+        foreach (Sprite cached in coloredSprites.Values)
+        {
+            if (cached != baseSprite)
+            {
+                Destroy(cached.texture);
+                Destroy(cached);
+            }
+        }
     }
 
     private void CreateNewSprite()

@@ -240,6 +240,9 @@ public class TextAdventure : MonoBehaviour
                     break;
                 case 17:
                     ZPlayerPrefs.SetInt("Adventure_Checkpoint", currentLine);
+                    Camera.main.GetComponent<Kino.AnalogGlitch>().scanLineJitter = 0.0f;
+                    tunnelSource.volume = 0.0f;
+                    tunnelSource.enabled = false;
                     printLine("Moving onward, you eventually come to a wall. There are two tunnels cut into it, one LEFT and one RIGHT.", 0.15f, READ_SPEED, true);
                     break;
                 case 18:
@@ -345,6 +348,7 @@ public class TextAdventure : MonoBehaviour
                     break;
                 case 45:
                     ZPlayerPrefs.SetInt("Adventure_Checkpoint", currentLine);
+                    currentLocation = "front lawn";
                     if (!ZPlayerPrefs.HasKey("hasVisitedLawn"))
                     {
                         printLine("You can see a SHED, a PLAYGROUND, and a POND in the forest surrounding it.", 0.75f, READ_SPEED, true);

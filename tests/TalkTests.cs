@@ -89,12 +89,11 @@ public class TalkTests
 		Assert.False(Open(board));
 		Assert.False(player.Frozen() || crier.initiated);
 
-		// A looping NPC never closes: after its last line it goes back to the top, where Read
-		// steps past line 0 as it does for every line it shows.
+		// A looping NPC never closes: after its last line it goes back to the top.
 		NPC looper = Talker(new GameObject("Looper"), Line("Hi"), Line("Loop one"), Line("Loop two"));
 		looper.Loop = true;
 		looper.InitiateDialouge();
-		foreach (string shown in new[] { "Hi ", "Loop one ", "Loop two ", "Loop one " })
+		foreach (string shown in new[] { "Hi ", "Loop one ", "Loop two ", "Hi " })
 		{
 			EngineHost.Run(1.5f, dt);
 			Assert.Equal(shown, Text(looper.GetNPCMessageBox()));

@@ -239,5 +239,12 @@ namespace UnityEngine.AI
 			hit = new NavMeshHit { position = sourcePosition, hit = true };
 			return true;
 		}
+
+		/// <summary>The (absent) nav mesh has no edges, so nothing blocks a line along it.</summary>
+		public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+		{
+			hit = new NavMeshHit { position = targetPosition };
+			return false;
+		}
 	}
 }
