@@ -37,7 +37,7 @@ public class BuddyChapterTests
 		Assert.True(Environment.GetEnvironmentVariable("MONO_IOMAP") == "all", "run the tests with MONO_IOMAP=all");
 		TestScene.UseSave();
 
-		// Job 3: the buddy's name refuses digits and symbols, keeps the first word. The game is
+		// The buddy's name refuses digits and symbols, keeps the first word. The game is
 		// closed in the pause after the buddy is created, before any checkpoint.
 		var s = Launch();
 		Answer(s, "R2D2", "Bob!", "mAX power", "yes");
@@ -47,7 +47,7 @@ public class BuddyChapterTests
 		Assert.Contains("Your buddy's name cannot include symbols.", s.Lines);
 		Assert.Contains("You are about to name your buddy Max. Is this correct?", s.Lines);
 
-		// Job 3: no checkpoint yet, so it starts over; every answer up to the pet name is saved.
+		// No checkpoint yet, so it starts over; every answer up to the pet name is saved.
 		s = Launch();
 		string month = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(DateTime.Today.Month).ToLower();
 		Answer(s, "Max", "yes", "hi");
@@ -68,16 +68,16 @@ public class BuddyChapterTests
 		Assert.Equal("red panda", ZPlayerPrefs.GetString("Player_Animal"));
 		Assert.Equal(41, ZPlayerPrefs.GetInt("Checkpoint"));
 
-		// Job 9: line 16 captured the Hello memory, one file, readable back as the screen image.
+		// Line 16 captured the Hello memory, one file, readable back as the screen image.
 		string memories = Path.Combine(Application.streamingAssetsPath, "Memories");
 		Assert.Equal(new[] { "0.png" }, Directory.GetFiles(memories).Select(Path.GetFileName));
 		Assert.Equal(Screen.width, MemoryManager.GetMemoryTexture(MemoryManager.MemoryID.Hello).width);
 
-		// Job 10: line 10 ran in both sessions; WAKEY_WAKEY is recorded once.
+		// Line 10 ran in both sessions; WAKEY_WAKEY is recorded once.
 		Assert.Equal(1, log.Count(l => l == "Achievement unlocked: WAKEY_WAKEY"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Achievement_WAKEY_WAKEY"));
 
-		// Job 3: a restart resumes at the pet-name question; the chapter then reaches the hub.
+		// A restart resumes at the pet-name question; the chapter then reaches the hub.
 		s = Launch();
 		Answer(s, "fluffy");
 		Assert.True(s.RunUntilInput(120f));

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 4: the game hub's four games, played through the console start from a save resumed at the
+// The game hub's four games, played through the console start from a save resumed at the
 // hub checkpoint.
 public class MinigameTests
 {

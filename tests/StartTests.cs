@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 using static TestScene;
 
-/// <summary>The jobs of the terminal scene run from the console start (TerminalSession).</summary>
+/// <summary>The terminal scene's parts, run from the console start (TerminalSession).</summary>
 public class StartTests : IDisposable
 {
 	const string Banner = "Anekom Official OS [Version 3.2.4]";
@@ -30,7 +30,7 @@ public class StartTests : IDisposable
 
 	public void Dispose() { if (Directory.Exists(save)) Directory.Delete(save, true); }
 
-	// Job 1: Boot
+	// Boot
 	[Theory, InlineData(0), InlineData(4)]
 	public void Boot_SetsCultureAndSave_ThenStartsTheTerminalOrTheCredits(int section)
 	{
@@ -46,7 +46,7 @@ public class StartTests : IDisposable
 		Assert.Equal(section != 4, s.Terminal.enabled);
 	}
 
-	// Job 2: OS shell
+	// The OS shell
 	[Fact]
 	public async Task Shell_ShowsItsBannerAndAnswersCommands()
 	{
@@ -117,7 +117,7 @@ public class StartTests : IDisposable
 		Assert.False(s.Terminal.enabled);
 	}
 
-	// Job 5: trust and system access, quitting
+	// Trust and system access, quitting
 	[Fact]
 	public void Trust_GrantsSystemAccess_ThenQuitSaysFarewellAndSavesTheDate()
 	{
@@ -167,7 +167,7 @@ public class StartTests : IDisposable
 		Assert.InRange(TerminalScene.Get<double>(s.Terminal, "friendshipTimer") - before, 0.8, 1.5);
 	}
 
-	// Job 6: credits
+	// The credits
 	[Fact]
 	public void Credits_ShowTimedPagesOfNpcDialogue_SpaceSpeedsThemUp()
 	{
@@ -189,7 +189,7 @@ public class StartTests : IDisposable
 		Assert.Contains("Avery Lindqvist - Programmer", s.Lines);
 	}
 
-	// Job 8: debug tools
+	// The debug tools
 	[Fact]
 	public void JumpToLine_MovesTheTerminalToTheTypedLine()
 	{
