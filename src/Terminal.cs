@@ -25,7 +25,7 @@ public class Terminal : MonoBehaviour
     [SerializeField] private Transform out_parent;
     [SerializeField] private float lineSpacing;
 
-    public static int currentLine = 00;
+    public static int currentLine = 0;
     public static bool canChangeLine;
     public List<string> inputList;
     public int startLine;
@@ -37,7 +37,7 @@ public class Terminal : MonoBehaviour
 
     //Game 1 -- Guess the Number variables.
     int numberToGuess;
-    int numberToGuess2;
+    int numberToGuessDayFirst;
     int numberOfGuesses;
 
     //Game 2 -- Hangman variables.
@@ -164,7 +164,7 @@ public class Terminal : MonoBehaviour
         }
 
         //Friendship tracker
-        buddyExists = ZPlayerPrefs.GetInt("buddyExists") == 1 ? true : false;
+        buddyExists = ZPlayerPrefs.GetInt("buddyExists") == 1;
         if (buddyExists && ZPlayerPrefs.HasKey("PreviousDate_Year"))
         {
             int prevDate_Year = ZPlayerPrefs.GetInt("PreviousDate_Year");
@@ -636,30 +636,30 @@ public class Terminal : MonoBehaviour
                             break;
                     }
 
-                    var targetyear = System.DateTime.Now.Year;
+                    var targetYear = System.DateTime.Now.Year;
 
                     // February 29 only exists in leap years, so the target year moves forward to
                     // the next one. For example, 2023 becomes 2024.
                     if (monthNumber == 2 && ZPlayerPrefs.GetInt("Player_Day") == 29)
                     {
-                        while (!DateTime.IsLeapYear(targetyear))
+                        while (!DateTime.IsLeapYear(targetYear))
                         {
-                            targetyear++;
+                            targetYear++;
                         }
                     }
 
-                    DateTime t = new System.DateTime(targetyear, monthNumber, ZPlayerPrefs.GetInt("Player_Day"));
+                    DateTime nextBirthday = new System.DateTime(targetYear, monthNumber, ZPlayerPrefs.GetInt("Player_Day"));
 
                     // A birthday already passed this year counts toward next year. AddYears turns
                     // February 29 into February 28 when the new year is not a leap year.
-                    if (DateTime.Today > t)
+                    if (DateTime.Today > nextBirthday)
                     {
-                        t = t.AddYears(1);
+                        nextBirthday = nextBirthday.AddYears(1);
                     }
 
                     // Whole days from today. For example, today March 1 and a birthday of March 11
                     // gives 10, and 0 means today.
-                    int daysUntil = (t - DateTime.Today).Days;
+                    int daysUntil = (nextBirthday - DateTime.Today).Days;
 
                     if (daysUntil == 0)
                     {
@@ -867,7 +867,7 @@ public class Terminal : MonoBehaviour
                     // Joins the month and the day as digits. March 14 gives 314 for the
                     // month-first form and 143 for the day-first form. Step 70 accepts either.
                     numberToGuess = int.Parse(monthParsed.ToString() + ZPlayerPrefs.GetInt("Player_Day"));
-                    numberToGuess2 = int.Parse(ZPlayerPrefs.GetInt("Player_Day").ToString() + monthParsed.ToString());
+                    numberToGuessDayFirst = int.Parse(ZPlayerPrefs.GetInt("Player_Day").ToString() + monthParsed.ToString());
                     break;
                 case 70:
                     getInput();
@@ -1227,11 +1227,11 @@ public class Terminal : MonoBehaviour
                 case 103:
                     System.TimeSpan timeAlive = System.TimeSpan.FromSeconds(friendshipTimer);
                     // Total hours, not days. For example, 1 day and 3 hours gives 27.
-                    int days = timeAlive.Hours + (timeAlive.Days * 24);
+                    int hours = timeAlive.Hours + (timeAlive.Days * 24);
 
-                    if (days > 0)
+                    if (hours > 0)
                     {
-                        printLine("I know I started existing only " + days.ToString() + " hours, " + timeAlive.Minutes.ToString() + " minutes, and " + timeAlive.Seconds.ToString() + " seconds ago,", 0, 0.02f, true, true);
+                        printLine("I know I started existing only " + hours.ToString() + " hours, " + timeAlive.Minutes.ToString() + " minutes, and " + timeAlive.Seconds.ToString() + " seconds ago,", 0, 0.02f, true, true);
                         // Long gaps split the sentence over two lines. The next step, -1003,
                         // prints the rest and returns to 104.
                         currentLine = -1004;
@@ -1894,35 +1894,35 @@ public class Terminal : MonoBehaviour
 
                 //Name
                 case 7:
-                    bool numSuccess = false;
+                    bool hasDigit = false;
 
-                    foreach (string nums in numbers)
+                    foreach (string digit in numbers)
                     {
-                        if (input.Contains(nums))
+                        if (input.Contains(digit))
                         {
                             printLine("Your buddy's name cannot include numbers.", 0.1f, 0.015f, true);
                             currentLine--;
-                            numSuccess = true;
+                            hasDigit = true;
                             break;
                         }
                     }
 
-                    bool punctSuccess = false;
-                    if (!numSuccess)
+                    bool hasSymbol = false;
+                    if (!hasDigit)
                     {
-                        foreach (string punct in punctuations)
+                        foreach (string symbol in punctuations)
                         {
-                            if (withPunct.Contains(punct))
+                            if (withPunct.Contains(symbol))
                             {
                                 printLine("Your buddy's name cannot include symbols.", 0.1f, 0.015f, true);
                                 currentLine--;
-                                punctSuccess = true;
+                                hasSymbol = true;
                                 break;
                             }
                         }
                     }
 
-                    if (!numSuccess && !punctSuccess)
+                    if (!hasDigit && !hasSymbol)
                     {
                         if (input.Replace(" ", string.Empty).Length == 0)
                         {
@@ -1987,33 +1987,33 @@ public class Terminal : MonoBehaviour
 
                 //What's your name?
                 case 19:
-                    bool numFail = false;
-                    foreach (string j in numbers)
+                    bool nameRejected = false;
+                    foreach (string digit in numbers)
                     {
-                        if (input.Contains(j))
+                        if (input.Contains(digit))
                         {
                             printLine("I don't think names have numbers.", 0.05f, 0.02f, true, true);
                             currentLine--;
-                            numFail = true;
+                            nameRejected = true;
                             break;
                         }
                     }
 
-                    if (!numFail)
+                    if (!nameRejected)
                     {
-                        foreach (string z in punctuations)
+                        foreach (string symbol in punctuations)
                         {
-                            if (withPunct.Contains(z))
+                            if (withPunct.Contains(symbol))
                             {
                                 printLine("I don't think names have symbols.", 0.05f, 0.02f, true, true);
                                 currentLine--;
-                                numFail = true;
+                                nameRejected = true;
                                 break;
                             }
                         }
                     }
 
-                    if (!numFail)
+                    if (!nameRejected)
                     {
                         if (input.Replace(" ", string.Empty).Length > 0)
                         {
@@ -2101,26 +2101,26 @@ public class Terminal : MonoBehaviour
 
                 //Birthday
                 case 35:
-                    int daY = 0;
+                    int day = 0;
                     // A day must parse as an integer and fit the chosen month. February allows 29.
-                    if (int.TryParse(input, out daY))
+                    if (int.TryParse(input, out day))
                     {
-                        if (BirthdayWorks(daY))
+                        if (BirthdayWorks(day))
                         {
-                            ZPlayerPrefs.SetInt("Player_Day", daY);
+                            ZPlayerPrefs.SetInt("Player_Day", day);
                             currentLine++;
                             canChangeLine = true;
                         }
                         else
                         {
-                            if (daY < 1)
+                            if (day < 1)
                             {
                                 printLine("I don't think that's possible. Try another day.", 0.05f, 0.02f, true, true);
                                 currentLine--;
                             }
                             else
                             {
-                                printLine("There isn't " + daY + " days in " + FirstCharToUpper(ZPlayerPrefs.GetString("Player_Month")) + ". Try another day.", 0.05f, 0.02f, true, true);
+                                printLine("There isn't " + day + " days in " + FirstCharToUpper(ZPlayerPrefs.GetString("Player_Month")) + ". Try another day.", 0.05f, 0.02f, true, true);
                                 currentLine--;
                             }
                         }
@@ -2636,22 +2636,22 @@ public class Terminal : MonoBehaviour
                         if (input.Length > 5)
                         {
                             // The song title starts after "play ", at index 5.
-                            string key = input.Substring(5);
+                            string title = input.Substring(5);
 
-                            if(SongPlayer.player.UnlockedSong(key))
+                            if(SongPlayer.player.UnlockedSong(title))
                             {
                                 clearScreen();
 
                                 songStartDelay = 2.75f;
                                 songEndDelay = 2.75f;
                                 playingSong = true;
-                                currentSong = SongPlayer.player.GetSongName(key);
+                                currentSong = SongPlayer.player.GetSongName(title);
                                 // Returns at once. The song branch of runTerminal takes over on
                                 // the next frame.
                                 return;
                             }
 
-                            printLine("Song [" + key.Replace('[', '\b').Replace(']', '\b') + "] not found.", 0f, 0.015f);
+                            printLine("Song [" + title.Replace('[', '\b').Replace(']', '\b') + "] not found.", 0f, 0.015f);
                         }
                         else
                         { printLine("'Play' by itself is not valid. Please use 'Play' followed by the title of a song you want to play.", 0f, 0.015f); }
@@ -2913,7 +2913,7 @@ public class Terminal : MonoBehaviour
 
                         // Either the month-day or the day-month number wins. Which one matched is
                         // saved as the player's date format.
-                        if (guess == numberToGuess || guess == numberToGuess2)
+                        if (guess == numberToGuess || guess == numberToGuessDayFirst)
                         {
                             if (guess == numberToGuess)
                             { ZPlayerPrefs.SetString("Birthday_Format", "mm/dd"); }
@@ -2989,7 +2989,6 @@ public class Terminal : MonoBehaviour
 
     bool BirthdayWorks(int day)
     {
-        string month = ZPlayerPrefs.GetString("Player_Month");
         int monthDays = 0;
 
         //Convert months into number.
@@ -3082,17 +3081,17 @@ public class Terminal : MonoBehaviour
             foundSong = true;
         }
 
-        List<int> song_memory = new List<int>();
+        List<int> songUnlocks = new List<int>();
         //Unlocked songs are kept through a reset
         for (int i = 0; i < 4; i++)
         {
-            song_memory.Add(ZPlayerPrefs.GetInt("UnlockedSong_" + i.ToString()));
+            songUnlocks.Add(ZPlayerPrefs.GetInt("UnlockedSong_" + i.ToString()));
         }
 
-        List<int> memory = new List<int>();
+        List<int> memoryUnlocks = new List<int>();
         for (int i = 0; i < 21; i++)
         {
-            memory.Add(ZPlayerPrefs.GetInt("Unlocked_" + i.ToString()));
+            memoryUnlocks.Add(ZPlayerPrefs.GetInt("Unlocked_" + i.ToString()));
         }
 
         ZPlayerPrefs.DeleteAll();
@@ -3106,17 +3105,17 @@ public class Terminal : MonoBehaviour
         {
             // Only keys that were exactly 1 are written back. Other values are dropped with the
             // rest of the save.
-            if (song_memory[i] == 1)
+            if (songUnlocks[i] == 1)
             {
-                ZPlayerPrefs.SetInt("UnlockedSong_" + i.ToString(), song_memory[i]);
+                ZPlayerPrefs.SetInt("UnlockedSong_" + i.ToString(), songUnlocks[i]);
             }
         }
 
         for (int i = 0; i < 21; i++)
         {
-            if (memory[i] == 1)
+            if (memoryUnlocks[i] == 1)
             {
-                ZPlayerPrefs.SetInt("Unlocked_" + i.ToString(), memory[i]);
+                ZPlayerPrefs.SetInt("Unlocked_" + i.ToString(), memoryUnlocks[i]);
             }
         }
     }
