@@ -130,8 +130,7 @@ public class TextAdventure : MonoBehaviour
     {
         if (canChangeLine)
         {
-            int x = currentLine;
-            switch (x)
+            switch (currentLine)
             {
                 case 0:
                     if (!ZPlayerPrefs.HasKey("Adventure_Checkpoint"))
@@ -1904,15 +1903,15 @@ public class TextAdventure : MonoBehaviour
 
     private void SaveInventory()
     {
-        string keypref = string.Empty;
+        string savedItems = string.Empty;
         for (int i = 0; i < inventory.Count; i++)
         {
-            keypref += inventory[i];
+            savedItems += inventory[i];
             if (i != inventory.Count - 1)
-                keypref += ",";
+                savedItems += ",";
         }
 
-        ZPlayerPrefs.SetString("Inventory", keypref);
+        ZPlayerPrefs.SetString("Inventory", savedItems);
     }
 
     public void QuitGame()
@@ -4204,38 +4203,38 @@ public class TextAdventure : MonoBehaviour
         action = string.Empty;
         actionType = string.Empty;
         subject = string.Empty;
-        string[] str = input.Split();
+        string[] words = input.Split();
 
-        if (str.Length > 2)
+        if (words.Length > 2)
         {
-            for(int i = 0; i < str.Length - 2; i++)
+            for(int i = 0; i < words.Length - 2; i++)
             {
-                string inp = str[i] + " " + str[i+1];
+                string wordPair = words[i] + " " + words[i+1];
                 foreach(string s in moveActions)
                 {
-                    if(s.Equals(inp))
+                    if(s.Equals(wordPair))
                     {
                         actionType = "move";
                         action = s;
-                        subject = str[i + 2];
+                        subject = words[i + 2];
                     }
                 }
                 foreach(string s in grabActions)
                 {
-                    if(s.Equals(inp))
+                    if(s.Equals(wordPair))
                     {
                         actionType = "grab";
                         action = s;
-                        subject = str[i + 2];
+                        subject = words[i + 2];
                     }
                 }
                 foreach(string s in observeActions)
                 {
-                    if(s.Equals(inp))
+                    if(s.Equals(wordPair))
                     {
                         actionType = "observe";
                         action = s;
-                        subject = str[i + 2];
+                        subject = words[i + 2];
                     }
                 }
             }
@@ -4243,46 +4242,46 @@ public class TextAdventure : MonoBehaviour
 
         if(action.Equals(string.Empty))
         {
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < words.Length; i++)
             {
                 foreach (string s in moveActions)
                 {
-                    if (str[i].Equals(s))
+                    if (words[i].Equals(s))
                     {
                         actionType = "move";
                         action = s;
-                        if (i < str.Length - 1)
-                            subject = str[i + 1];
+                        if (i < words.Length - 1)
+                            subject = words[i + 1];
                     }
                 }
                 foreach (string s in grabActions)
                 {
-                    if (str[i].Equals(s))
+                    if (words[i].Equals(s))
                     {
                         actionType = "grab";
                         action = s;
-                        if (i < str.Length - 1)
-                            subject = str[i + 1];
+                        if (i < words.Length - 1)
+                            subject = words[i + 1];
                     }
                 }
                 foreach (string s in useActions)
                 {
-                    if (str[i].Equals(s))
+                    if (words[i].Equals(s))
                     {
                         actionType = "use";
                         action = s;
-                        if (i < str.Length - 1)
-                            subject = str[i + 1];
+                        if (i < words.Length - 1)
+                            subject = words[i + 1];
                     }
                 }
                 foreach (string s in observeActions)
                 {
-                    if (str[i].Equals(s))
+                    if (words[i].Equals(s))
                     {
                         actionType = "observe";
                         action = s;
-                        if (i < str.Length - 1)
-                            subject = str[i + 1];
+                        if (i < words.Length - 1)
+                            subject = words[i + 1];
                     }
                 }
             }
@@ -4390,9 +4389,9 @@ public class TextAdventure : MonoBehaviour
         myLine.GetComponent<TextPrinter>().Print(output, delay, typeSpeed, lastLine);
         scroller.GetComponent<ScrollRectFixed>().JumpToEnd();
 
-        string[] split1 = output.Replace(".", " ").Replace(",", " ").Split();
+        string[] outputWords = output.Replace(".", " ").Replace(",", " ").Split();
 
-        if (split1.Contains("house"))
+        if (outputWords.Contains("house"))
         {
             GameObject houseLine = Instantiate(outputField, myLine.transform.parent);
             houseLine.transform.position = myLine.transform.position;
@@ -4415,7 +4414,7 @@ public class TextAdventure : MonoBehaviour
             houseLine.GetComponent<TextPrinter>().Print(result, delay, typeSpeed, false);
         }
 
-        if (split1.Contains("HOUSE"))
+        if (outputWords.Contains("HOUSE"))
         {
             GameObject houseLine = Instantiate(outputField, myLine.transform.parent);
             houseLine.transform.position = myLine.transform.position;
@@ -4464,13 +4463,13 @@ public class TextAdventure : MonoBehaviour
 
     private void transferItemsTo2D()
     {
-        foreach (string s in inventory)
+        foreach (string itemName in inventory)
         {
-            foreach (ItemIDObjectPair itemObject in Player2DInventory.Inventory.GetComponent<ItemDictionary>().allItems)
+            foreach (ItemIDObjectPair pair in Player2DInventory.Inventory.GetComponent<ItemDictionary>().allItems)
             {
-                if (itemObject.id.ToLower().Equals(s.ToLower()))
+                if (pair.id.ToLower().Equals(itemName.ToLower()))
                 {
-                    Player2DInventory.Inventory.AddInventoryItem(Player2DInventory.Inventory.GetComponent<ItemDictionary>().GetItem(itemObject.item));
+                    Player2DInventory.Inventory.AddInventoryItem(Player2DInventory.Inventory.GetComponent<ItemDictionary>().GetItem(pair.item));
                 }
             }
         }
