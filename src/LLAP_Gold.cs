@@ -25,9 +25,9 @@ public class SkulkMarchController : MonoBehaviour
 	{
 		transform.localPosition = new Vector3(2.11f, 1.59f, 2.78f);
 		walkingLeft = true;
-		foreach(Transform l in transform)
+		foreach(Transform member in transform)
 		{
-			l.GetComponent<Animator>().SetTrigger("skulk_walkl");
+			member.GetComponent<Animator>().SetTrigger("skulk_walkl");
 		}
 	}
 
@@ -40,9 +40,9 @@ public class SkulkMarchController : MonoBehaviour
 		if(transform.childCount > 1)
 		{
 			List<Transform> currentOrder = new List<Transform>();
-			foreach(Transform l in transform)
+			foreach(Transform member in transform)
 			{
-				currentOrder.Add(l);
+				currentOrder.Add(member);
 			}
 			currentOrder.Reverse();
 			for(int i = 0; i < currentOrder.Count; i++)
@@ -65,9 +65,9 @@ public class SkulkMarchController : MonoBehaviour
 				// separate lanes in depth.
 				transform.localPosition = new Vector3(transform.localPosition.x, -2f, -3.5f);
 				walkingLeft = false;
-				foreach(Transform l in transform)
+				foreach(Transform member in transform)
 				{
-					l.GetComponent<Animator>().SetTrigger("skulk_walkr");
+					member.GetComponent<Animator>().SetTrigger("skulk_walkr");
 				}
 				FlipOrder();
 			}
@@ -79,9 +79,9 @@ public class SkulkMarchController : MonoBehaviour
 			{
 				transform.localPosition = new Vector3(transform.localPosition.x, 2.3f, 4f);
 				walkingLeft = (transform != null);
-				foreach(Transform l in transform)
+				foreach(Transform member in transform)
 				{
-					l.GetComponent<Animator>().SetTrigger("skulk_walkl");
+					member.GetComponent<Animator>().SetTrigger("skulk_walkl");
 				}
 				FlipOrder();
 			}
@@ -319,8 +319,7 @@ public class LoadingGameSection : MonoBehaviour
 		{
 			float currentAlpha = GetComponent<Text>().color.a;
 			currentAlpha -= Time.deltaTime * fadeTime;
-			Color currentColor = new Color(1, 1, 1, currentAlpha);
-			GetComponent<Text>().color = currentColor;
+			GetComponent<Text>().color = new Color(1, 1, 1, currentAlpha);
 		}
 	}
 }
@@ -397,18 +396,18 @@ public class AnimalDownloader : MonoBehaviour {
 		List<string> urls = new List<string>();
 		// Each image address follows an "ou" key; the search skips the four characters of that
 		// quoted key, finds the opening quote of its value, and copies up to the next quote.
-		int ndx = html.IndexOf("\"ou\"", System.StringComparison.Ordinal);
+		int start = html.IndexOf("\"ou\"", System.StringComparison.Ordinal);
 
-		while (ndx >= 0)
+		while (start >= 0)
 		{
-			ndx = html.IndexOf("\"", ndx + 4, System.StringComparison.Ordinal);
-			ndx++;
-			int ndx2 = html.IndexOf("\"", ndx, System.StringComparison.Ordinal);
-			string url = html.Substring(ndx, ndx2 - ndx);
+			start = html.IndexOf("\"", start + 4, System.StringComparison.Ordinal);
+			start++;
+			int end = html.IndexOf("\"", start, System.StringComparison.Ordinal);
+			string url = html.Substring(start, end - start);
 			urls.Add(url);
 			// The next search starts at the closing quote, so the same key is never read twice and
 			// the loop ends when IndexOf returns -1.
-			ndx = html.IndexOf("\"ou\"", ndx2, System.StringComparison.Ordinal);
+			start = html.IndexOf("\"ou\"", end, System.StringComparison.Ordinal);
 		}
 		return urls;
 	}
@@ -424,8 +423,7 @@ public class AnimalDownloader : MonoBehaviour {
 			{
 				// ReadBytes stops at the end of the stream, so the large count only caps the size
 				// read, not the size returned.
-				byte[] imageData = br.ReadBytes(100000000);
-				return imageData;
+				return br.ReadBytes(100000000);
 			}
 		}
 	}
@@ -447,8 +445,7 @@ public class AnimalDownloader : MonoBehaviour {
 			yield return www;
 
 			if (www.isDone && string.IsNullOrEmpty(www.error)) {
-				var texture = www.texture;
-				saveTextureToFile(texture);
+				saveTextureToFile(www.texture);
 
 			} else {
 				Debug.Log ("LLAP_Gold.cs | loadBgImage() | www not done or failed: " + www.error);
@@ -525,17 +522,17 @@ public class CreditsController : MonoBehaviour
 		beforeShowDelay = 3.5f;
 		GetComponent<AudioSource>().volume = 0.75f;
 		transform.GetChild(creditsIndex).gameObject.SetActive(true);
-		foreach(Transform l in transform)
+		foreach(Transform page in transform)
 		{
-			foreach(Transform n in l.GetChild(0))
+			foreach(Transform npc in page.GetChild(0))
 			{
 				// Text typed into each credit's TextMesh in the scene is moved into its first
 				// dialogue line and cleared, so it is shown only through the dialogue; empty text
 				// leaves the dialogue as is.
-				if(n.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text.Length > 0)
+				if(npc.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text.Length > 0)
 				{
-					n.GetComponent<NPC>().GetDialogue()[0].text = n.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text;
-					n.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text = string.Empty;
+					npc.GetComponent<NPC>().GetDialogue()[0].text = npc.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text;
+					npc.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<TextMesh>().text = string.Empty;
 				}
 			}
 		}
@@ -575,9 +572,9 @@ public class CreditsController : MonoBehaviour
 					if(creditsIndex == 0)
 					{
 						creditsBoat.gameObject.SetActive(true);
-						foreach(Transform l in transform.GetChild(creditsIndex).GetChild(0))
+						foreach(Transform npc in transform.GetChild(creditsIndex).GetChild(0))
 						{
-							l.gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
+							npc.gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
 						}
 					}
 				}
@@ -620,12 +617,12 @@ public class CreditsController : MonoBehaviour
 				if(transform.childCount > creditsIndex)
 				{
 					transform.GetChild(creditsIndex).gameObject.SetActive(true);
-					foreach(Transform l in transform.GetChild(creditsIndex).GetChild(0))
+					foreach(Transform npc in transform.GetChild(creditsIndex).GetChild(0))
 					{
 						// Player prefs are parsed again just before each credit starts so its
 						// dialogue uses the current saved names.
-						l.gameObject.GetComponent<NPC>().ParsePlayerPrefs();
-						l.gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
+						npc.gameObject.GetComponent<NPC>().ParsePlayerPrefs();
+						npc.gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
 					}
 				}
 			}
@@ -737,11 +734,11 @@ public class SongPlayer : MonoBehaviour
 		curLyricIndex = 0;
 		// Only the clip for the matching title plays; if none matches, songIndex keeps its
 		// previous value.
-		foreach(SongPlayerData l in songs)
+		foreach(SongPlayerData song in songs)
 		{
-			if(l.songTitle == songID)
+			if(song.songTitle == songID)
 			{
-				this.GetComponent<AudioSource>().clip = l.songFile;
+				this.GetComponent<AudioSource>().clip = song.songFile;
 				this.GetComponent<AudioSource>().Play();
 			}
 		}
