@@ -8,7 +8,7 @@ public class ColorChanger : MonoBehaviour
 {
 	private void Awake()
 	{
-		cc = this;
+		instance = this;
 	}
 
 	private void Update()
@@ -65,8 +65,8 @@ public class ColorChanger : MonoBehaviour
 				index = 6;
 				break;
 		}
-		// Depends on Awake having set cc; before that this static call has no instance to read.
-		return cc.textColors [index];
+		// Depends on Awake having set instance; before that this static call has no instance to read.
+		return instance.textColors [index];
 	}
 
 	public void ChangeColor ()
@@ -110,5 +110,5 @@ public class ColorChanger : MonoBehaviour
 	private int targetIndex;
 	public Light screenLight;
 	public Camera cam;
-	private static ColorChanger cc;
+	private static ColorChanger instance;
 }

@@ -46,31 +46,31 @@ public class MemoryManager : MonoBehaviour
             Directory.CreateDirectory(Application.streamingAssetsPath + "\\Memories");
         }
 
-        string dirPath = Path.Combine(Application.streamingAssetsPath, "Memories\\" + ((int)memory).ToString() + ".png");
+        string filePath = Path.Combine(Application.streamingAssetsPath, "Memories\\" + ((int)memory).ToString() + ".png");
         // The capture is written later in the frame, so the file may not exist right after this
         // returns.
-        ScreenCapture.CaptureScreenshot(dirPath);
+        ScreenCapture.CaptureScreenshot(filePath);
     }
     /// <summary>
     /// Finds Memory Texture on save file
     /// </summary>
     public static Texture2D GetMemoryTexture(MemoryID memory)
     {
-        string dirPath = Path.Combine(Application.streamingAssetsPath, "Memories\\" + ((int)memory).ToString() + ".png");
+        string filePath = Path.Combine(Application.streamingAssetsPath, "Memories\\" + ((int)memory).ToString() + ".png");
         // A memory never captured returns null, so callers must handle a missing texture.
-        if (!File.Exists(dirPath))
+        if (!File.Exists(filePath))
         {
             return null;
         }
-        byte[] tempTexture = File.ReadAllBytes(dirPath);
+        byte[] pngBytes = File.ReadAllBytes(filePath);
 
-        if (tempTexture == null)
+        if (pngBytes == null)
         {
             return null;
         }
         // The 2x2 size is a placeholder; LoadImage resizes the texture to the PNG's size.
         Texture2D tex = new Texture2D(2, 2);
-        tex.LoadImage(tempTexture);
+        tex.LoadImage(pngBytes);
         return tex;
     }
 }

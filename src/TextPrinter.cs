@@ -12,7 +12,7 @@ public class TextPrinter : MonoBehaviour
 	{
 		m_scroller = transform.parent.parent.parent.parent.GetComponent<ScrollRectFixed>();
 		m_scroller.JumpToEnd ();
-		tSpeed = typeSpeed;
+		charTimer = typeSpeed;
 		textRegion = GetComponent<Text> ();
 		currentChar = 0;
 		canPrint = true;
@@ -81,12 +81,12 @@ public class TextPrinter : MonoBehaviour
 				}
 				else
 				{
-					tSpeed -= Time.deltaTime;
-					if (tSpeed <= 0f)
+					charTimer -= Time.deltaTime;
+					if (charTimer <= 0f)
 					{
                         // Character code 8 removes the last shown character, so a line can type
                         // and then erase text.
-                        if ((int)line[currentChar] == 8)
+                        if (line[currentChar] == 8)
                         {
                             textRegion.text = textRegion.text.Substring(0, textRegion.text.Length - 1);
                         }
@@ -94,7 +94,7 @@ public class TextPrinter : MonoBehaviour
                         {
 							textRegion.text += line [currentChar];
 						}
-						tSpeed = typeSpeed;
+						charTimer = typeSpeed;
                         currentChar++;
 						// A new key sound starts only when the previous one is finished, so fast
 						// typing does not stack sounds.
@@ -153,11 +153,11 @@ public class TextPrinter : MonoBehaviour
 		}
 		if (Terminal.currentLine >= 89 && changeIndex > 0)
 		{
-			char[] randText = textRegion.text.ToCharArray();
+			char[] shownChars = textRegion.text.ToCharArray();
 			// From line 89 on, that character becomes a random letter each frame; the exclusive
 			// upper bound means 'z' never appears.
-			randText[changeIndex] = (char)UnityEngine.Random.Range(97, 122);
-			textRegion.text = new string(randText);
+			shownChars[changeIndex] = (char)UnityEngine.Random.Range(97, 122);
+			textRegion.text = new string(shownChars);
 		}
 	}
 
@@ -177,7 +177,7 @@ public class TextPrinter : MonoBehaviour
 	[SerializeField]
 	private string line;
 	private float setTypeSpeed;
-	private float tSpeed;
+	private float charTimer;
 	[SerializeField]
 	private float delay;
 	private float setDelay;
