@@ -790,12 +790,12 @@ public class SongPlayer : MonoBehaviour
 		return Song.YouAndI;
 	}
 
-	public static void UnlockSong(Song songName)
+	public static void UnlockSong(Song song)
 	{
 		// SongFound is raised only the first time a song is unlocked, so unlocking an already
 		// unlocked song leaves it alone.
-		if(ZPlayerPrefs.GetInt("UnlockedSong_" + ((int)songName).ToString()) != 1) // < new song unlocked
+		if(ZPlayerPrefs.GetInt("UnlockedSong_" + ((int)song).ToString()) != 1) // < new song unlocked
 			ZPlayerPrefs.SetInt("SongFound", 1);
-		ZPlayerPrefs.SetInt("UnlockedSong_" + ((int)songName).ToString(), 1);
+		ZPlayerPrefs.SetInt("UnlockedSong_" + ((int)song).ToString(), 1);
 	}
 }

@@ -22,15 +22,15 @@ public class TerminalSpreadSheet : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GetComponent<AudioSource>().volume = SoundVolumeManager.UIVolume;
-		top.GetComponent<Image>().color = ColorChanger.GetFavoriteColor();
-		side.GetComponent<Image>().color = ColorChanger.GetFavoriteColor();
-		titleText.GetComponent<Text>().color = ColorChanger.GetFavoriteColor();
+		top.color = ColorChanger.GetFavoriteColor();
+		side.color = ColorChanger.GetFavoriteColor();
+		titleText.color = ColorChanger.GetFavoriteColor();
 
-		foreach(Transform r in rows)
+		foreach(Transform row in rows)
 		{
-			foreach(Transform c in r)
+			foreach(Transform cell in row)
 			{
-				c.transform.GetChild (1).GetComponent<Text>().color = ColorChanger.GetFavoriteColor();
+				cell.GetChild (1).GetComponent<Text>().color = ColorChanger.GetFavoriteColor();
 			}
 		}
 
