@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static TestScene;
 
-// Issue 7, jobs 4 to 7: Rudy's escort and return, Scroobert and Skewer, digging and the shed eyes,
+// Rudy's escort and return, Scroobert and Skewer, digging and the shed eyes,
 // and the 2.5D glitches.
 public class SetPieceStoryTests
 {
@@ -78,7 +78,6 @@ public class SetPieceStoryTests
 		return manager;
 	}
 
-	// Job 4
 	[Fact]
 	public void RudyWalksHisPathStopsForThePlayerCallsThemBackArrivesAndComesHomeWithTheDog()
 	{
@@ -218,7 +217,6 @@ public class SetPieceStoryTests
 		Assert.Equal("Done. ", Text(homeNpc));
 	}
 
-	// Job 5
 	[Fact]
 	public void ScroobertOpensAndLocksGrandmasDoorRunsOffAndSkewerHidesAndEnters()
 	{
@@ -323,7 +321,6 @@ public class SetPieceStoryTests
 		Assert.False(skewerNpc.initiated);
 	}
 
-	// Job 6
 	[Fact]
 	public void TheShovelDigsUpWhatIsBuriedHereAndTheShedEyesOpenOneByOne()
 	{
@@ -383,7 +380,7 @@ public class SetPieceStoryTests
 		}
 	}
 
-	// Job 7: the endless mayor hallway, whose last door leads to the fake house that keeps moving ahead
+	// The endless mayor hallway, whose last door leads to the fake house that keeps moving ahead
 	[Fact]
 	public void TheEndlessHallwayGlitchesUntilItsDoorLeadsToTheFakeHouseThatKeepsMovingAhead()
 	{
@@ -492,7 +489,7 @@ public class SetPieceStoryTests
 		Assert.Equal(Color.green, cam.backgroundColor);
 	}
 
-	// Job 7: the underground monster and its disabler, the abyss room's doors, the tall man's arm
+	// The underground monster and its disabler, the abyss room's doors, the tall man's arm
 	[Fact]
 	public void TheUndergroundMonsterCatchesAndRespawnsThePartyAndTheTallMansArmGrabsThePlayer()
 	{
@@ -619,7 +616,7 @@ public class SetPieceStoryTests
 		Assert.Equal(0f, glitch.colorDrift);
 	}
 
-	// Job 7: the left tunnel
+	// The left tunnel
 	[Fact]
 	public void TheLeftTunnelHumsAndJittersTowardItsEndWhileThePaddleLiesThere()
 	{
@@ -693,7 +690,7 @@ public class SetPieceStoryTests
 		Assert.False(notVisited.activeSelf || visited.activeSelf || dog.activeSelf);
 	}
 
-	// Job 7: undoing Tortley's glitch, and the glitch island
+	// Undoing Tortley's glitch, and the glitch island
 	[Fact]
 	public void TortleysGlitchShakesHisTalkAndIsUndoneAndTheGlitchIslandRisesPieceByPiece()
 	{
