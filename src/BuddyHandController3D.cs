@@ -186,14 +186,14 @@ public class BuddyHandController3D : MonoBehaviour
     private void ReachTowardsPlayer(){
         // Unparented while the arm stretches so the hand model keeps its scale, then snapped back
         // to the arm's tip.
-        Transform hand1 = transform.GetChild(0).GetChild(0).GetChild(0);
+        Transform handWithModel = transform.GetChild(0).GetChild(0).GetChild(0);
         
-        hand1.transform.parent = null;
+        handWithModel.transform.parent = null;
 
         transform.localScale += new Vector3(0f, 0f, 1f) * Time.deltaTime * stretchSpeed;
 
-        hand1.transform.parent = transform.GetChild(0).GetChild(0);
-        hand1.transform.localPosition = Vector3.zero;
+        handWithModel.transform.parent = transform.GetChild(0).GetChild(0);
+        handWithModel.transform.localPosition = Vector3.zero;
     }
 
     public void SetTarget(Vector3 pos){
@@ -275,13 +275,13 @@ public class BuddyHandController3D : MonoBehaviour
 
         // A new start room is built and registered after ClearAllRooms, so it is the only room the
         // builder tracks.
-        GameObject prefab = Instantiate(startRoomPrefab);
-        prefab.transform.parent = startHouseTransform;
-        prefab.transform.localPosition = startRoomPosition;
-        prefab.transform.localEulerAngles = Vector3.zero;
+        GameObject startRoom = Instantiate(startRoomPrefab);
+        startRoom.transform.parent = startHouseTransform;
+        startRoom.transform.localPosition = startRoomPosition;
+        startRoom.transform.localEulerAngles = Vector3.zero;
 
         ChaseHouseBuilder.ClearAllRooms();
-        ChaseHouseBuilder.builder.allRooms.Add(prefab);
+        ChaseHouseBuilder.builder.allRooms.Add(startRoom);
 
         blackScreen.gameObject.SetActive(true);
         // The black screen appears at full dissolve value, and Update hides it after resetTimer

@@ -111,11 +111,11 @@ public class DogMessageGlitch : MonoBehaviour
 		{
 			return;
 		}
-		foreach (DogGlitchMessageController dogGlitchMessageController in this.glitches)
+		foreach (DogGlitchMessageController glitch in this.glitches)
 		{
-			dogGlitchMessageController.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().enabled = false;
-			dogGlitchMessageController.GetComponent<NPC>().enabled = false;
-			dogGlitchMessageController.enabled = false;
+			glitch.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().enabled = false;
+			glitch.GetComponent<NPC>().enabled = false;
+			glitch.enabled = false;
 		}
 		this.screenBreaker.GetComponent<CameraBreakEffect>().enabled = false;
 		this.isFrozen = true;
@@ -128,27 +128,27 @@ public class DogMessageGlitch : MonoBehaviour
 	/// </summary>
 	private void SpawnBox(float fixDelay)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dogReaderPrefab, Camera.main.transform.GetChild(0));
-		gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.minCameraXOffset, this.maxCameraXOffset), UnityEngine.Random.Range(this.minCameraYOffset, this.maxCameraYOffset), 12f);
-		gameObject.transform.localScale = new Vector3(1.358f, 1.539f, 1.539f);
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.GetComponent<DogGlitchMessageController>().screenBreak = this.screenBreaker;
-		gameObject.GetComponent<DogGlitchMessageController>().fixDelay = fixDelay;
-		gameObject.GetComponent<DogGlitchMessageController>().src = this;
+		GameObject box = UnityEngine.Object.Instantiate<GameObject>(this.dogReaderPrefab, Camera.main.transform.GetChild(0));
+		box.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.minCameraXOffset, this.maxCameraXOffset), UnityEngine.Random.Range(this.minCameraYOffset, this.maxCameraYOffset), 12f);
+		box.transform.localScale = new Vector3(1.358f, 1.539f, 1.539f);
+		box.transform.localEulerAngles = Vector3.zero;
+		box.GetComponent<DogGlitchMessageController>().screenBreak = this.screenBreaker;
+		box.GetComponent<DogGlitchMessageController>().fixDelay = fixDelay;
+		box.GetComponent<DogGlitchMessageController>().src = this;
 		// Only the very first box is pinned to the narrator box and has its first line's
 		// post-pause removed; later boxes refreeze the player instead.
 		if (this.curIndex == 0)
 		{
-			gameObject.GetComponent<DogGlitchMessageController>().isFirst = true;
-			gameObject.transform.localPosition = this.narratorBoxTransform.localPosition;
-			gameObject.GetComponent<NPC>().GetDialogue()[0].postPauseTime = 0f;
+			box.GetComponent<DogGlitchMessageController>().isFirst = true;
+			box.transform.localPosition = this.narratorBoxTransform.localPosition;
+			box.GetComponent<NPC>().GetDialogue()[0].postPauseTime = 0f;
 		}
 		else
 		{
 			Player2_5D.player.FreezePlayer();
 		}
-		gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
-		this.glitches.Add(gameObject.GetComponent<DogGlitchMessageController>());
+		box.GetComponent<NPC>().InitiateDialouge(false, true);
+		this.glitches.Add(box.GetComponent<DogGlitchMessageController>());
 	}
 
 	[SerializeField]

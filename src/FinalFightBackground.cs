@@ -25,12 +25,12 @@ public class FinalFightBackground : MonoBehaviour
 
 	private void CreateNewGlitch()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.glitchPrefab, base.transform);
-		gameObject.transform.localScale = new Vector3(UnityEngine.Random.Range(0.25f, 1f), UnityEngine.Random.Range(0.02f, 0.18f), 1f);
-		gameObject.transform.localPosition = new Vector3(0f, UnityEngine.Random.Range(this.minY, this.maxY), 0f);
+		GameObject strip = UnityEngine.Object.Instantiate<GameObject>(this.glitchPrefab, base.transform);
+		strip.transform.localScale = new Vector3(UnityEngine.Random.Range(0.25f, 1f), UnityEngine.Random.Range(0.02f, 0.18f), 1f);
+		strip.transform.localPosition = new Vector3(0f, UnityEngine.Random.Range(this.minY, this.maxY), 0f);
 		// extraSpeed shifts the whole 6 to 10 speed range; with extraSpeed 2 strips move at 8 to
 		// 12.
-		gameObject.GetComponent<FinalFightGlitchChunk>().moveSpeed = UnityEngine.Random.Range(6f + this.extraSpeed, 10f + this.extraSpeed);
+		strip.GetComponent<FinalFightGlitchChunk>().moveSpeed = UnityEngine.Random.Range(6f + this.extraSpeed, 10f + this.extraSpeed);
 	}
 
 	[SerializeField]

@@ -11,11 +11,11 @@ public class GooganColorCheck : MonoBehaviour
         // force turns the interpolators on whatever the saved DaroldSaved value is.
         if(ZPlayerPrefs.GetInt("DaroldSaved") == 1 || force)
         {
-            foreach(CharacterSpriteInterpolater K in interpolaters)
+            foreach(CharacterSpriteInterpolater interpolater in interpolaters)
             {
-                K.enabled = true;
-                K.Setup();
-                K.UpdateSprite();
+                interpolater.enabled = true;
+                interpolater.Setup();
+                interpolater.UpdateSprite();
             }
         }
     }

@@ -27,16 +27,16 @@ public class GronchoEndGlitch : NPC_Event
 		// dialogue; with 55 messages, message 50 gives t 0.5, jitter 0.2 and pitch 1.5.
 		if (base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage >= 45)
 		{
-			foreach (ObjectShaker glitchShaker in this.buddyBoxShakeables)
+			foreach (ObjectShaker boxShaker in this.buddyBoxShakeables)
 			{
-				glitchShaker.InitiateShake(0.04f, true);
+				boxShaker.InitiateShake(0.04f, true);
 			}
 			PartyCameraFollower.playerCam.gameObject.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.3f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (float)(base.GetComponent<NPC>().GetDialogue().Count - 45));
 			this.bassEffect.pitch = Mathf.Lerp(1f, 2f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (float)(base.GetComponent<NPC>().GetDialogue().Count - 45));
 		}
-		foreach (ObjectShaker glitchShaker2 in this.shakeables)
+		foreach (ObjectShaker shaker in this.shakeables)
 		{
-			glitchShaker2.InitiateShake(0.05f, true);
+			shaker.InitiateShake(0.05f, true);
 		}
 		if (this.glitchParent.gameObject.activeInHierarchy)
 		{
@@ -87,9 +87,9 @@ public class GronchoEndGlitch : NPC_Event
 		Terminal.canQuit = true;
 		base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().Stop();
 		this.favoriteColorFill.SetActive(true);
-		foreach (GameObject gameObject in this.disableDuringCrash)
+		foreach (GameObject target in this.disableDuringCrash)
 		{
-			gameObject.SetActive(false);
+			target.SetActive(false);
 		}
 		Time.timeScale = 1f;
 		this.endingFightNPC.InitiateDialouge(false, true);

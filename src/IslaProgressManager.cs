@@ -48,9 +48,9 @@ public class IslaProgressManager : MonoBehaviour
 
             if(currentBabyCount >= 4)
             {
-                foreach (CharacterSpriteInterpolater i in islaInterpolaters)
+                foreach (CharacterSpriteInterpolater interpolater in islaInterpolaters)
                 {
-                    i.enabled = true;
+                    interpolater.enabled = true;
                 }
             }
 
@@ -83,18 +83,18 @@ public class IslaProgressManager : MonoBehaviour
         // Counts 0 to 2 use their own portrait animations; 3 and above share the last set.
         if (currentBabyCount < 3)
         {
-            foreach (NPCMessage i in Isla.gameObject.GetComponent<NPCDialougeCustomizer>().dialougeList[1].dialogue)
+            foreach (NPCMessage message in Isla.gameObject.GetComponent<NPCDialougeCustomizer>().dialougeList[1].dialogue)
             {
-                i.portraitTalkAnimation = "isla_talk_" + currentBabyCount;
-                i.portraitIdleAnimation = "isla_idle_" + currentBabyCount;
+                message.portraitTalkAnimation = "isla_talk_" + currentBabyCount;
+                message.portraitIdleAnimation = "isla_idle_" + currentBabyCount;
             }
         }
         else
         {
-            foreach (NPCMessage i in Isla.gameObject.GetComponent<NPCDialougeCustomizer>().dialougeList[1].dialogue)
+            foreach (NPCMessage message in Isla.gameObject.GetComponent<NPCDialougeCustomizer>().dialougeList[1].dialogue)
             {
-                i.portraitTalkAnimation = "isla_talk_3";
-                i.portraitIdleAnimation = "isla_idle_3";
+                message.portraitTalkAnimation = "isla_talk_3";
+                message.portraitIdleAnimation = "isla_idle_3";
             }
         }
     }
@@ -118,9 +118,9 @@ public class IslaProgressManager : MonoBehaviour
 
         if(currentBabyCount >= 4)
         {
-            foreach(CharacterSpriteInterpolater i in islaInterpolaters)
+            foreach(CharacterSpriteInterpolater interpolater in islaInterpolaters)
             {
-                i.enabled = true;
+                interpolater.enabled = true;
             }
 
             // The final dialogue is queued before the speed reset, so the reset plays last.

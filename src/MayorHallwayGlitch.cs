@@ -66,9 +66,9 @@ public class MayorHallwayGlitch : MonoBehaviour
         // farthest-forward one.
         cells = new List<Transform>();
 
-        foreach (Transform tran in this.transform)
+        foreach (Transform cell in this.transform)
         {
-            cells.Add(tran);
+            cells.Add(cell);
         }
 
         cells.Sort(
@@ -91,9 +91,9 @@ public class MayorHallwayGlitch : MonoBehaviour
             {
                 originalRoom.gameObject.SetActive(false);
                 endless = true;
-                foreach (Transform tran in this.transform)
+                foreach (Transform cell in this.transform)
                 {
-                    tran.gameObject.SetActive(true); ;
+                    cell.gameObject.SetActive(true);
                 }
                 UpdateCells(true);
                 hallwayNPC.InitiateDialouge(false, true);
@@ -162,12 +162,12 @@ public class MayorHallwayGlitch : MonoBehaviour
             }
 
 
-            foreach (Transform tran in cells)
+            foreach (Transform cell in cells)
             {
                 if (currentWallShakeIntensity > 0)
                 {
-                    tran.transform.GetChild(0).GetComponent<ObjectShaker>().InitiateShake(currentWallShakeIntensity, false);
-                    tran.transform.GetChild(1).GetComponent<ObjectShaker>().InitiateShake(currentWallShakeIntensity, false);
+                    cell.transform.GetChild(0).GetComponent<ObjectShaker>().InitiateShake(currentWallShakeIntensity, false);
+                    cell.transform.GetChild(1).GetComponent<ObjectShaker>().InitiateShake(currentWallShakeIntensity, false);
                 }
 
             }
@@ -272,12 +272,12 @@ public class MayorHallwayGlitch : MonoBehaviour
         // factor is (75 - 50) / 50 = 0.5, and the configured maximum is reached at the target.
         if (currentDistance > targetDistance / 2)
         {
-            var itsAHorror = Mathf.Lerp(0, maxFloorShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance / 2));
+            var floorShakeIntensity = Mathf.Lerp(0, maxFloorShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance / 2));
             currentWallShakeIntensity = Mathf.Lerp(0, maxWallShakeIntensity, (currentDistance - (targetDistance / 2)) / (targetDistance / 2));
 
-            foreach (Transform tran in this.transform)
+            foreach (Transform cell in this.transform)
             {
-                tran.GetChild(2).GetComponent<SplitGlitch>().intensity = itsAHorror;
+                cell.GetChild(2).GetComponent<SplitGlitch>().intensity = floorShakeIntensity;
             }
         }
     }

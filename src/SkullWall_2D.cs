@@ -41,10 +41,10 @@ public class SkullWall_2D : MonoBehaviour
     /// Both colliders are optional and null-checked; the two skull NPCs are not and must be
     /// assigned for the eyes and teeth states.
     /// </summary>
-    public void SetDoorState(SkullWall_2D.state s)
+    public void SetDoorState(SkullWall_2D.state doorState)
     {
         
-        switch (s)
+        switch (doorState)
         {
             case SkullWall_2D.state.closed:
                 if (closedWallCollider != null)

@@ -120,9 +120,9 @@ public class SetPieceWorldTests
 	// What the physics engine sends when the slash's trigger touches a collider.
 	static void Hit(SlashController slash, Collider other) { slash.SendMessage("OnTriggerEnter", other); }
 
-	static GameObject EnableChecker(Transform parent, string key, int num, string str, GameObject target, bool disableIf)
+	static GameObject EnableChecker(Transform parent, string key, int targetNum, string targetString, GameObject target, bool disableIf)
 	{
-		return Add<GameObjectEnableChecker>(Child("Checker " + key, parent), "playerPrefID", key, "targetNum", num, "targetString", str,
+		return Add<GameObjectEnableChecker>(Child("Checker " + key, parent), "playerPrefID", key, "targetNum", targetNum, "targetString", targetString,
 			"targetObject", target, "disableIf", disableIf).gameObject;
 	}
 
