@@ -17,7 +17,7 @@ public class RudyController_2D : NPC_Event
 	/// </summary>
 	private float waitTimer = 20;
 	private int currentPathIndex;
-	private bool movingDown;
+	private bool followingPath;
 
 	[SerializeField] private bool isMainWalk;
 	private bool hasSpoken;
@@ -66,7 +66,7 @@ public class RudyController_2D : NPC_Event
 
 		GetComponent<NPCDialougeCustomizer> ().enabled = false;
 		GetComponent<NPCIdleController> ().enabled = false;
-		movingDown = true;
+		followingPath = true;
 		// Hides the third child object for the duration of the walk.
 		transform.GetChild (2).gameObject.SetActive (false);
 		curMsgTimer = waitTimer;
@@ -105,7 +105,7 @@ public class RudyController_2D : NPC_Event
 		}
 
 		// The main walk moves only while no dialogue is running; other walks move regardless.
-		if((movingDown && !GetComponent<NPC>().initiated) || (movingDown && !isMainWalk))
+		if((followingPath && !GetComponent<NPC>().initiated) || (followingPath && !isMainWalk))
 		{
 			// The horizontal limit is 1.5 times the vertical one, e.g. 4 units vertically against
 			// 6 sideways.
@@ -273,7 +273,7 @@ public class RudyController_2D : NPC_Event
 				// line, so arrivalMessages must not be empty; other walks end the event.
 				if(currentPathIndex >= pathPointsParent.childCount)
 				{
-					movingDown = false;
+					followingPath = false;
 					
 					if (isMainWalk)
 					{

@@ -10,7 +10,7 @@ public class ScroobertController_2D : NPC_Event
 	private bool movingUp = false;
 	[SerializeField] private Vector3 targetOffset;
 	private Vector3 awayFromDoorPosition;
-	private Vector3 awayFromDoorPosition2;
+	private Vector3 stepBackPosition;
 	private Vector3 doorPos;
 	[SerializeField] private GameObject grandmaDoor;
 	[SerializeField] private Sprite openSprite;
@@ -21,7 +21,7 @@ public class ScroobertController_2D : NPC_Event
 		// Both targets come from the position when the event fires, so repeated events move
 		// relative to wherever he stands.
 		awayFromDoorPosition = transform.position + targetOffset;
-		awayFromDoorPosition2 = transform.position - targetOffset;
+		stepBackPosition = transform.position - targetOffset;
 		canMove = true;
 	}
 
@@ -98,9 +98,9 @@ public class ScroobertController_2D : NPC_Event
 
 				else
 				{
-					transform.position = Vector3.MoveTowards(transform.position, awayFromDoorPosition2, Time.deltaTime * 1);
+					transform.position = Vector3.MoveTowards(transform.position, stepBackPosition, Time.deltaTime * 1);
 				
-					if(Vector2.Distance (transform.position, awayFromDoorPosition2) < 0.1)
+					if(Vector2.Distance (transform.position, stepBackPosition) < 0.1)
 					{
 						movingUp = true;
 						doorPos = transform.position + new Vector3(0, 0.5f, 0);
