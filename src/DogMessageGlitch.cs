@@ -29,13 +29,13 @@ public class DogMessageGlitch : MonoBehaviour
 	{
 		// Jitter rises with progress: with 8 events and curIndex 4, t is 0.5 and jitter is 0.3.
 		// This runs even while canSpawn is false.
-		Camera.main.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.5f, (float)this.curIndex / (float)this.dogMessageEvents.Length);
+		Camera.main.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.5f, (float)this.curIndex / this.dogMessageEvents.Length);
 		if (!this.canSpawn)
 		{
 			return;
 		}
 		// Volume follows the same progress ratio, reaching 1 once every event has spawned.
-		base.transform.GetChild(0).GetComponent<AudioSource>().volume = (float)this.curIndex / (float)this.dogMessageEvents.Length;
+		base.transform.GetChild(0).GetComponent<AudioSource>().volume = (float)this.curIndex / this.dogMessageEvents.Length;
 		if (this.curIndex < this.dogMessageEvents.Length)
 		{
 			base.transform.GetChild(0).gameObject.SetActive(true);
@@ -88,14 +88,7 @@ public class DogMessageGlitch : MonoBehaviour
 		// Stops scaled time so nothing animates behind the dialogs.
 		Time.timeScale = 0f;
 		System.Windows.Forms.MessageBox.Show("BuddySimulator1984.exe was forced to close. Please contact ANEKOM SUPPORT to troubleshoot this error. Press ENTER to continue.", "CRITICAL ERROR", System.Windows.Forms.MessageBoxButtons.OK);
-		System.Windows.Forms.MessageBox.Show(string.Concat(new string[]
-		{
-			"[Message sender ID: ",
-			ZPlayerPrefs.GetString("Buddy_Name").ToUpper(),
-			"] ",
-			ZPlayerPrefs.GetString("Player_Name"),
-			"? Are you there?"
-		}), "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.YesNo);
+		System.Windows.Forms.MessageBox.Show("[Message sender ID: " + ZPlayerPrefs.GetString("Buddy_Name").ToUpper() + "] " + ZPlayerPrefs.GetString("Player_Name") + "? Are you there?", "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.YesNo);
 		System.Windows.Forms.MessageBox.Show("[Message sender ID: " + ZPlayerPrefs.GetString("Buddy_Name").ToUpper() + "] Just promise you'll come back, okay?", "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.OK);
 		Terminal.canQuit = true;
 		UnityEngine.Application.Quit();

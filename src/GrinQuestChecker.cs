@@ -12,8 +12,7 @@ public class GrinQuestChecker : MonoBehaviour
     void Start()
     {
         // The saved quest outcome: 2 is the completed quest.
-        int nervousLover = ZPlayerPrefs.GetInt("NervousLover");
-        if(nervousLover == 2)
+        if(ZPlayerPrefs.GetInt("NervousLover") == 2)
         {
             completedQuestGrin.gameObject.SetActive(true);
         }

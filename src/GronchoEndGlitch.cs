@@ -31,8 +31,8 @@ public class GronchoEndGlitch : NPC_Event
 			{
 				boxShaker.InitiateShake(0.04f, true);
 			}
-			PartyCameraFollower.playerCam.gameObject.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.3f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (float)(base.GetComponent<NPC>().GetDialogue().Count - 45));
-			this.bassEffect.pitch = Mathf.Lerp(1f, 2f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (float)(base.GetComponent<NPC>().GetDialogue().Count - 45));
+			PartyCameraFollower.playerCam.gameObject.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.3f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (base.GetComponent<NPC>().GetDialogue().Count - 45));
+			this.bassEffect.pitch = Mathf.Lerp(1f, 2f, (float)(base.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().currentMessage - 45) / (base.GetComponent<NPC>().GetDialogue().Count - 45));
 		}
 		foreach (ObjectShaker shaker in this.shakeables)
 		{
@@ -123,10 +123,9 @@ public class GronchoEndGlitch : NPC_Event
 
 	private void RandomizeMasks()
 	{
-		foreach (object obj in this.glitchParent)
+		foreach (Transform mask in this.glitchParent)
 		{
-			Transform transform = (Transform)obj;
-			transform.localPosition = new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(-1.5f, 2f), 0f);
+			mask.localPosition = new Vector3(UnityEngine.Random.Range(-1.5f, 1.5f), UnityEngine.Random.Range(-1.5f, 2f), 0f);
 		}
 	}
 

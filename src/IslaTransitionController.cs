@@ -86,7 +86,7 @@ public class IslaTransitionController : MonoBehaviour
             friendo.Setup();
             friendo.SetStartInterpolation(1);
             // The saved health over max health gives a 0..1 factor; 5 of 10 health gives 0.5.
-            friendo.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_0") / (float)(PartyManager.manager.transform.GetChild(0).GetComponent<PartyMember>().GetMaxHealth()));
+            friendo.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_0") / PartyManager.manager.transform.GetChild(0).GetComponent<PartyMember>().GetMaxHealth());
             friendo.UpdateSprite();
 
             // Only members 1 and 2 are checked, since slot 0 is assumed to always hold a member.
@@ -94,14 +94,14 @@ public class IslaTransitionController : MonoBehaviour
             {
                 memberA.Setup();
                 memberA.SetStartInterpolation(1);
-                memberA.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_1") / (float)(PartyManager.manager.transform.GetChild(1).GetComponent<PartyMember>().GetMaxHealth()));
+                memberA.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_1") / PartyManager.manager.transform.GetChild(1).GetComponent<PartyMember>().GetMaxHealth());
                 memberA.UpdateSprite();
             }
             if (PartyManager.manager.transform.GetChild(2).GetComponent<PartyMember>() != null)
             {
                 memberB.Setup();
                 memberB.SetStartInterpolation(1);
-                memberB.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_2") / (float)(PartyManager.manager.transform.GetChild(2).GetComponent<PartyMember>().GetMaxHealth()));
+                memberB.SetInterpolation((float)ZPlayerPrefs.GetInt("PartyMemberHealth_2") / PartyManager.manager.transform.GetChild(2).GetComponent<PartyMember>().GetMaxHealth());
                 memberB.UpdateSprite();
             }
 

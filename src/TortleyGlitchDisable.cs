@@ -35,7 +35,7 @@ public class TortleyGlitchDisable : NPC_Event
             if(this.GetComponent<NPC>().GetCurrentIndex() < (this.GetComponent<NPC>().GetDialogue().Count - 6))
             {
                 glitching = true;
-                float shakeVal = (float)this.GetComponent<NPC>().GetCurrentIndex() / (float)this.GetComponent<NPC>().GetDialogue().Count;
+                float shakeVal = (float)this.GetComponent<NPC>().GetCurrentIndex() / this.GetComponent<NPC>().GetDialogue().Count;
 
                 foreach(ObjectShaker shaker in glitchShakers)
                 {
@@ -95,8 +95,7 @@ public class TortleyGlitchDisable : NPC_Event
 
         EnvironmentFader.fader.GetComponent<BoxCollider>().enabled = true;
 
-        SpriteColorUpdater[] sprites = GameObject.FindObjectsOfType<SpriteColorUpdater>();
-        foreach(SpriteColorUpdater updater in sprites)
+        foreach(SpriteColorUpdater updater in GameObject.FindObjectsOfType<SpriteColorUpdater>())
         {
             updater.DisableBlackWhite();
         }

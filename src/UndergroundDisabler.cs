@@ -18,7 +18,6 @@ public class UndergroundDisabler : MonoBehaviour
       Camera.main.GetComponent<Kino.AnalogGlitch>().scanLineJitter = 0f;
       Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = 0f;
       Camera.main.GetComponent<Kino.AnalogGlitch>().horizontalShake = 0f;
-      Material mat = chaseBlack.material;
-      mat.SetFloat("_DissolveValue", 0);
+      chaseBlack.material.SetFloat("_DissolveValue", 0);
     }
 }

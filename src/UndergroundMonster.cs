@@ -33,8 +33,7 @@ public class UndergroundMonster : MonoBehaviour
     void Start()
     {
         dissolveAmount = 1;
-        Material material = ChaseBlack.material;
-        material.SetFloat("_DissolveValue", 0);
+        ChaseBlack.material.SetFloat("_DissolveValue", 0);
         startPos = transform.position;
         volume = GetComponent<AudioSource>().volume;
     }
@@ -80,8 +79,7 @@ public class UndergroundMonster : MonoBehaviour
                 // Uses the full 3D distance, so any x or y offset makes the overlay lighter than
                 // the z gap alone would.
                 float dis = Vector3.Distance(transform.position, Player2_5D.player.transform.position) / 5f;
-                Material material = ChaseBlack.material;
-                material.SetFloat("_DissolveValue", 1 - dis);
+                ChaseBlack.material.SetFloat("_DissolveValue", 1 - dis);
             }
         }
 
@@ -134,14 +132,12 @@ public class UndergroundMonster : MonoBehaviour
                     Player2_5D.player.UnfreezePlayer();
                     Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = 0;
                     Camera.main.GetComponent<Kino.AnalogGlitch>().horizontalShake = 0;
-                    Material material = ChaseBlack.material;
-                    material.SetFloat("_DissolveValue", dissolveAmount);
+                    ChaseBlack.material.SetFloat("_DissolveValue", dissolveAmount);
                     DeSpawn();
                 }
             }
 
-            Material material1 = ChaseBlack.material;
-            material1.SetFloat("_DissolveValue", dissolveAmount);
+            ChaseBlack.material.SetFloat("_DissolveValue", dissolveAmount);
         }
     }
 
