@@ -29,13 +29,13 @@ public class DogMessageGlitch : MonoBehaviour
 	{
 		// Jitter rises with progress: with 8 events and curIndex 4, t is 0.5 and jitter is 0.3.
 		// This runs even while canSpawn is false.
-		Camera.main.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.5f, (float)this.curIndex / (float)this.dogMessageEvents.Length);
+		Camera.main.GetComponent<AnalogGlitch>().scanLineJitter = Mathf.Lerp(0.1f, 0.5f, (float)this.curIndex / this.dogMessageEvents.Length);
 		if (!this.canSpawn)
 		{
 			return;
 		}
 		// Volume follows the same progress ratio, reaching 1 once every event has spawned.
-		base.transform.GetChild(0).GetComponent<AudioSource>().volume = (float)this.curIndex / (float)this.dogMessageEvents.Length;
+		base.transform.GetChild(0).GetComponent<AudioSource>().volume = (float)this.curIndex / this.dogMessageEvents.Length;
 		if (this.curIndex < this.dogMessageEvents.Length)
 		{
 			base.transform.GetChild(0).gameObject.SetActive(true);
@@ -88,14 +88,7 @@ public class DogMessageGlitch : MonoBehaviour
 		// Stops scaled time so nothing animates behind the dialogs.
 		Time.timeScale = 0f;
 		System.Windows.Forms.MessageBox.Show("BuddySimulator1984.exe was forced to close. Please contact ANEKOM SUPPORT to troubleshoot this error. Press ENTER to continue.", "CRITICAL ERROR", System.Windows.Forms.MessageBoxButtons.OK);
-		System.Windows.Forms.MessageBox.Show(string.Concat(new string[]
-		{
-			"[Message sender ID: ",
-			ZPlayerPrefs.GetString("Buddy_Name").ToUpper(),
-			"] ",
-			ZPlayerPrefs.GetString("Player_Name"),
-			"? Are you there?"
-		}), "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.YesNo);
+		System.Windows.Forms.MessageBox.Show("[Message sender ID: " + ZPlayerPrefs.GetString("Buddy_Name").ToUpper() + "] " + ZPlayerPrefs.GetString("Player_Name") + "? Are you there?", "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.YesNo);
 		System.Windows.Forms.MessageBox.Show("[Message sender ID: " + ZPlayerPrefs.GetString("Buddy_Name").ToUpper() + "] Just promise you'll come back, okay?", "UNKNOWN MESSAGE TYPE", System.Windows.Forms.MessageBoxButtons.OK);
 		Terminal.canQuit = true;
 		UnityEngine.Application.Quit();
@@ -111,11 +104,11 @@ public class DogMessageGlitch : MonoBehaviour
 		{
 			return;
 		}
-		foreach (DogGlitchMessageController dogGlitchMessageController in this.glitches)
+		foreach (DogGlitchMessageController glitch in this.glitches)
 		{
-			dogGlitchMessageController.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().enabled = false;
-			dogGlitchMessageController.GetComponent<NPC>().enabled = false;
-			dogGlitchMessageController.enabled = false;
+			glitch.GetComponent<NPC>().MessageBoxObject.GetComponent<MessageBox>().enabled = false;
+			glitch.GetComponent<NPC>().enabled = false;
+			glitch.enabled = false;
 		}
 		this.screenBreaker.GetComponent<CameraBreakEffect>().enabled = false;
 		this.isFrozen = true;
@@ -128,27 +121,27 @@ public class DogMessageGlitch : MonoBehaviour
 	/// </summary>
 	private void SpawnBox(float fixDelay)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dogReaderPrefab, Camera.main.transform.GetChild(0));
-		gameObject.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.minCameraXOffset, this.maxCameraXOffset), UnityEngine.Random.Range(this.minCameraYOffset, this.maxCameraYOffset), 12f);
-		gameObject.transform.localScale = new Vector3(1.358f, 1.539f, 1.539f);
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.GetComponent<DogGlitchMessageController>().screenBreak = this.screenBreaker;
-		gameObject.GetComponent<DogGlitchMessageController>().fixDelay = fixDelay;
-		gameObject.GetComponent<DogGlitchMessageController>().src = this;
+		GameObject box = UnityEngine.Object.Instantiate<GameObject>(this.dogReaderPrefab, Camera.main.transform.GetChild(0));
+		box.transform.localPosition = new Vector3(UnityEngine.Random.Range(this.minCameraXOffset, this.maxCameraXOffset), UnityEngine.Random.Range(this.minCameraYOffset, this.maxCameraYOffset), 12f);
+		box.transform.localScale = new Vector3(1.358f, 1.539f, 1.539f);
+		box.transform.localEulerAngles = Vector3.zero;
+		box.GetComponent<DogGlitchMessageController>().screenBreak = this.screenBreaker;
+		box.GetComponent<DogGlitchMessageController>().fixDelay = fixDelay;
+		box.GetComponent<DogGlitchMessageController>().src = this;
 		// Only the very first box is pinned to the narrator box and has its first line's
 		// post-pause removed; later boxes refreeze the player instead.
 		if (this.curIndex == 0)
 		{
-			gameObject.GetComponent<DogGlitchMessageController>().isFirst = true;
-			gameObject.transform.localPosition = this.narratorBoxTransform.localPosition;
-			gameObject.GetComponent<NPC>().GetDialogue()[0].postPauseTime = 0f;
+			box.GetComponent<DogGlitchMessageController>().isFirst = true;
+			box.transform.localPosition = this.narratorBoxTransform.localPosition;
+			box.GetComponent<NPC>().GetDialogue()[0].postPauseTime = 0f;
 		}
 		else
 		{
 			Player2_5D.player.FreezePlayer();
 		}
-		gameObject.GetComponent<NPC>().InitiateDialouge(false, true);
-		this.glitches.Add(gameObject.GetComponent<DogGlitchMessageController>());
+		box.GetComponent<NPC>().InitiateDialouge(false, true);
+		this.glitches.Add(box.GetComponent<DogGlitchMessageController>());
 	}
 
 	[SerializeField]
