@@ -97,53 +97,53 @@ public class MessageBox : MonoBehaviour
         isPrinting = false;
         // Nothing is unfrozen when the NPC ignores the freeze. If the NPC has keepPlayerFrozen,
         // the player stays frozen after the dialogue.
-        if ((UnityEngine.Object)player != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
+        if (player != null && speakingNPC != null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
         {
-            if ((UnityEngine.Object)player.GetComponent<Player2_5D>() != (UnityEngine.Object)null)
+            if (player.GetComponent<Player2_5D>() != null)
             {
-                if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     player.GetComponent<Player2_5D>().UnfreezePlayer();
-                    if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                    if (Player2_5D.fakePlayer != null)
                     {
                         Player2_5D.fakePlayer.UnfreezePlayer();
                     }
                 }
-                else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                else if (speakingNPC == null)
                 {
                     player.GetComponent<Player2_5D>().UnfreezePlayer();
-                    if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                    if (Player2_5D.fakePlayer != null)
                     {
                         Player2_5D.fakePlayer.UnfreezePlayer();
                     }
                 }
             }
-            else if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+            else if (Player3D.player != null)
             {
                 if (!speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     Player3D.UnFreeze();
                 }
             }
-            else if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+            else if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
             {
                 player.GetComponent<Player2D>().UnfreezePlayer();
             }
-            else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+            else if (speakingNPC == null)
             {
                 player.GetComponent<Player2D>().UnfreezePlayer();
             }
         }
         Hide();
-        if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+        if (mTextMesh != null)
         {
             mTextMesh.text = string.Empty;
         }
-        if ((UnityEngine.Object)mHouseTextMesh != (UnityEngine.Object)null)
+        if (mHouseTextMesh != null)
         {
             mHouseTextMesh.text = string.Empty;
         }
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+        if (speakingNPC != null)
         {
             speakingNPC.GetComponent<NPC>().initiated = false;
             speakingNPC.GetComponent<NPC>().SetToDefaultAnimation();
@@ -174,15 +174,15 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        if ((UnityEngine.Object)Player2D.player != (UnityEngine.Object)null)
+        if (Player2D.player != null)
         {
             player = Player2D.player.gameObject;
         }
-        if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+        if (Player2_5D.player != null)
         {
             player = Player2_5D.player.gameObject;
         }
-        if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+        if (Player3D.player != null)
         {
             player = Player3D.player.gameObject;
         }
@@ -199,7 +199,7 @@ public class MessageBox : MonoBehaviour
         mHouseTextMesh.GetComponent<Renderer>().sortingOrder = sortOrder + 1;
         // A box with a fixed portrait is parented to the main camera at a fixed offset and scale,
         // so it stays on screen.
-        if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+        if (specificPortrait != null)
         {
             base.transform.parent = Camera.main.transform;
             base.transform.localPosition = new Vector3(-0.9f, 1.28f, 12f);
@@ -248,7 +248,7 @@ public class MessageBox : MonoBehaviour
         }
         // Without a background child named as a box under "Container", the text simply returns to
         // its original position.
-        if ((UnityEngine.Object)transform == (UnityEngine.Object)null)
+        if (transform == null)
         {
             GetTextObject().transform.localPosition = originalTextPos;
             return;
@@ -322,7 +322,7 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Sprite GetBoxTopperSprite(Sprite chatBoxSprite)
     {
-        if ((UnityEngine.Object)boxTopperSprite != (UnityEngine.Object)null)
+        if (boxTopperSprite != null)
         {
             return boxTopperSprite;
         }
@@ -343,7 +343,7 @@ public class MessageBox : MonoBehaviour
                 return item;
             }
             Transform transform = FindChatBoxBackground(item);
-            if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+            if (transform != null)
             {
                 return transform;
             }
@@ -363,7 +363,7 @@ public class MessageBox : MonoBehaviour
                 return item;
             }
             Transform transform = FindNameTag(item);
-            if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+            if (transform != null)
             {
                 return transform;
             }
@@ -387,7 +387,7 @@ public class MessageBox : MonoBehaviour
         // Letters only advance when the game is not paused, or when the NPC ignores pause, and in
         // both cases only while the current message has no event. Messages with an event hold the
         // box still.
-        if (!PauseController_2D.paused && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null || (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && speakingNPC.GetComponent<NPC>().ignorePause && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null)
+        if (!PauseController_2D.paused && messages[currentMessage].eventToPerform == null || speakingNPC != null && speakingNPC.GetComponent<NPC>().ignorePause && messages[currentMessage].eventToPerform == null)
         {
             if (isReading && !isEmpty)
             {
@@ -429,7 +429,7 @@ public class MessageBox : MonoBehaviour
                         currentLineLength++;
                         if (usesCharacterPortrait)
                         {
-                            if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                            if (specificPortrait != null)
                             {
                                 if (!specificPortrait.gameObject.activeInHierarchy)
                                 {
@@ -447,7 +447,7 @@ public class MessageBox : MonoBehaviour
                     else
                     {
                         speakingNPC.GetComponent<NPC>().ResetPitchIndex();
-                        if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+                        if (forcedAnimator != null)
                         {
                             speakingNPC.GetComponent<NPC>().StartAnimation(messages[currentMessage].idleTrigger, forcedAnimator);
                         }
@@ -457,7 +457,7 @@ public class MessageBox : MonoBehaviour
                         }
                         if (usesCharacterPortrait)
                         {
-                            if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                            if (specificPortrait != null)
                             {
                                 specificPortrait.ResetTrigger(messages[currentMessage].portraitTalkAnimation);
                                 specificPortrait.SetTrigger(messages[currentMessage].portraitIdleAnimation);
@@ -473,7 +473,7 @@ public class MessageBox : MonoBehaviour
                         // while a frozen 2.5D player is present outside battle and before the
                         // chapter ending flag is set. The NPC's ignoreForcedPause flag suppresses
                         // the last two cases.
-                        if ((UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && messageDelay == 0f || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && (UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && (UnityEngine.Object)Player2D.player != (UnityEngine.Object)null && Player2D.player.Frozen()) || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && (UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && (UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null && Player2_5D.player.Frozen() && !EncounterController.BattleInitiated && ZPlayerPrefs.GetInt("ChapterEndingReady") != 1))
+                        if (messageWaiter != null && messageDelay == 0f || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && messageWaiter != null && Player2D.player != null && Player2D.player.Frozen()) || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && messageWaiter != null && Player2_5D.player != null && Player2_5D.player.Frozen() && !EncounterController.BattleInitiated && ZPlayerPrefs.GetInt("ChapterEndingReady") != 1))
                         {
                             messageDelay = 0f;
                             messageWaiter.GetComponent<MessageWaiter>().Reset();
@@ -511,7 +511,7 @@ public class MessageBox : MonoBehaviour
                 {
                     return;
                 }
-                if ((UnityEngine.Object)messageWaiter != (UnityEngine.Object)null)
+                if (messageWaiter != null)
                 {
                     messageWaiter.SetActive(false);
                 }
@@ -558,7 +558,7 @@ public class MessageBox : MonoBehaviour
 
     public NPC GetSpeakingNPC()
     {
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC.GetComponent<NPC>() != (UnityEngine.Object)null)
+        if (speakingNPC != null && speakingNPC.GetComponent<NPC>() != null)
         {
             return speakingNPC.GetComponent<NPC>();
         }
@@ -575,7 +575,7 @@ public class MessageBox : MonoBehaviour
         pitchIndex = 3;
         // Looping NPCs wrap back to one before index 0 at the end, as the increment in the else
         // branch then runs before anything is shown.
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && speakingNPC.GetComponent<NPC>().Loop && currentMessage >= messages.Count - 1)
+        if (speakingNPC != null && speakingNPC.GetComponent<NPC>().Loop && currentMessage >= messages.Count - 1)
         {
             currentMessage = -1;
         }
@@ -587,57 +587,57 @@ public class MessageBox : MonoBehaviour
             containsHouse = false;
             isReading = false;
             isPrinting = false;
-            if ((UnityEngine.Object)player != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
+            if (player != null && speakingNPC != null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
             {
-                if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+                if (Player2_5D.player != null)
                 {
-                    if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                    if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                     {
                         Player2_5D.player.UnfreezePlayer();
-                        if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                        if (Player2_5D.fakePlayer != null)
                         {
                             Player2_5D.fakePlayer.UnfreezePlayer();
                         }
                     }
-                    else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                    else if (speakingNPC == null)
                     {
                         player.GetComponent<Player2_5D>().UnfreezePlayer();
-                        if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                        if (Player2_5D.fakePlayer != null)
                         {
                             Player2_5D.fakePlayer.UnfreezePlayer();
                         }
                     }
                 }
-                else if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+                else if (Player3D.player != null)
                 {
-                    if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                    if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                     {
                         Player3D.UnFreeze();
                     }
-                    else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                    else if (speakingNPC == null)
                     {
                         Player3D.UnFreeze();
                     }
                 }
-                else if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                else if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     player.GetComponent<Player2D>().UnfreezePlayer();
                 }
-                else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                else if (speakingNPC == null)
                 {
                     player.GetComponent<Player2D>().UnfreezePlayer();
                 }
             }
             Hide();
-            if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+            if (mTextMesh != null)
             {
                 mTextMesh.text = string.Empty;
             }
-            if ((UnityEngine.Object)mHouseTextMesh != (UnityEngine.Object)null)
+            if (mHouseTextMesh != null)
             {
                 mHouseTextMesh.text = string.Empty;
             }
-            if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+            if (speakingNPC != null)
             {
                 speakingNPC.GetComponent<NPC>().initiated = false;
                 speakingNPC.GetComponent<NPC>().SetToDefaultAnimation();
@@ -661,9 +661,9 @@ public class MessageBox : MonoBehaviour
             // Lines assigned to a different box are handed over. That box receives the shared
             // message list and speaker, with currentMessage - 1 because its own Read increments
             // before showing the line. This box then deactivates itself.
-            if ((UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)null && (UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)this)
+            if (messages[currentMessage].specificMessageBox != null && messages[currentMessage].specificMessageBox != this)
             {
-                if ((UnityEngine.Object)messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != (UnityEngine.Object)null)
+                if (messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != null)
                 {
                     // The speaker changes only if the target box's parent has an NPC component.
                     // Otherwise the previous speaker is kept.
@@ -676,7 +676,7 @@ public class MessageBox : MonoBehaviour
                 messages[currentMessage].specificMessageBox.Read();
                 isReading = false;
                 isPrinting = false;
-                if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+                if (mTextMesh != null)
                 {
                     mTextMesh.text = string.Empty;
                 }
@@ -699,10 +699,10 @@ public class MessageBox : MonoBehaviour
                 FixLines();
                 // Decision prompts keep the previous text on screen. Every other message clears it
                 // before typing starts.
-                if ((UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null || ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null && messages[currentMessage].eventToPerform.GetType() != typeof(Event_PromptDecision)))
+                if (messages[currentMessage].eventToPerform == null || (messages[currentMessage].eventToPerform != null && messages[currentMessage].eventToPerform.GetType() != typeof(Event_PromptDecision)))
                 {
                     currentString = string.Empty;
-                    if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+                    if (mTextMesh != null)
                     {
                         mTextMesh.text = currentString;
                     }
@@ -712,7 +712,7 @@ public class MessageBox : MonoBehaviour
                 currentLineLength = 0;
                 // The box stays hidden for empty messages and for messages with events. Update
                 // then advances empty ones through the messageDelay branch.
-                if (!isEmpty && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null)
+                if (!isEmpty && messages[currentMessage].eventToPerform == null)
                 {
                     base.transform.GetChild(0).gameObject.SetActive(true);
                 }
@@ -720,10 +720,10 @@ public class MessageBox : MonoBehaviour
                 {
                     base.transform.GetChild(0).gameObject.SetActive(false);
                 }
-                if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+                if (speakingNPC != null)
                 {
                     speakingNPC.GetComponent<NPC>().IncreaseCurrentMessage();
-                    if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+                    if (forcedAnimator != null)
                     {
                         speakingNPC.GetComponent<NPC>().StartAnimation(messages[currentMessage].animationTrigger, forcedAnimator);
                     }
@@ -733,7 +733,7 @@ public class MessageBox : MonoBehaviour
                     }
                     if (usesCharacterPortrait)
                     {
-                        if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                        if (specificPortrait != null)
                         {
                             if (!specificPortrait.gameObject.activeInHierarchy)
                             {
@@ -748,7 +748,7 @@ public class MessageBox : MonoBehaviour
                         }
                     }
                 }
-                if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+                if (messages[currentMessage].eventToPerform != null)
                 {
                     messages[currentMessage].eventToPerform.DoEvent();
                 }
@@ -758,13 +758,13 @@ public class MessageBox : MonoBehaviour
                 {
                     if (isBuddy)
                     {
-                        if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                        if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                         {
                             base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
                             base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                         }
                     }
-                    else if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                    else if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                     {
                         base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
                         base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
@@ -781,7 +781,7 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private void FixLines()
     {
-        if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+        if (messages[currentMessage].eventToPerform != null)
         {
             return;
         }
@@ -844,7 +844,7 @@ public class MessageBox : MonoBehaviour
         isObject = messages[currentMessage].isObject;
         if (base.gameObject.name == "NarratorBox" || base.gameObject.name == "EncounterBox")
         {
-            if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+            if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
                 // The grabber is disabled here so that it stops updating by itself. The tint is
                 // then set once through UpdateSprite.
@@ -852,13 +852,13 @@ public class MessageBox : MonoBehaviour
             }
             if (isBuddy)
             {
-                if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                 {
                     base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
                     base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                 }
             }
-            else if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+            else if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
                 base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
                 base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
@@ -867,9 +867,9 @@ public class MessageBox : MonoBehaviour
         // The first line belongs to another box, so it is handed over in the same way as in Read
         // and the player is frozen here. A target box whose parent has no NPC keeps npc as the
         // speaker, as Read keeps the previous one.
-        if ((UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)null && (UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)this)
+        if (messages[currentMessage].specificMessageBox != null && messages[currentMessage].specificMessageBox != this)
         {
-            if ((UnityEngine.Object)messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != (UnityEngine.Object)null)
+            if (messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != null)
             {
                 speakingNPC = messages[currentMessage].specificMessageBox.transform.parent.gameObject;
             }
@@ -884,22 +884,22 @@ public class MessageBox : MonoBehaviour
             messages[currentMessage].specificMessageBox.Read();
             isReading = false;
             isPrinting = false;
-            if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+            if (mTextMesh != null)
             {
                 mTextMesh.text = string.Empty;
             }
             base.gameObject.SetActive(false);
             if (!speakingNPC.GetComponent<NPC>().ignoreFreeze)
             {
-                if ((UnityEngine.Object)Player2D.player != (UnityEngine.Object)null)
+                if (Player2D.player != null)
                 {
                     Player2D.player.FreezePlayer(null);
                 }
-                if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+                if (Player2_5D.player != null)
                 {
                     Player2_5D.player.FreezePlayer();
                 }
-                if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+                if (Player3D.player != null)
                 {
                     Player3D.Freeze();
                 }
@@ -924,7 +924,7 @@ public class MessageBox : MonoBehaviour
             {
                 base.transform.GetChild(0).gameObject.SetActive(false);
             }
-            if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+            if (forcedAnimator != null)
             {
                 speakingNPC.GetComponent<NPC>().StartAnimation(newMessages[currentMessage].animationTrigger, forcedAnimator);
             }
@@ -934,7 +934,7 @@ public class MessageBox : MonoBehaviour
             }
             if (usesCharacterPortrait)
             {
-                if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                if (specificPortrait != null)
                 {
                     if (!specificPortrait.gameObject.activeInHierarchy)
                     {
@@ -948,7 +948,7 @@ public class MessageBox : MonoBehaviour
                     speakingNPC.GetComponent<NPC>().StartPortraitAnimation(messages[currentMessage].portraitTalkAnimation, messages[currentMessage].portraitIdleAnimation);
                 }
             }
-            if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+            if (messages[currentMessage].eventToPerform != null)
             {
                 messages[currentMessage].eventToPerform.DoEvent();
             }
@@ -975,7 +975,7 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     public void SetCharacterPortrait(GameObject portrait)
     {
-        if ((UnityEngine.Object)currentPortrait != (UnityEngine.Object)null && currentPortrait.activeInHierarchy && (UnityEngine.Object)portrait != (UnityEngine.Object)currentPortrait)
+        if (currentPortrait != null && currentPortrait.activeInHierarchy && portrait != currentPortrait)
         {
             currentPortrait.SetActive(false);
         }
