@@ -228,15 +228,15 @@ public class MessageBox : MonoBehaviour
         mTextContainer = base.transform.GetChild(0);
         mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
         mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
-        float num = 0f;
+        float lineRaise = 0f;
         // Vector3.zero marks "not captured yet". The text's first local position is saved once and
         // used as the base for every resize.
         if (originalTextPos == Vector3.zero)
         {
             originalTextPos = GetTextObject().transform.localPosition;
         }
-        Vector3 zero = originalTextPos;
-        Transform transform = FindChatBoxBackground(base.transform);
+        Vector3 textPosition = originalTextPos;
+        Transform background = FindChatBoxBackground(base.transform);
         // Strips from an earlier resize are destroyed first, so that they do not pile up between
         // messages.
         if (boxToppers != null)
@@ -248,12 +248,12 @@ public class MessageBox : MonoBehaviour
         }
         // Without a background child named as a box under "Container", the text simply returns to
         // its original position.
-        if (transform == null)
+        if (background == null)
         {
             GetTextObject().transform.localPosition = originalTextPos;
             return;
         }
-        if (transform.name.Contains("Description"))
+        if (background.name.Contains("Description"))
         {
             boxType = BoxType.DescriptionBox;
         }
@@ -261,59 +261,59 @@ public class MessageBox : MonoBehaviour
         {
             boxType = BoxType.Ch3CharacterBox;
         }
-        Vector3 zero2 = Vector3.zero;
+        Vector3 firstChildPosition = Vector3.zero;
         switch (boxType)
         {
             case BoxType.DescriptionBox:
-                zero.y = -2.35f;
-                num = 0.275f;
+                textPosition.y = -2.35f;
+                lineRaise = 0.275f;
                 break;
             case BoxType.Ch3CharacterBox:
-                zero.y = -0.22f;
-                num = 0.255f;
-                zero2 = transform.GetChild(0).transform.localPosition;
-                zero2.y = 0f;
-                transform.GetChild(0).transform.localPosition = zero2;
+                textPosition.y = -0.22f;
+                lineRaise = 0.255f;
+                firstChildPosition = background.GetChild(0).transform.localPosition;
+                firstChildPosition.y = 0f;
+                background.GetChild(0).transform.localPosition = firstChildPosition;
                 break;
         }
-        int num2 = transform.GetComponent<SpriteRenderer>().sortingOrder + 1;
+        int stripOrder = background.GetComponent<SpriteRenderer>().sortingOrder + 1;
         // Each line beyond three adds one strip 0.2 higher, starting at 0.56, and raises the text
-        // by num. For example, 5 lines in a description box give 2 strips at 0.56 and 0.76, and
+        // by lineRaise. For example, 5 lines in a description box give 2 strips at 0.56 and 0.76, and
         // the text moves from y -2.35 to -1.80. A Ch3 character box adds one extra strip and also
         // lifts its first child by 0.215 per strip.
         if (totalLineCount > 3)
         {
             boxToppers = new List<GameObject>();
-            int num3 = totalLineCount - 3;
+            int stripCount = totalLineCount - 3;
             if (boxType == BoxType.Ch3CharacterBox)
             {
-                num3++;
+                stripCount++;
             }
-            float num4 = 0.56f;
-            for (int i = 0; i < num3; i++)
+            float stripY = 0.56f;
+            for (int i = 0; i < stripCount; i++)
             {
-                zero.y += num;
-                GameObject gameObject = new GameObject();
-                gameObject.transform.parent = transform;
-                gameObject.transform.localPosition = new Vector3(0f, num4, 0f);
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                gameObject.AddComponent<SpriteRenderer>();
+                textPosition.y += lineRaise;
+                GameObject strip = new GameObject();
+                strip.transform.parent = background;
+                strip.transform.localPosition = new Vector3(0f, stripY, 0f);
+                strip.transform.localScale = new Vector3(1f, 1f, 1f);
+                strip.AddComponent<SpriteRenderer>();
                 // Each strip draws one sorting order above the previous one, so the upper strips
                 // cover the lower ones.
-                gameObject.GetComponent<SpriteRenderer>().sortingOrder = num2;
-                num2++;
-                gameObject.GetComponent<SpriteRenderer>().sortingLayerName = transform.GetComponent<SpriteRenderer>().sortingLayerName;
-                gameObject.GetComponent<SpriteRenderer>().sprite = GetBoxTopperSprite(transform.GetComponent<SpriteRenderer>().sprite);
-                boxToppers.Add(gameObject);
-                num4 += 0.2f;
+                strip.GetComponent<SpriteRenderer>().sortingOrder = stripOrder;
+                stripOrder++;
+                strip.GetComponent<SpriteRenderer>().sortingLayerName = background.GetComponent<SpriteRenderer>().sortingLayerName;
+                strip.GetComponent<SpriteRenderer>().sprite = GetBoxTopperSprite(background.GetComponent<SpriteRenderer>().sprite);
+                boxToppers.Add(strip);
+                stripY += 0.2f;
                 if (boxType == BoxType.Ch3CharacterBox)
                 {
-                    zero2.y += 0.215f;
-                    transform.GetChild(0).transform.localPosition = zero2;
+                    firstChildPosition.y += 0.215f;
+                    background.GetChild(0).transform.localPosition = firstChildPosition;
                 }
             }
         }
-        GetTextObject().transform.localPosition = zero;
+        GetTextObject().transform.localPosition = textPosition;
     }
 
     /// <summary>
@@ -336,16 +336,16 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Transform FindChatBoxBackground(Transform parent)
     {
-        foreach (Transform item in parent)
+        foreach (Transform child in parent)
         {
-            if (item.name.Contains("Box") && item.parent.name == "Container")
+            if (child.name.Contains("Box") && child.parent.name == "Container")
             {
-                return item;
+                return child;
             }
-            Transform transform = FindChatBoxBackground(item);
-            if (transform != null)
+            Transform found = FindChatBoxBackground(child);
+            if (found != null)
             {
-                return transform;
+                return found;
             }
         }
         return null;
@@ -356,16 +356,16 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Transform FindNameTag(Transform parent)
     {
-        foreach (Transform item in parent)
+        foreach (Transform child in parent)
         {
-            if (item.name == "NameTag")
+            if (child.name == "NameTag")
             {
-                return item;
+                return child;
             }
-            Transform transform = FindNameTag(item);
-            if (transform != null)
+            Transform found = FindNameTag(child);
+            if (found != null)
             {
-                return transform;
+                return found;
             }
         }
         return null;
@@ -530,28 +530,26 @@ public class MessageBox : MonoBehaviour
                 // Builds an overlay string in which only the word "house" is visible and every
                 // other word becomes spaces of the same length. Periods become spaces first, so the
                 // overlay is as long as the typed text.
-                string[] array = targetString.Replace('.', ' ').Split();
-                string text = string.Empty;
-                string[] array2 = array;
-                foreach (string text2 in array2)
+                string[] words = targetString.Replace('.', ' ').Split();
+                string overlay = string.Empty;
+                foreach (string word in words)
                 {
-                    if (text2 == "house")
+                    if (word == "house")
                     {
-                        text += "house";
+                        overlay += "house";
                     }
                     else
                     {
-                        string text3 = text2;
-                        foreach (char c in text3)
+                        foreach (char c in word)
                         {
-                            text += " ";
+                            overlay += " ";
                         }
                     }
-                    text += " ";
+                    overlay += " ";
                 }
                 // Trimming to currentLetter reveals the overlay in step with the main text as it
                 // types out.
-                mHouseTextMesh.text = text.Substring(0, currentLetter);
+                mHouseTextMesh.text = overlay.Substring(0, currentLetter);
             }
         }
     }
@@ -787,37 +785,37 @@ public class MessageBox : MonoBehaviour
         }
         // Splitting on a single space keeps any newlines already written into the text inside the
         // word they touch. Those characters count toward the line length like any other.
-        string[] array = targetString.Split(' ');
-        string text = string.Empty;
-        int num = 0;
-        int num2 = 0;
-        for (int i = 0; i < array.Length; i++)
+        string[] words = targetString.Split(' ');
+        string wrapped = string.Empty;
+        int lineLength = 0;
+        int lineBreaks = 0;
+        for (int i = 0; i < words.Length; i++)
         {
-            string text2 = array[i];
-            text += text2;
-            num += text2.Length;
+            string word = words[i];
+            wrapped += word;
+            lineLength += word.Length;
             // If a word would push the line past the limit, the word just appended is cut off at
             // the last space, a newline is added, and i-- reprocesses the same word as the first
             // word of the new line. For example, with a limit of 32, a 30-character line followed
             // by "hello" gives 35, so "hello" moves to the next line and starts it at 5. A word
             // longer than the limit that already starts its line keeps that line to itself.
-            if (num > maxLineCount && num > text2.Length)
+            if (lineLength > maxLineCount && lineLength > word.Length)
             {
                 i--;
-                text = text.Remove(text.LastIndexOf(" "));
-                text += '\n';
-                num2++;
-                num = 0;
+                wrapped = wrapped.Remove(wrapped.LastIndexOf(" "));
+                wrapped += '\n';
+                lineBreaks++;
+                lineLength = 0;
             }
             else
             {
-                text += ' ';
-                num++;
+                wrapped += ' ';
+                lineLength++;
             }
         }
         // The result keeps one trailing space after the final word. Update prints up to
         // targetString.Length, so that space is typed out as well.
-        targetString = text;
+        targetString = wrapped;
     }
 
     /// <summary>
