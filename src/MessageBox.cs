@@ -186,14 +186,14 @@ public class MessageBox : MonoBehaviour
         {
             player = Player3D.player.gameObject;
         }
-        mTextContainer = base.transform.GetChild(0);
+        mTextContainer = transform.GetChild(0);
         mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
         mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
         mTextMesh.GetComponent<Renderer>().sortingLayerName = sortingOrderName;
         // Text draws one order above sortOrder inside the configured sorting layer, so that it
         // sits over the box sprite.
         mTextMesh.GetComponent<Renderer>().sortingOrder = sortOrder + 1;
-        mHouseTextMesh = base.transform.GetChild(0).GetChild(2).GetComponent<TextMesh>();
+        mHouseTextMesh = transform.GetChild(0).GetChild(2).GetComponent<TextMesh>();
         mHouseTextMesh.gameObject.SetActive(false);
         mHouseTextMesh.GetComponent<Renderer>().sortingLayerName = sortingOrderName;
         mHouseTextMesh.GetComponent<Renderer>().sortingOrder = sortOrder + 1;
@@ -201,9 +201,9 @@ public class MessageBox : MonoBehaviour
         // so it stays on screen.
         if (specificPortrait != null)
         {
-            base.transform.parent = Camera.main.transform;
-            base.transform.localPosition = new Vector3(-0.9f, 1.28f, 12f);
-            base.transform.localScale = new Vector3(1.36f, 1.54f, 1.54f);
+            transform.parent = Camera.main.transform;
+            transform.localPosition = new Vector3(-0.9f, 1.28f, 12f);
+            transform.localScale = new Vector3(1.36f, 1.54f, 1.54f);
             SetCharacterPortrait(specificPortrait.gameObject);
         }
         if (ThemBattleController.isFinalFight && EncounterController.BattleInitiated)
@@ -225,7 +225,7 @@ public class MessageBox : MonoBehaviour
             return;
         }
         BoxType boxType = BoxType.None;
-        mTextContainer = base.transform.GetChild(0);
+        mTextContainer = transform.GetChild(0);
         mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
         mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
         float lineRaise = 0f;
@@ -236,14 +236,14 @@ public class MessageBox : MonoBehaviour
             originalTextPos = GetTextObject().transform.localPosition;
         }
         Vector3 textPosition = originalTextPos;
-        Transform background = FindChatBoxBackground(base.transform);
+        Transform background = FindChatBoxBackground(transform);
         // Strips from an earlier resize are destroyed first, so that they do not pile up between
         // messages.
         if (boxToppers != null)
         {
             foreach (GameObject boxTopper in boxToppers)
             {
-                UnityEngine.Object.Destroy(boxTopper);
+                Destroy(boxTopper);
             }
         }
         // Without a background child named as a box under "Container", the text simply returns to
@@ -678,7 +678,7 @@ public class MessageBox : MonoBehaviour
                 {
                     mTextMesh.text = string.Empty;
                 }
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
             else
             {
@@ -712,11 +712,11 @@ public class MessageBox : MonoBehaviour
                 // then advances empty ones through the messageDelay branch.
                 if (!isEmpty && messages[currentMessage].eventToPerform == null)
                 {
-                    base.transform.GetChild(0).gameObject.SetActive(true);
+                    transform.GetChild(0).gameObject.SetActive(true);
                 }
                 else
                 {
-                    base.transform.GetChild(0).gameObject.SetActive(false);
+                    transform.GetChild(0).gameObject.SetActive(false);
                 }
                 if (speakingNPC != null)
                 {
@@ -752,20 +752,20 @@ public class MessageBox : MonoBehaviour
                 }
                 // Only boxes with these exact GameObject names tint their background. Buddy lines
                 // get a colour background and all other lines get black and white.
-                if (base.gameObject.name == "NarratorBox" || base.gameObject.name == "EncounterBox")
+                if (gameObject.name == "NarratorBox" || gameObject.name == "EncounterBox")
                 {
                     if (isBuddy)
                     {
-                        if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
+                        if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                         {
-                            base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
-                            base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                            transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
+                            transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                         }
                     }
-                    else if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
+                    else if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                     {
-                        base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
-                        base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                        transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+                        transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                     }
                 }
             }
@@ -840,26 +840,26 @@ public class MessageBox : MonoBehaviour
         printTime = messages[currentMessage].readSpeed;
         isBuddy = messages[currentMessage].isBuddy;
         isObject = messages[currentMessage].isObject;
-        if (base.gameObject.name == "NarratorBox" || base.gameObject.name == "EncounterBox")
+        if (gameObject.name == "NarratorBox" || gameObject.name == "EncounterBox")
         {
-            if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
+            if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
                 // The grabber is disabled here so that it stops updating by itself. The tint is
                 // then set once through UpdateSprite.
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().enabled = false;
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().enabled = false;
             }
             if (isBuddy)
             {
-                if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
+                if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                 {
-                    base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
-                    base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                    transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
+                    transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                 }
             }
-            else if (base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
+            else if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
             }
         }
         // The first line belongs to another box, so it is handed over in the same way as in Read
@@ -886,7 +886,7 @@ public class MessageBox : MonoBehaviour
             {
                 mTextMesh.text = string.Empty;
             }
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             if (!speakingNPC.GetComponent<NPC>().ignoreFreeze)
             {
                 if (Player2D.player != null)
@@ -916,11 +916,11 @@ public class MessageBox : MonoBehaviour
             speakingNPC = npc;
             if (!isEmpty)
             {
-                base.transform.GetChild(0).gameObject.SetActive(true);
+                transform.GetChild(0).gameObject.SetActive(true);
             }
             else
             {
-                base.transform.GetChild(0).gameObject.SetActive(false);
+                transform.GetChild(0).gameObject.SetActive(false);
             }
             if (forcedAnimator != null)
             {
@@ -952,7 +952,7 @@ public class MessageBox : MonoBehaviour
             }
             if (usesCharacterPortrait)
             {
-                mTextContainer = base.transform.GetChild(0);
+                mTextContainer = transform.GetChild(0);
                 mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
                 mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
                 // Portrait boxes move the text to a fixed offset to the right of the portrait
@@ -964,7 +964,7 @@ public class MessageBox : MonoBehaviour
 
     private void Hide()
     {
-        base.transform.GetChild(0).gameObject.SetActive(false);
+        transform.GetChild(0).gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -980,9 +980,9 @@ public class MessageBox : MonoBehaviour
         currentPortrait = portrait;
         Vector3 localPosition = new Vector3(-1.65f, -3.44f, 1f);
         Vector3 localScale = new Vector3(1.08f, 1.08f, 1.08f);
-        base.transform.GetChild(0).GetChild(4).localPosition = localPosition;
-        base.transform.GetChild(0).GetChild(4).localScale = localScale;
-        portrait.transform.parent = base.transform.GetChild(0).GetChild(4);
+        transform.GetChild(0).GetChild(4).localPosition = localPosition;
+        transform.GetChild(0).GetChild(4).localScale = localScale;
+        portrait.transform.parent = transform.GetChild(0).GetChild(4);
         portrait.transform.localPosition = Vector3.zero;
         portrait.transform.localScale = new Vector3(1f, 1f, 1f);
         portrait.gameObject.SetActive(true);
