@@ -57,98 +57,98 @@ public class UpdateReadSpeeds : MonoBehaviour
     {
         // FindObjectsOfTypeAll also returns inactive and non-scene objects, which GameObject.Find
         // would skip. That lets dialogue on disabled objects be updated too.
-        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject));
+        Object[] allObjects = Resources.FindObjectsOfTypeAll(typeof(GameObject));
         // Any null entry in items throws here and stops the whole update. The print below then
         // never runs.
         foreach (GameObject g in items)
         {
             if (g.GetComponent<Player2DInventoryItem>() != null)
             {
-                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().examineDialouge)
+                foreach (NPCMessage message in g.GetComponent<Player2DInventoryItem>().examineDialouge)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
-                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
+                foreach (NPCMessage message in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
                 foreach (Usable u in g.GetComponent<Player2DInventoryItem>().usableDialouges)
                 {
-                    foreach (NPCMessage npc in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (npc.isBuddy)
+                        if (message.isBuddy)
                         {
-                            npc.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
             }
             // A GameObject can carry several prompt decisions, so all of them are visited, not
             // just the first.
-            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            foreach (Event_PromptDecision decision in g.GetComponents<Event_PromptDecision>())
             {
-                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceADialouge.dialogue)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
-                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceBDialouge.dialogue)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
             }
             if (g.GetComponent<NPC>() != null)
             {
                 NPC npc = g.GetComponent<NPC>();
-                foreach (NPCMessage n in npc.GetDialogue())
+                foreach (NPCMessage message in npc.GetDialogue())
                 {
-                    if (n.isBuddy)
+                    if (message.isBuddy)
                     {
-                        n.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
             }
             if (g.GetComponent<NPCDialougeCustomizer>() != null)
             {
-                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
-                foreach (NpcDialougeChain chain in npc.dialougeList)
+                NPCDialougeCustomizer customizer = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in customizer.dialougeList)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
-                foreach (Usable u in npc.specificItemInteraction)
+                foreach (Usable u in customizer.specificItemInteraction)
                 {
-                    foreach (NPCMessage n in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
-                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                foreach (NpcDialougeChain chain in customizer.defaultItemInteractions)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
@@ -157,66 +157,66 @@ public class UpdateReadSpeeds : MonoBehaviour
 
         // The second pass leaves out Player2DInventoryItem dialogue. Inventory item text is only
         // updated when the item is listed in items.
-        foreach (GameObject g in objs)
+        foreach (GameObject g in allObjects)
         {
-            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            foreach (Event_PromptDecision decision in g.GetComponents<Event_PromptDecision>())
             {
-                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceADialouge.dialogue)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
-                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceBDialouge.dialogue)
                 {
-                    if (npc.isBuddy)
+                    if (message.isBuddy)
                     {
-                        npc.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
             }
             if (g.GetComponent<NPC>() != null)
             {
                 NPC npc = g.GetComponent<NPC>();
-                foreach (NPCMessage n in npc.GetDialogue())
+                foreach (NPCMessage message in npc.GetDialogue())
                 {
-                    if (n.isBuddy)
+                    if (message.isBuddy)
                     {
-                        n.readSpeed = newBuddySpeed;
+                        message.readSpeed = newBuddySpeed;
                     }
                 }
             }
             if (g.GetComponent<NPCDialougeCustomizer>() != null)
             {
-                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
-                foreach (NpcDialougeChain chain in npc.dialougeList)
+                NPCDialougeCustomizer customizer = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in customizer.dialougeList)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
-                foreach (Usable u in npc.specificItemInteraction)
+                foreach (Usable u in customizer.specificItemInteraction)
                 {
-                    foreach (NPCMessage n in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
-                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                foreach (NpcDialougeChain chain in customizer.defaultItemInteractions)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isBuddy)
+                        if (message.isBuddy)
                         {
-                            n.readSpeed = newBuddySpeed;
+                            message.readSpeed = newBuddySpeed;
                         }
                     }
                 }
@@ -232,95 +232,95 @@ public class UpdateReadSpeeds : MonoBehaviour
     /// </summary>
     void UpdateObjects()
     {
-        Object[] objs = Resources.FindObjectsOfTypeAll(typeof(GameObject));
+        Object[] allObjects = Resources.FindObjectsOfTypeAll(typeof(GameObject));
         // A null entry in items throws here as well.
         foreach (GameObject g in items)
         {
             if (g.GetComponent<Player2DInventoryItem>() != null)
             {
-                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().examineDialouge)
+                foreach (NPCMessage message in g.GetComponent<Player2DInventoryItem>().examineDialouge)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
-                foreach (NPCMessage npc in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
+                foreach (NPCMessage message in g.GetComponent<Player2DInventoryItem>().usableDialougeNoObject)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
                 foreach (Usable u in g.GetComponent<Player2DInventoryItem>().usableDialouges)
                 {
-                    foreach (NPCMessage npc in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (npc.isObject)
+                        if (message.isObject)
                         {
-                            npc.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
             }
-            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            foreach (Event_PromptDecision decision in g.GetComponents<Event_PromptDecision>())
             {
-                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceADialouge.dialogue)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
-                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceBDialouge.dialogue)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
             }
             if (g.GetComponent<NPC>() != null)
             {
                 NPC npc = g.GetComponent<NPC>();
-                foreach (NPCMessage n in npc.GetDialogue())
+                foreach (NPCMessage message in npc.GetDialogue())
                 {
-                    if (n.isObject)
+                    if (message.isObject)
                     {
-                        n.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
             }
             if (g.GetComponent<NPCDialougeCustomizer>() != null)
             {
-                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
-                foreach (NpcDialougeChain chain in npc.dialougeList)
+                NPCDialougeCustomizer customizer = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in customizer.dialougeList)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
-                foreach (Usable u in npc.specificItemInteraction)
+                foreach (Usable u in customizer.specificItemInteraction)
                 {
-                    foreach (NPCMessage n in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
-                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                foreach (NpcDialougeChain chain in customizer.defaultItemInteractions)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
@@ -329,66 +329,66 @@ public class UpdateReadSpeeds : MonoBehaviour
 
         // Inventory item dialogue is not covered in this pass either; only objects in items get
         // it.
-        foreach (GameObject g in objs)
+        foreach (GameObject g in allObjects)
         {
-            foreach (Event_PromptDecision c in g.GetComponents<Event_PromptDecision>())
+            foreach (Event_PromptDecision decision in g.GetComponents<Event_PromptDecision>())
             {
-                foreach (NPCMessage npc in c.choiceADialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceADialouge.dialogue)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
-                foreach (NPCMessage npc in c.choiceBDialouge.dialogue)
+                foreach (NPCMessage message in decision.choiceBDialouge.dialogue)
                 {
-                    if (npc.isObject)
+                    if (message.isObject)
                     {
-                        npc.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
             }
             if (g.GetComponent<NPC>() != null)
             {
                 NPC npc = g.GetComponent<NPC>();
-                foreach (NPCMessage n in npc.GetDialogue())
+                foreach (NPCMessage message in npc.GetDialogue())
                 {
-                    if (n.isObject)
+                    if (message.isObject)
                     {
-                        n.readSpeed = newObjectSpeed;
+                        message.readSpeed = newObjectSpeed;
                     }
                 }
             }
             if (g.GetComponent<NPCDialougeCustomizer>() != null)
             {
-                NPCDialougeCustomizer npc = g.GetComponent<NPCDialougeCustomizer>();
-                foreach (NpcDialougeChain chain in npc.dialougeList)
+                NPCDialougeCustomizer customizer = g.GetComponent<NPCDialougeCustomizer>();
+                foreach (NpcDialougeChain chain in customizer.dialougeList)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
-                foreach (Usable u in npc.specificItemInteraction)
+                foreach (Usable u in customizer.specificItemInteraction)
                 {
-                    foreach (NPCMessage n in u.interactionDialouge)
+                    foreach (NPCMessage message in u.interactionDialouge)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
-                foreach (NpcDialougeChain chain in npc.defaultItemInteractions)
+                foreach (NpcDialougeChain chain in customizer.defaultItemInteractions)
                 {
-                    foreach (NPCMessage n in chain.dialogue)
+                    foreach (NPCMessage message in chain.dialogue)
                     {
-                        if (n.isObject)
+                        if (message.isObject)
                         {
-                            n.readSpeed = newObjectSpeed;
+                            message.readSpeed = newObjectSpeed;
                         }
                     }
                 }
