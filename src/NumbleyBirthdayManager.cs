@@ -58,16 +58,16 @@ class BirthdayInfo
     public string GetDayString(int dayNum)
     {
         string newString = dayNumber.ToString();
-        int secondToLastDigit = 0;
+        int lastDigit = 0;
         if (dayNum <= 9)
         {
-            secondToLastDigit = dayNum;
+            lastDigit = dayNum;
         }
         else
         {
             // For two-digit days this takes the second character, the ones digit, so 23 gives 3
             // and "23rd".
-            int.TryParse(dayNum.ToString().ToCharArray()[1].ToString(), out secondToLastDigit);
+            int.TryParse(dayNum.ToString().ToCharArray()[1].ToString(), out lastDigit);
         }
 
         // 10 to 20 always take "th", covering 11th, 12th and 13th.
@@ -77,7 +77,7 @@ class BirthdayInfo
             return newString;
         }
 
-        switch (secondToLastDigit)
+        switch (lastDigit)
         {
             case 1:
                 newString += "st";
@@ -267,7 +267,7 @@ public class NumbleyBirthdayManager : MonoBehaviour
     {
         BirthdayInfo info = null;
 
-        //Start with some func things:
+        //Start with some fun things:
         if(ArrayContains(input.Split(), "snoodlewonker"))
         {
             GetComponent<NPC>().InsertDialouge(snoodlewonkerResponse);
@@ -282,8 +282,6 @@ public class NumbleyBirthdayManager : MonoBehaviour
         if (ArrayContains(input.Split(), "tom"))
         {
             DateTime date = DateTime.Today;
-            int _day = date.Day;
-            int _month = date.Month;
             // "tom" re-dates Tom's entry to today and then goes on to the normal lookup, so a full
             // "Tom" input gets the birthday greeting.
             birthdayDataDictionary["Tom"] = new BirthdayInfo(date.Month, date.Day, 1965);
@@ -311,10 +309,8 @@ public class NumbleyBirthdayManager : MonoBehaviour
             || (!ZPlayerPrefs.HasKey("Player_Friend") && ArrayContains(input.Split(), "palchum")))
         {
             DateTime date = DateTime.Today;
-            int _day = date.Day;
-            int _month = date.Month;
-            print(_day);
-            print(_month);
+            print(date.Day);
+            print(date.Month);
             info = new BirthdayInfo(date.Month, date.Day, date.Year);
             // The deathday is always today; for example 5 March 2024 reads "March 5th, 2024".
             palchumResponse[1].text = "BUT their Deathday is " + info.GetMonthString(info.monthNumber) + " " + info.GetDayString(info.dayNumber) + ", " + info.yearNumber.ToString() + "!";
@@ -378,10 +374,8 @@ public class NumbleyBirthdayManager : MonoBehaviour
         dialogue.Add(message);
 
         DateTime date = DateTime.Today;
-        int _day = date.Day;
-        int _month = date.Month;
 
-        if (_day == info.dayNumber && _month == info.monthNumber)
+        if (date.Day == info.dayNumber && date.Month == info.monthNumber)
         {
             if (name.ToLower() == ZPlayerPrefs.GetString("Buddy_Name").ToLower())
             {
