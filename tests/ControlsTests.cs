@@ -14,7 +14,7 @@ public class ControlsTests
 		return go.GetComponent<T>();
 	}
 
-	// Job 1: walking in the 2D, 2.5D and 3D worlds
+	// Walking in the 2D, 2.5D and 3D worlds
 	[Fact]
 	public void PlayersWalkAndFaceTheWayTheyGoStopAtWallsAndTheHallwayCountsTheWalk()
 	{
@@ -82,7 +82,7 @@ public class ControlsTests
 		Assert.Empty(errors);
 	}
 
-	// Job 2: the talk key starts the talk of the NPC in front, unless it or the player may not
+	// The talk key starts the talk of the NPC in front, unless it or the player may not
 	[Fact]
 	public void TheTalkKeyStartsTheTalkOfTheNpcInFrontUnlessLockedDisabledOrFrozen()
 	{
