@@ -191,7 +191,7 @@ public class InputBox : MonoBehaviour
         string newBlinkerText = string.Empty;
         if (newText.Length > 0)
         {
-            foreach (char c in newText.ToCharArray())
+            foreach (char c in newText)
             {
                 if (c == '\n')
                     newBlinkerText += '\n';

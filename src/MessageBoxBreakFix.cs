@@ -65,13 +65,13 @@ public class MessageBoxBreakFix : MonoBehaviour
 
         if (myBox.GetCurrentString().Length > 0)
         {
-            char[] charArry = (myBox.GetCurrentString()).ToCharArray();
+            char[] charArray = myBox.GetCurrentString().ToCharArray();
             // Characters before fixIndex keep their real value; only the tail is replaced.
-            for (int i = fixIndex; i < charArry.Length; i++)
+            for (int i = fixIndex; i < charArray.Length; i++)
             {
-                charArry[i] = GetRandomLetter();
+                charArray[i] = GetRandomLetter();
             }
-            myBox.SetText(new string(charArry));
+            myBox.SetText(new string(charArray));
         }
     }
 

@@ -46,10 +46,10 @@ public class MessageBoxBreaker : MonoBehaviour
                 // With lessIntense each pass has a one-in-two chance of being skipped.
                 if (lessIntense && UnityEngine.Random.Range(0, 2) == 0 || !lessIntense)
                 {
-                    int currentRando = UnityEngine.Random.Range(0, charArray.Length);
+                    int letterIndex = UnityEngine.Random.Range(0, charArray.Length);
                     // Spaces are kept so word breaks stay where they were.
-                    if (charArray[currentRando] != ' ')
-                        charArray[currentRando] = GetRandomLetter();
+                    if (charArray[letterIndex] != ' ')
+                        charArray[letterIndex] = GetRandomLetter();
                 }
             }
             // The scrambled text goes back into the box, so the next call scrambles it again.

@@ -31,7 +31,7 @@ public class NPCFloater : MonoBehaviour
 
         // The counter is static, so all floaters share it: the sixth one gives 6 / 12 = 0.5, and
         // Lerp clamps anything past twelve to 1.
-        shakeValue = (float)initiatedCount / 12f;
+        shakeValue = initiatedCount / 12f;
 
         Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = Mathf.Lerp(0f, 0.15f, shakeValue);
 

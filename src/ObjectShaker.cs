@@ -145,19 +145,19 @@ public class ObjectShaker : MonoBehaviour
         {
             if (isLocal == false)
             {
-                float xOffset = shakeOrigin.x + (Random.Range(-shakeIntensity, shakeIntensity));
-                float yOffset = shakeOrigin.y + (Random.Range(-shakeIntensity, shakeIntensity));
+                float shakenX = shakeOrigin.x + (Random.Range(-shakeIntensity, shakeIntensity));
+                float shakenY = shakeOrigin.y + (Random.Range(-shakeIntensity, shakeIntensity));
 
                 // Z is kept, so only x and y are shaken.
-                transform.position = new Vector3(xOffset, yOffset, transform.position.z);
+                transform.position = new Vector3(shakenX, shakenY, transform.position.z);
 
             }
             else
             {
-                float xOffset = shakeOrigin.x + (Random.Range(-shakeIntensity, shakeIntensity));
-                float yOffset = shakeOrigin.y + (Random.Range(-shakeIntensity, shakeIntensity));
+                float shakenX = shakeOrigin.x + (Random.Range(-shakeIntensity, shakeIntensity));
+                float shakenY = shakeOrigin.y + (Random.Range(-shakeIntensity, shakeIntensity));
 
-                transform.localPosition = new Vector3(xOffset, yOffset, transform.localPosition.z);
+                transform.localPosition = new Vector3(shakenX, shakenY, transform.localPosition.z);
             }
             // Intensity drops by 1.75 times the frame time, but only on update ticks about every
             // 0.035 s, so the decay is slower than 1.75 per second.
