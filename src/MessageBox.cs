@@ -97,53 +97,53 @@ public class MessageBox : MonoBehaviour
         isPrinting = false;
         // Nothing is unfrozen when the NPC ignores the freeze. If the NPC has keepPlayerFrozen,
         // the player stays frozen after the dialogue.
-        if ((UnityEngine.Object)player != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
+        if (player != null && speakingNPC != null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
         {
-            if ((UnityEngine.Object)player.GetComponent<Player2_5D>() != (UnityEngine.Object)null)
+            if (player.GetComponent<Player2_5D>() != null)
             {
-                if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     player.GetComponent<Player2_5D>().UnfreezePlayer();
-                    if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                    if (Player2_5D.fakePlayer != null)
                     {
                         Player2_5D.fakePlayer.UnfreezePlayer();
                     }
                 }
-                else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                else if (speakingNPC == null)
                 {
                     player.GetComponent<Player2_5D>().UnfreezePlayer();
-                    if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                    if (Player2_5D.fakePlayer != null)
                     {
                         Player2_5D.fakePlayer.UnfreezePlayer();
                     }
                 }
             }
-            else if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+            else if (Player3D.player != null)
             {
                 if (!speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     Player3D.UnFreeze();
                 }
             }
-            else if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+            else if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
             {
                 player.GetComponent<Player2D>().UnfreezePlayer();
             }
-            else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+            else if (speakingNPC == null)
             {
                 player.GetComponent<Player2D>().UnfreezePlayer();
             }
         }
         Hide();
-        if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+        if (mTextMesh != null)
         {
             mTextMesh.text = string.Empty;
         }
-        if ((UnityEngine.Object)mHouseTextMesh != (UnityEngine.Object)null)
+        if (mHouseTextMesh != null)
         {
             mHouseTextMesh.text = string.Empty;
         }
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+        if (speakingNPC != null)
         {
             speakingNPC.GetComponent<NPC>().initiated = false;
             speakingNPC.GetComponent<NPC>().SetToDefaultAnimation();
@@ -174,36 +174,36 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        if ((UnityEngine.Object)Player2D.player != (UnityEngine.Object)null)
+        if (Player2D.player != null)
         {
             player = Player2D.player.gameObject;
         }
-        if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+        if (Player2_5D.player != null)
         {
             player = Player2_5D.player.gameObject;
         }
-        if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+        if (Player3D.player != null)
         {
             player = Player3D.player.gameObject;
         }
-        mTextContainer = base.transform.GetChild(0);
+        mTextContainer = transform.GetChild(0);
         mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
         mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
         mTextMesh.GetComponent<Renderer>().sortingLayerName = sortingOrderName;
         // Text draws one order above sortOrder inside the configured sorting layer, so that it
         // sits over the box sprite.
         mTextMesh.GetComponent<Renderer>().sortingOrder = sortOrder + 1;
-        mHouseTextMesh = base.transform.GetChild(0).GetChild(2).GetComponent<TextMesh>();
+        mHouseTextMesh = transform.GetChild(0).GetChild(2).GetComponent<TextMesh>();
         mHouseTextMesh.gameObject.SetActive(false);
         mHouseTextMesh.GetComponent<Renderer>().sortingLayerName = sortingOrderName;
         mHouseTextMesh.GetComponent<Renderer>().sortingOrder = sortOrder + 1;
         // A box with a fixed portrait is parented to the main camera at a fixed offset and scale,
         // so it stays on screen.
-        if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+        if (specificPortrait != null)
         {
-            base.transform.parent = Camera.main.transform;
-            base.transform.localPosition = new Vector3(-0.9f, 1.28f, 12f);
-            base.transform.localScale = new Vector3(1.36f, 1.54f, 1.54f);
+            transform.parent = Camera.main.transform;
+            transform.localPosition = new Vector3(-0.9f, 1.28f, 12f);
+            transform.localScale = new Vector3(1.36f, 1.54f, 1.54f);
             SetCharacterPortrait(specificPortrait.gameObject);
         }
         if (ThemBattleController.isFinalFight && EncounterController.BattleInitiated)
@@ -225,35 +225,35 @@ public class MessageBox : MonoBehaviour
             return;
         }
         BoxType boxType = BoxType.None;
-        mTextContainer = base.transform.GetChild(0);
+        mTextContainer = transform.GetChild(0);
         mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
         mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
-        float num = 0f;
+        float lineRaise = 0f;
         // Vector3.zero marks "not captured yet". The text's first local position is saved once and
         // used as the base for every resize.
         if (originalTextPos == Vector3.zero)
         {
             originalTextPos = GetTextObject().transform.localPosition;
         }
-        Vector3 zero = originalTextPos;
-        Transform transform = FindChatBoxBackground(base.transform);
+        Vector3 textPosition = originalTextPos;
+        Transform background = FindChatBoxBackground(transform);
         // Strips from an earlier resize are destroyed first, so that they do not pile up between
         // messages.
         if (boxToppers != null)
         {
             foreach (GameObject boxTopper in boxToppers)
             {
-                UnityEngine.Object.Destroy(boxTopper);
+                Destroy(boxTopper);
             }
         }
         // Without a background child named as a box under "Container", the text simply returns to
         // its original position.
-        if ((UnityEngine.Object)transform == (UnityEngine.Object)null)
+        if (background == null)
         {
             GetTextObject().transform.localPosition = originalTextPos;
             return;
         }
-        if (transform.name.Contains("Description"))
+        if (background.name.Contains("Description"))
         {
             boxType = BoxType.DescriptionBox;
         }
@@ -261,59 +261,59 @@ public class MessageBox : MonoBehaviour
         {
             boxType = BoxType.Ch3CharacterBox;
         }
-        Vector3 zero2 = Vector3.zero;
+        Vector3 firstChildPosition = Vector3.zero;
         switch (boxType)
         {
             case BoxType.DescriptionBox:
-                zero.y = -2.35f;
-                num = 0.275f;
+                textPosition.y = -2.35f;
+                lineRaise = 0.275f;
                 break;
             case BoxType.Ch3CharacterBox:
-                zero.y = -0.22f;
-                num = 0.255f;
-                zero2 = transform.GetChild(0).transform.localPosition;
-                zero2.y = 0f;
-                transform.GetChild(0).transform.localPosition = zero2;
+                textPosition.y = -0.22f;
+                lineRaise = 0.255f;
+                firstChildPosition = background.GetChild(0).transform.localPosition;
+                firstChildPosition.y = 0f;
+                background.GetChild(0).transform.localPosition = firstChildPosition;
                 break;
         }
-        int num2 = transform.GetComponent<SpriteRenderer>().sortingOrder + 1;
+        int stripOrder = background.GetComponent<SpriteRenderer>().sortingOrder + 1;
         // Each line beyond three adds one strip 0.2 higher, starting at 0.56, and raises the text
-        // by num. For example, 5 lines in a description box give 2 strips at 0.56 and 0.76, and
+        // by lineRaise. For example, 5 lines in a description box give 2 strips at 0.56 and 0.76, and
         // the text moves from y -2.35 to -1.80. A Ch3 character box adds one extra strip and also
         // lifts its first child by 0.215 per strip.
         if (totalLineCount > 3)
         {
             boxToppers = new List<GameObject>();
-            int num3 = totalLineCount - 3;
+            int stripCount = totalLineCount - 3;
             if (boxType == BoxType.Ch3CharacterBox)
             {
-                num3++;
+                stripCount++;
             }
-            float num4 = 0.56f;
-            for (int i = 0; i < num3; i++)
+            float stripY = 0.56f;
+            for (int i = 0; i < stripCount; i++)
             {
-                zero.y += num;
-                GameObject gameObject = new GameObject();
-                gameObject.transform.parent = transform;
-                gameObject.transform.localPosition = new Vector3(0f, num4, 0f);
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-                gameObject.AddComponent<SpriteRenderer>();
+                textPosition.y += lineRaise;
+                GameObject strip = new GameObject();
+                strip.transform.parent = background;
+                strip.transform.localPosition = new Vector3(0f, stripY, 0f);
+                strip.transform.localScale = new Vector3(1f, 1f, 1f);
+                strip.AddComponent<SpriteRenderer>();
                 // Each strip draws one sorting order above the previous one, so the upper strips
                 // cover the lower ones.
-                gameObject.GetComponent<SpriteRenderer>().sortingOrder = num2;
-                num2++;
-                gameObject.GetComponent<SpriteRenderer>().sortingLayerName = transform.GetComponent<SpriteRenderer>().sortingLayerName;
-                gameObject.GetComponent<SpriteRenderer>().sprite = GetBoxTopperSprite(transform.GetComponent<SpriteRenderer>().sprite);
-                boxToppers.Add(gameObject);
-                num4 += 0.2f;
+                strip.GetComponent<SpriteRenderer>().sortingOrder = stripOrder;
+                stripOrder++;
+                strip.GetComponent<SpriteRenderer>().sortingLayerName = background.GetComponent<SpriteRenderer>().sortingLayerName;
+                strip.GetComponent<SpriteRenderer>().sprite = GetBoxTopperSprite(background.GetComponent<SpriteRenderer>().sprite);
+                boxToppers.Add(strip);
+                stripY += 0.2f;
                 if (boxType == BoxType.Ch3CharacterBox)
                 {
-                    zero2.y += 0.215f;
-                    transform.GetChild(0).transform.localPosition = zero2;
+                    firstChildPosition.y += 0.215f;
+                    background.GetChild(0).transform.localPosition = firstChildPosition;
                 }
             }
         }
-        GetTextObject().transform.localPosition = zero;
+        GetTextObject().transform.localPosition = textPosition;
     }
 
     /// <summary>
@@ -322,7 +322,7 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Sprite GetBoxTopperSprite(Sprite chatBoxSprite)
     {
-        if ((UnityEngine.Object)boxTopperSprite != (UnityEngine.Object)null)
+        if (boxTopperSprite != null)
         {
             return boxTopperSprite;
         }
@@ -336,16 +336,16 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Transform FindChatBoxBackground(Transform parent)
     {
-        foreach (Transform item in parent)
+        foreach (Transform child in parent)
         {
-            if (item.name.Contains("Box") && item.parent.name == "Container")
+            if (child.name.Contains("Box") && child.parent.name == "Container")
             {
-                return item;
+                return child;
             }
-            Transform transform = FindChatBoxBackground(item);
-            if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+            Transform found = FindChatBoxBackground(child);
+            if (found != null)
             {
-                return transform;
+                return found;
             }
         }
         return null;
@@ -356,16 +356,16 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private Transform FindNameTag(Transform parent)
     {
-        foreach (Transform item in parent)
+        foreach (Transform child in parent)
         {
-            if (item.name == "NameTag")
+            if (child.name == "NameTag")
             {
-                return item;
+                return child;
             }
-            Transform transform = FindNameTag(item);
-            if ((UnityEngine.Object)transform != (UnityEngine.Object)null)
+            Transform found = FindNameTag(child);
+            if (found != null)
             {
-                return transform;
+                return found;
             }
         }
         return null;
@@ -387,7 +387,7 @@ public class MessageBox : MonoBehaviour
         // Letters only advance when the game is not paused, or when the NPC ignores pause, and in
         // both cases only while the current message has no event. Messages with an event hold the
         // box still.
-        if (!PauseController_2D.paused && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null || (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && speakingNPC.GetComponent<NPC>().ignorePause && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null)
+        if (!PauseController_2D.paused && messages[currentMessage].eventToPerform == null || speakingNPC != null && speakingNPC.GetComponent<NPC>().ignorePause && messages[currentMessage].eventToPerform == null)
         {
             if (isReading && !isEmpty)
             {
@@ -429,7 +429,7 @@ public class MessageBox : MonoBehaviour
                         currentLineLength++;
                         if (usesCharacterPortrait)
                         {
-                            if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                            if (specificPortrait != null)
                             {
                                 if (!specificPortrait.gameObject.activeInHierarchy)
                                 {
@@ -447,7 +447,7 @@ public class MessageBox : MonoBehaviour
                     else
                     {
                         speakingNPC.GetComponent<NPC>().ResetPitchIndex();
-                        if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+                        if (forcedAnimator != null)
                         {
                             speakingNPC.GetComponent<NPC>().StartAnimation(messages[currentMessage].idleTrigger, forcedAnimator);
                         }
@@ -457,7 +457,7 @@ public class MessageBox : MonoBehaviour
                         }
                         if (usesCharacterPortrait)
                         {
-                            if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                            if (specificPortrait != null)
                             {
                                 specificPortrait.ResetTrigger(messages[currentMessage].portraitTalkAnimation);
                                 specificPortrait.SetTrigger(messages[currentMessage].portraitIdleAnimation);
@@ -473,7 +473,7 @@ public class MessageBox : MonoBehaviour
                         // while a frozen 2.5D player is present outside battle and before the
                         // chapter ending flag is set. The NPC's ignoreForcedPause flag suppresses
                         // the last two cases.
-                        if ((UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && messageDelay == 0f || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && (UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && (UnityEngine.Object)Player2D.player != (UnityEngine.Object)null && Player2D.player.Frozen()) || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && (UnityEngine.Object)messageWaiter != (UnityEngine.Object)null && (UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null && Player2_5D.player.Frozen() && !EncounterController.BattleInitiated && ZPlayerPrefs.GetInt("ChapterEndingReady") != 1))
+                        if (messageWaiter != null && messageDelay == 0f || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && messageWaiter != null && Player2D.player != null && Player2D.player.Frozen()) || (!messages[currentMessage].isEmpty && !speakingNPC.GetComponent<NPC>().ignoreForcedPause && messageWaiter != null && Player2_5D.player != null && Player2_5D.player.Frozen() && !EncounterController.BattleInitiated && ZPlayerPrefs.GetInt("ChapterEndingReady") != 1))
                         {
                             messageDelay = 0f;
                             messageWaiter.GetComponent<MessageWaiter>().Reset();
@@ -511,7 +511,7 @@ public class MessageBox : MonoBehaviour
                 {
                     return;
                 }
-                if ((UnityEngine.Object)messageWaiter != (UnityEngine.Object)null)
+                if (messageWaiter != null)
                 {
                     messageWaiter.SetActive(false);
                 }
@@ -530,35 +530,33 @@ public class MessageBox : MonoBehaviour
                 // Builds an overlay string in which only the word "house" is visible and every
                 // other word becomes spaces of the same length. Periods become spaces first, so the
                 // overlay is as long as the typed text.
-                string[] array = targetString.Replace('.', ' ').Split();
-                string text = string.Empty;
-                string[] array2 = array;
-                foreach (string text2 in array2)
+                string[] words = targetString.Replace('.', ' ').Split();
+                string overlay = string.Empty;
+                foreach (string word in words)
                 {
-                    if (text2 == "house")
+                    if (word == "house")
                     {
-                        text += "house";
+                        overlay += "house";
                     }
                     else
                     {
-                        string text3 = text2;
-                        foreach (char c in text3)
+                        foreach (char c in word)
                         {
-                            text += " ";
+                            overlay += " ";
                         }
                     }
-                    text += " ";
+                    overlay += " ";
                 }
                 // Trimming to currentLetter reveals the overlay in step with the main text as it
                 // types out.
-                mHouseTextMesh.text = text.Substring(0, currentLetter);
+                mHouseTextMesh.text = overlay.Substring(0, currentLetter);
             }
         }
     }
 
     public NPC GetSpeakingNPC()
     {
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC.GetComponent<NPC>() != (UnityEngine.Object)null)
+        if (speakingNPC != null && speakingNPC.GetComponent<NPC>() != null)
         {
             return speakingNPC.GetComponent<NPC>();
         }
@@ -575,7 +573,7 @@ public class MessageBox : MonoBehaviour
         pitchIndex = 3;
         // Looping NPCs wrap back to one before index 0 at the end, as the increment in the else
         // branch then runs before anything is shown.
-        if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && speakingNPC.GetComponent<NPC>().Loop && currentMessage >= messages.Count - 1)
+        if (speakingNPC != null && speakingNPC.GetComponent<NPC>().Loop && currentMessage >= messages.Count - 1)
         {
             currentMessage = -1;
         }
@@ -587,57 +585,57 @@ public class MessageBox : MonoBehaviour
             containsHouse = false;
             isReading = false;
             isPrinting = false;
-            if ((UnityEngine.Object)player != (UnityEngine.Object)null && (UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
+            if (player != null && speakingNPC != null && !speakingNPC.GetComponent<NPC>().ignoreFreeze)
             {
-                if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+                if (Player2_5D.player != null)
                 {
-                    if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                    if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                     {
                         Player2_5D.player.UnfreezePlayer();
-                        if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                        if (Player2_5D.fakePlayer != null)
                         {
                             Player2_5D.fakePlayer.UnfreezePlayer();
                         }
                     }
-                    else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                    else if (speakingNPC == null)
                     {
                         player.GetComponent<Player2_5D>().UnfreezePlayer();
-                        if ((UnityEngine.Object)Player2_5D.fakePlayer != (UnityEngine.Object)null)
+                        if (Player2_5D.fakePlayer != null)
                         {
                             Player2_5D.fakePlayer.UnfreezePlayer();
                         }
                     }
                 }
-                else if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+                else if (Player3D.player != null)
                 {
-                    if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                    if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                     {
                         Player3D.UnFreeze();
                     }
-                    else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                    else if (speakingNPC == null)
                     {
                         Player3D.UnFreeze();
                     }
                 }
-                else if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
+                else if (speakingNPC != null && !speakingNPC.GetComponent<NPC>().keepPlayerFrozen)
                 {
                     player.GetComponent<Player2D>().UnfreezePlayer();
                 }
-                else if ((UnityEngine.Object)speakingNPC == (UnityEngine.Object)null)
+                else if (speakingNPC == null)
                 {
                     player.GetComponent<Player2D>().UnfreezePlayer();
                 }
             }
             Hide();
-            if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+            if (mTextMesh != null)
             {
                 mTextMesh.text = string.Empty;
             }
-            if ((UnityEngine.Object)mHouseTextMesh != (UnityEngine.Object)null)
+            if (mHouseTextMesh != null)
             {
                 mHouseTextMesh.text = string.Empty;
             }
-            if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+            if (speakingNPC != null)
             {
                 speakingNPC.GetComponent<NPC>().initiated = false;
                 speakingNPC.GetComponent<NPC>().SetToDefaultAnimation();
@@ -661,9 +659,9 @@ public class MessageBox : MonoBehaviour
             // Lines assigned to a different box are handed over. That box receives the shared
             // message list and speaker, with currentMessage - 1 because its own Read increments
             // before showing the line. This box then deactivates itself.
-            if ((UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)null && (UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)this)
+            if (messages[currentMessage].specificMessageBox != null && messages[currentMessage].specificMessageBox != this)
             {
-                if ((UnityEngine.Object)messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != (UnityEngine.Object)null)
+                if (messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != null)
                 {
                     // The speaker changes only if the target box's parent has an NPC component.
                     // Otherwise the previous speaker is kept.
@@ -676,11 +674,11 @@ public class MessageBox : MonoBehaviour
                 messages[currentMessage].specificMessageBox.Read();
                 isReading = false;
                 isPrinting = false;
-                if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+                if (mTextMesh != null)
                 {
                     mTextMesh.text = string.Empty;
                 }
-                base.gameObject.SetActive(false);
+                gameObject.SetActive(false);
             }
             else
             {
@@ -699,10 +697,10 @@ public class MessageBox : MonoBehaviour
                 FixLines();
                 // Decision prompts keep the previous text on screen. Every other message clears it
                 // before typing starts.
-                if ((UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null || ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null && messages[currentMessage].eventToPerform.GetType() != typeof(Event_PromptDecision)))
+                if (messages[currentMessage].eventToPerform == null || (messages[currentMessage].eventToPerform != null && messages[currentMessage].eventToPerform.GetType() != typeof(Event_PromptDecision)))
                 {
                     currentString = string.Empty;
-                    if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+                    if (mTextMesh != null)
                     {
                         mTextMesh.text = currentString;
                     }
@@ -712,18 +710,18 @@ public class MessageBox : MonoBehaviour
                 currentLineLength = 0;
                 // The box stays hidden for empty messages and for messages with events. Update
                 // then advances empty ones through the messageDelay branch.
-                if (!isEmpty && (UnityEngine.Object)messages[currentMessage].eventToPerform == (UnityEngine.Object)null)
+                if (!isEmpty && messages[currentMessage].eventToPerform == null)
                 {
-                    base.transform.GetChild(0).gameObject.SetActive(true);
+                    transform.GetChild(0).gameObject.SetActive(true);
                 }
                 else
                 {
-                    base.transform.GetChild(0).gameObject.SetActive(false);
+                    transform.GetChild(0).gameObject.SetActive(false);
                 }
-                if ((UnityEngine.Object)speakingNPC != (UnityEngine.Object)null)
+                if (speakingNPC != null)
                 {
                     speakingNPC.GetComponent<NPC>().IncreaseCurrentMessage();
-                    if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+                    if (forcedAnimator != null)
                     {
                         speakingNPC.GetComponent<NPC>().StartAnimation(messages[currentMessage].animationTrigger, forcedAnimator);
                     }
@@ -733,7 +731,7 @@ public class MessageBox : MonoBehaviour
                     }
                     if (usesCharacterPortrait)
                     {
-                        if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                        if (specificPortrait != null)
                         {
                             if (!specificPortrait.gameObject.activeInHierarchy)
                             {
@@ -748,26 +746,26 @@ public class MessageBox : MonoBehaviour
                         }
                     }
                 }
-                if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+                if (messages[currentMessage].eventToPerform != null)
                 {
                     messages[currentMessage].eventToPerform.DoEvent();
                 }
                 // Only boxes with these exact GameObject names tint their background. Buddy lines
                 // get a colour background and all other lines get black and white.
-                if (base.gameObject.name == "NarratorBox" || base.gameObject.name == "EncounterBox")
+                if (gameObject.name == "NarratorBox" || gameObject.name == "EncounterBox")
                 {
                     if (isBuddy)
                     {
-                        if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                        if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                         {
-                            base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
-                            base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                            transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
+                            transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                         }
                     }
-                    else if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                    else if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                     {
-                        base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
-                        base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                        transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+                        transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                     }
                 }
             }
@@ -781,43 +779,43 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     private void FixLines()
     {
-        if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+        if (messages[currentMessage].eventToPerform != null)
         {
             return;
         }
         // Splitting on a single space keeps any newlines already written into the text inside the
         // word they touch. Those characters count toward the line length like any other.
-        string[] array = targetString.Split(' ');
-        string text = string.Empty;
-        int num = 0;
-        int num2 = 0;
-        for (int i = 0; i < array.Length; i++)
+        string[] words = targetString.Split(' ');
+        string wrapped = string.Empty;
+        int lineLength = 0;
+        int lineBreaks = 0;
+        for (int i = 0; i < words.Length; i++)
         {
-            string text2 = array[i];
-            text += text2;
-            num += text2.Length;
+            string word = words[i];
+            wrapped += word;
+            lineLength += word.Length;
             // If a word would push the line past the limit, the word just appended is cut off at
             // the last space, a newline is added, and i-- reprocesses the same word as the first
             // word of the new line. For example, with a limit of 32, a 30-character line followed
             // by "hello" gives 35, so "hello" moves to the next line and starts it at 5. A word
             // longer than the limit that already starts its line keeps that line to itself.
-            if (num > maxLineCount && num > text2.Length)
+            if (lineLength > maxLineCount && lineLength > word.Length)
             {
                 i--;
-                text = text.Remove(text.LastIndexOf(" "));
-                text += '\n';
-                num2++;
-                num = 0;
+                wrapped = wrapped.Remove(wrapped.LastIndexOf(" "));
+                wrapped += '\n';
+                lineBreaks++;
+                lineLength = 0;
             }
             else
             {
-                text += ' ';
-                num++;
+                wrapped += ' ';
+                lineLength++;
             }
         }
         // The result keeps one trailing space after the final word. Update prints up to
         // targetString.Length, so that space is typed out as well.
-        targetString = text;
+        targetString = wrapped;
     }
 
     /// <summary>
@@ -842,34 +840,34 @@ public class MessageBox : MonoBehaviour
         printTime = messages[currentMessage].readSpeed;
         isBuddy = messages[currentMessage].isBuddy;
         isObject = messages[currentMessage].isObject;
-        if (base.gameObject.name == "NarratorBox" || base.gameObject.name == "EncounterBox")
+        if (gameObject.name == "NarratorBox" || gameObject.name == "EncounterBox")
         {
-            if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+            if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
                 // The grabber is disabled here so that it stops updating by itself. The tint is
                 // then set once through UpdateSprite.
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().enabled = false;
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().enabled = false;
             }
             if (isBuddy)
             {
-                if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+                if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
                 {
-                    base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
-                    base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                    transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = false;
+                    transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
                 }
             }
-            else if ((UnityEngine.Object)base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != (UnityEngine.Object)null)
+            else if (transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>() != null)
             {
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
-                base.transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().blackAndWhite = true;
+                transform.GetChild(0).GetChild(1).GetComponent<EnvironmentSpriteGrabber>().UpdateSprite();
             }
         }
         // The first line belongs to another box, so it is handed over in the same way as in Read
         // and the player is frozen here. A target box whose parent has no NPC keeps npc as the
         // speaker, as Read keeps the previous one.
-        if ((UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)null && (UnityEngine.Object)messages[currentMessage].specificMessageBox != (UnityEngine.Object)this)
+        if (messages[currentMessage].specificMessageBox != null && messages[currentMessage].specificMessageBox != this)
         {
-            if ((UnityEngine.Object)messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != (UnityEngine.Object)null)
+            if (messages[currentMessage].specificMessageBox.transform.parent.gameObject.GetComponent<NPC>() != null)
             {
                 speakingNPC = messages[currentMessage].specificMessageBox.transform.parent.gameObject;
             }
@@ -884,22 +882,22 @@ public class MessageBox : MonoBehaviour
             messages[currentMessage].specificMessageBox.Read();
             isReading = false;
             isPrinting = false;
-            if ((UnityEngine.Object)mTextMesh != (UnityEngine.Object)null)
+            if (mTextMesh != null)
             {
                 mTextMesh.text = string.Empty;
             }
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             if (!speakingNPC.GetComponent<NPC>().ignoreFreeze)
             {
-                if ((UnityEngine.Object)Player2D.player != (UnityEngine.Object)null)
+                if (Player2D.player != null)
                 {
                     Player2D.player.FreezePlayer(null);
                 }
-                if ((UnityEngine.Object)Player2_5D.player != (UnityEngine.Object)null)
+                if (Player2_5D.player != null)
                 {
                     Player2_5D.player.FreezePlayer();
                 }
-                if ((UnityEngine.Object)Player3D.player != (UnityEngine.Object)null)
+                if (Player3D.player != null)
                 {
                     Player3D.Freeze();
                 }
@@ -918,13 +916,13 @@ public class MessageBox : MonoBehaviour
             speakingNPC = npc;
             if (!isEmpty)
             {
-                base.transform.GetChild(0).gameObject.SetActive(true);
+                transform.GetChild(0).gameObject.SetActive(true);
             }
             else
             {
-                base.transform.GetChild(0).gameObject.SetActive(false);
+                transform.GetChild(0).gameObject.SetActive(false);
             }
-            if ((UnityEngine.Object)forcedAnimator != (UnityEngine.Object)null)
+            if (forcedAnimator != null)
             {
                 speakingNPC.GetComponent<NPC>().StartAnimation(newMessages[currentMessage].animationTrigger, forcedAnimator);
             }
@@ -934,7 +932,7 @@ public class MessageBox : MonoBehaviour
             }
             if (usesCharacterPortrait)
             {
-                if ((UnityEngine.Object)specificPortrait != (UnityEngine.Object)null)
+                if (specificPortrait != null)
                 {
                     if (!specificPortrait.gameObject.activeInHierarchy)
                     {
@@ -948,13 +946,13 @@ public class MessageBox : MonoBehaviour
                     speakingNPC.GetComponent<NPC>().StartPortraitAnimation(messages[currentMessage].portraitTalkAnimation, messages[currentMessage].portraitIdleAnimation);
                 }
             }
-            if ((UnityEngine.Object)messages[currentMessage].eventToPerform != (UnityEngine.Object)null)
+            if (messages[currentMessage].eventToPerform != null)
             {
                 messages[currentMessage].eventToPerform.DoEvent();
             }
             if (usesCharacterPortrait)
             {
-                mTextContainer = base.transform.GetChild(0);
+                mTextContainer = transform.GetChild(0);
                 mTextContainer.GetChild(1).GetComponent<SpriteRenderer>().sortingLayerName = sortingOrderName;
                 mTextMesh = mTextContainer.GetChild(0).GetComponent<TextMesh>();
                 // Portrait boxes move the text to a fixed offset to the right of the portrait
@@ -966,7 +964,7 @@ public class MessageBox : MonoBehaviour
 
     private void Hide()
     {
-        base.transform.GetChild(0).gameObject.SetActive(false);
+        transform.GetChild(0).gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -975,16 +973,16 @@ public class MessageBox : MonoBehaviour
     /// </summary>
     public void SetCharacterPortrait(GameObject portrait)
     {
-        if ((UnityEngine.Object)currentPortrait != (UnityEngine.Object)null && currentPortrait.activeInHierarchy && (UnityEngine.Object)portrait != (UnityEngine.Object)currentPortrait)
+        if (currentPortrait != null && currentPortrait.activeInHierarchy && portrait != currentPortrait)
         {
             currentPortrait.SetActive(false);
         }
         currentPortrait = portrait;
         Vector3 localPosition = new Vector3(-1.65f, -3.44f, 1f);
         Vector3 localScale = new Vector3(1.08f, 1.08f, 1.08f);
-        base.transform.GetChild(0).GetChild(4).localPosition = localPosition;
-        base.transform.GetChild(0).GetChild(4).localScale = localScale;
-        portrait.transform.parent = base.transform.GetChild(0).GetChild(4);
+        transform.GetChild(0).GetChild(4).localPosition = localPosition;
+        transform.GetChild(0).GetChild(4).localScale = localScale;
+        portrait.transform.parent = transform.GetChild(0).GetChild(4);
         portrait.transform.localPosition = Vector3.zero;
         portrait.transform.localScale = new Vector3(1f, 1f, 1f);
         portrait.gameObject.SetActive(true);
