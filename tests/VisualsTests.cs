@@ -7,7 +7,7 @@ using Xunit;
 using static TestScene;
 using Random = UnityEngine.Random;
 
-/// <summary>The world's look (issue 6): palettes, sorting, editor-time builders, fading, darkness, night, seasons.</summary>
+/// <summary>The world's look: palettes, sorting, editor-time builders, fading, darkness, night, seasons.</summary>
 public class VisualsTests : IDisposable
 {
 	const float dt = 0.125f;
@@ -52,7 +52,6 @@ public class VisualsTests : IDisposable
 	static void Same(Color expected, Color actual) { Assert.True(expected == actual, expected + " != " + actual); }
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True((expected - actual).magnitude < 1e-3f, $"({expected.x}, {expected.y}, {expected.z}) != ({actual.x}, {actual.y}, {actual.z})"); }
 
-	// Job 1
 	[Fact]
 	public void PaletteSwap_GrabsInTheEditor_RecoloursEachNewFrame_Caches_GoesBlackAndWhite()
 	{
@@ -106,7 +105,6 @@ public class VisualsTests : IDisposable
 		Assert.True(preview == null && previewTexture == null);
 	}
 
-	// Job 2
 	[Fact]
 	public void PaletteFactory_PicksTheSavedColour_ForSprites_Textures_Favourite_BlackWhite_Cameras_UI()
 	{
@@ -165,7 +163,6 @@ public class VisualsTests : IDisposable
 		Same(Color.white, EnvironmentSpriteFactory.GetCameraColor());
 	}
 
-	// Job 3
 	[Fact]
 	public void OutlineAndCopies_FollowTheSourceSprite()
 	{
@@ -209,7 +206,6 @@ public class VisualsTests : IDisposable
 		Assert.Same(tinted, copy.sprite);
 	}
 
-	// Job 4
 	[Fact]
 	public void Sorting_ByTriggerAndHeight_ByDepth_AndFixed()
 	{
@@ -270,7 +266,6 @@ public class VisualsTests : IDisposable
 		Assert.Equal(("Default", 0, SpriteMaskInteraction.VisibleOutsideMask), (look.sortingLayerName, look.sortingOrder, look.maskInteraction));
 	}
 
-	// Job 5
 	[Fact]
 	public void EditorBuilders_Water_Masks_TreeRegion_Rows_Grass_Slices_Grid()
 	{
@@ -430,7 +425,6 @@ public class VisualsTests : IDisposable
 		Assert.Equal(0, crowd.transform.childCount);
 	}
 
-	// Job 6
 	[Fact]
 	public void EnvironmentFading_ByCameraAndPlayerDistance_AndFadeAreas()
 	{
@@ -476,7 +470,6 @@ public class VisualsTests : IDisposable
 		Assert.True(bush.color.a >= 1f && roof.color.a >= 1f);
 	}
 
-	// Job 7
 	[Fact]
 	public void LanternDarknessShadowsNightAndSeasons()
 	{
@@ -575,7 +568,6 @@ public class VisualsTests : IDisposable
 		Near(new Vector3(1, -3, 1), seasons.transform.position);
 	}
 
-	// Job 8
 	[Fact]
 	public void ColourWorlds_HomeRoomAndOverlay()
 	{
@@ -622,7 +614,6 @@ public class VisualsTests : IDisposable
 		Assert.True(overlay == null);
 	}
 
-	// Job 9
 	[Fact]
 	public void ProjectionBlend_BetweenPerspectiveAndOrtho()
 	{
@@ -652,7 +643,6 @@ public class VisualsTests : IDisposable
 		Assert.Equal(ortho, cam.projectionMatrix);
 	}
 
-	// Job 10
 	[Fact]
 	public void MoversAndGlitches()
 	{
