@@ -23,25 +23,25 @@ public class BWToColorShift : MonoBehaviour
 
     void Shift()
     {
-        bool full = false;
-        float t = 0;
-        foreach (Transform h in transform)
+        bool anyFaded = false;
+        float lastAlpha = 0;
+        foreach (Transform child in transform)
         {
-            float a = h.GetComponent<SpriteRenderer>().color.a;
-            a -= Time.deltaTime * 8;
-            h.GetComponent<SpriteRenderer>().color = new Color(h.GetComponent<SpriteRenderer>().color.r, h.GetComponent<SpriteRenderer>().color.g, h.GetComponent<SpriteRenderer>().color.b, a);
-            // t keeps the alpha of the last child; with no children it stays 0 and nothing is
-            // destroyed.
-            t = a;
+            float alpha = child.GetComponent<SpriteRenderer>().color.a;
+            alpha -= Time.deltaTime * 8;
+            child.GetComponent<SpriteRenderer>().color = new Color(child.GetComponent<SpriteRenderer>().color.r, child.GetComponent<SpriteRenderer>().color.g, child.GetComponent<SpriteRenderer>().color.b, alpha);
+            // lastAlpha keeps the alpha of the last child; with no children it stays 0 and nothing
+            // is destroyed.
+            lastAlpha = alpha;
             // The whole object is destroyed once any one child reaches zero alpha.
-            if (a <= 0)
+            if (alpha <= 0)
             {
-                full = true;
+                anyFaded = true;
             }
         }
 
-        Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = t;
-        if (full)
+        Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = lastAlpha;
+        if (anyFaded)
         {
             Camera.main.GetComponent<Kino.AnalogGlitch>().colorDrift = 0;
             Destroy(gameObject);

@@ -191,24 +191,24 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         g = baseColor.g;
         b = baseColor.b;
 
-        float darkenAmount = 0;
+        float brightenAmount = 0;
         // Lifts all channels by the gap between the largest channel and 1, so the brightest
         // channel reaches 1; on a tie between the top two, blue's gap is used instead.
         if (r > g && r > b)
         {
-            darkenAmount = 1 - r;
+            brightenAmount = 1 - r;
         }
         else if (g > r && g> b)
         {
-            darkenAmount = 1 - g;
+            brightenAmount = 1 - g;
         }
         else
         {
-            darkenAmount = 1 - b;
+            brightenAmount = 1 - b;
         }
-        r += darkenAmount;
-        g += darkenAmount;
-        b += darkenAmount;
+        r += brightenAmount;
+        g += brightenAmount;
+        b += brightenAmount;
 
         return new Color(r, g, b);
     }
@@ -229,7 +229,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         return newColor;
     }
 
-    public static Texture2D GetWhiteBlackTexture(Texture2D baseTexture, bool bilinier = true)
+    public static Texture2D GetWhiteBlackTexture(Texture2D baseTexture, bool bilinear = true)
     {
         Color[] pixels = baseTexture.GetPixels();
 
@@ -244,19 +244,19 @@ public class EnvironmentSpriteFactory : MonoBehaviour
                     pixels[i] = new Color(1,1,1);
         }
 
-        Texture2D newTem = new Texture2D(baseTexture.width, baseTexture.height);
-        if(bilinier)
+        Texture2D newTex = new Texture2D(baseTexture.width, baseTexture.height);
+        if(bilinear)
         {
-            newTem.filterMode = FilterMode.Bilinear;
+            newTex.filterMode = FilterMode.Bilinear;
         }
         else
         {
-            newTem.filterMode = FilterMode.Point;
+            newTex.filterMode = FilterMode.Point;
         }
-        newTem.wrapMode = TextureWrapMode.Clamp;
-        newTem.SetPixels(pixels);
-        newTem.Apply();
-        return newTem;
+        newTex.wrapMode = TextureWrapMode.Clamp;
+        newTex.SetPixels(pixels);
+        newTex.Apply();
+        return newTex;
     }
 
     public static Texture2D GetBlackWhiteTexture(Texture2D baseTexture, bool bilinear = true)
@@ -274,19 +274,19 @@ public class EnvironmentSpriteFactory : MonoBehaviour
             }
         }
 
-        Texture2D newTem = new Texture2D(baseTexture.width, baseTexture.height);
+        Texture2D newTex = new Texture2D(baseTexture.width, baseTexture.height);
         if (bilinear)
         {
-            newTem.filterMode = FilterMode.Bilinear;
+            newTex.filterMode = FilterMode.Bilinear;
         }
         else
         {
-            newTem.filterMode = FilterMode.Point;
+            newTex.filterMode = FilterMode.Point;
         }
-        newTem.wrapMode = TextureWrapMode.Clamp;
-        newTem.SetPixels(pixels);
-        newTem.Apply();
-        return newTem;
+        newTex.wrapMode = TextureWrapMode.Clamp;
+        newTex.SetPixels(pixels);
+        newTex.Apply();
+        return newTex;
     }
 
     public static bool Active()
@@ -298,7 +298,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         return false;
     }
 
-    public static Texture2D GetTexture(Texture2D baseTexture, string srcName, bool biliniear = true)
+    public static Texture2D GetTexture(Texture2D baseTexture, string srcName, bool bilinear = true)
     {
         if(environmentTextures == null)
         {
@@ -332,7 +332,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
 
         //Create a new texture out of the pixels in the original sprite
         Texture2D newTex = new Texture2D(baseTexture.width, baseTexture.height);
-        if(biliniear)
+        if(bilinear)
         {
             newTex.filterMode = FilterMode.Bilinear;
         }
