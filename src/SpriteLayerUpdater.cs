@@ -11,7 +11,7 @@ public class SpriteLayerUpdater : MonoBehaviour {
     [SerializeField] private float yOffset;
     [SerializeField] private int layerOffset;
     [SerializeField] private bool childrenInFront;
-    private Collider2D lowestY;
+    private Collider2D sortReference;
     private bool needsToUpdate = false;
 
     [SerializeField] private float distanceCheck = 1f;
@@ -29,16 +29,16 @@ public class SpriteLayerUpdater : MonoBehaviour {
             // Above the other sprite's base line (its position plus its SpriteLayerInfo yOffset)
             // means further back, so this sprite draws behind it; otherwise in front. With other
             // order 4 and layerDifference 0: 3 behind, 5 in front.
-            if(transform.position.y > lowestY.transform.position.y + lowestY.GetComponent<SpriteLayerInfo>().yOffset)
+            if(transform.position.y > sortReference.transform.position.y + sortReference.GetComponent<SpriteLayerInfo>().yOffset)
             {
-                transform.parent.GetComponent<SpriteRenderer>().sortingOrder = lowestY.transform.parent.GetComponent<SpriteRenderer>().sortingOrder - (1 + lowestY.transform.GetComponent<SpriteLayerInfo>().layerDifference);
+                transform.parent.GetComponent<SpriteRenderer>().sortingOrder = sortReference.transform.parent.GetComponent<SpriteRenderer>().sortingOrder - (1 + sortReference.transform.GetComponent<SpriteLayerInfo>().layerDifference);
             }
             else
             {
-                transform.parent.GetComponent<SpriteRenderer>().sortingOrder = lowestY.transform.parent.GetComponent<SpriteRenderer>().sortingOrder + (1 + lowestY.transform.GetComponent<SpriteLayerInfo>().layerDifference);
+                transform.parent.GetComponent<SpriteRenderer>().sortingOrder = sortReference.transform.parent.GetComponent<SpriteRenderer>().sortingOrder + (1 + sortReference.transform.GetComponent<SpriteLayerInfo>().layerDifference);
             }
             // Cleared each frame so the next frame's trigger callbacks pick the candidate afresh.
-            lowestY = null;
+            sortReference = null;
             needsToUpdate = false;
         }
 
@@ -78,7 +78,7 @@ public class SpriteLayerUpdater : MonoBehaviour {
                 }
             }
 
-            // Returning here keeps the player out of the lowestY pass while overlapping the dog.
+            // Returning here keeps the player out of the sortReference pass while overlapping the dog.
             return;
         }
 
@@ -95,14 +95,14 @@ public class SpriteLayerUpdater : MonoBehaviour {
         {
             // Of several overlapping layered objects, the one with the highest sortingOrder wins
             // for this frame.
-            if (lowestY == null)
+            if (sortReference == null)
             {
-                lowestY = other;
+                sortReference = other;
             }
             else if (other.transform.parent.GetComponent<SpriteRenderer>().sortingOrder >
-                lowestY.transform.parent.GetComponent<SpriteRenderer>().sortingOrder)
+                sortReference.transform.parent.GetComponent<SpriteRenderer>().sortingOrder)
             {
-                lowestY = other;
+                sortReference = other;
             }
 
             needsToUpdate = true;
@@ -151,14 +151,14 @@ public class SpriteLayerUpdater : MonoBehaviour {
 
         if (other.gameObject.GetComponent<SpriteLayerInfo>() != null && other.transform.parent.gameObject.GetComponent<SpriteRenderer>() != null)
         {
-            if (lowestY == null)
+            if (sortReference == null)
             {
-                lowestY = other;
+                sortReference = other;
             }
             else if (other.transform.parent.GetComponent<SpriteRenderer>().sortingOrder >
-                lowestY.transform.parent.GetComponent<SpriteRenderer>().sortingOrder)
+                sortReference.transform.parent.GetComponent<SpriteRenderer>().sortingOrder)
             {
-                lowestY = other;
+                sortReference = other;
             }
 
             needsToUpdate = true;
