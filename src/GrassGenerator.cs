@@ -80,8 +80,8 @@ public class GrassGenerator : MonoBehaviour {
 
     void Clear()
     {
-        List<Transform> nests = FoliageParent.transform.Cast<Transform>().ToList();
-        foreach (Transform t in nests)
+        List<Transform> children = FoliageParent.transform.Cast<Transform>().ToList();
+        foreach (Transform t in children)
             DestroyImmediate(t.gameObject);
     }
 
@@ -124,14 +124,14 @@ public class GrassGenerator : MonoBehaviour {
         // destroyed by Clean.
         foreach (Transform t in FoliageParent)
         {
-            foreach (Transform t2 in FoliageParent)
+            foreach (Transform other in FoliageParent)
             {
-                if (t2.Equals(t))
+                if (other.Equals(t))
                     continue;
 
-                if (Vector2.Distance(t.position, t2.position) < 0.15f && t.gameObject.activeInHierarchy)
+                if (Vector2.Distance(t.position, other.position) < 0.15f && t.gameObject.activeInHierarchy)
                 {
-                    t2.gameObject.SetActive(false);
+                    other.gameObject.SetActive(false);
                 }
             }
         }

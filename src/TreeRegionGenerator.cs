@@ -83,8 +83,8 @@ public class TreeRegionGenerator : MonoBehaviour {
     {
         foreach(Transform tree in treeParent)
         {
-            var t = tree.GetComponent<SpriteRenderer>();
-            t.sortingOrder = t.sortingOrder - 1;
+            var treeRenderer = tree.GetComponent<SpriteRenderer>();
+            treeRenderer.sortingOrder = treeRenderer.sortingOrder - 1;
         }
     }
 
@@ -92,8 +92,8 @@ public class TreeRegionGenerator : MonoBehaviour {
     {
         foreach(Transform tree in treeParent)
         {
-            var t = tree.GetComponent<SpriteRenderer>();
-            t.sortingOrder = t.sortingOrder + 1;
+            var treeRenderer = tree.GetComponent<SpriteRenderer>();
+            treeRenderer.sortingOrder = treeRenderer.sortingOrder + 1;
         }
     }
 
@@ -147,20 +147,20 @@ public class TreeRegionGenerator : MonoBehaviour {
             // to line up.
             edge.transform.localPosition = Vector3.zero;
             edge.AddComponent<EdgeCollider2D>();
-            Vector2[] edges = new Vector2[2];
-            edges[0] = positions[i];
-            edges[1] = positions[i + 1];
-            edge.GetComponent<EdgeCollider2D>().points = edges;
+            Vector2[] points = new Vector2[2];
+            points[0] = positions[i];
+            points[1] = positions[i + 1];
+            edge.GetComponent<EdgeCollider2D>().points = points;
         }
 
-        GameObject edge2 = new GameObject("Tree_Boundary");
-        edge2.transform.parent = transform.GetChild(1);
-        edge2.transform.localPosition = Vector3.zero;
-        edge2.AddComponent<EdgeCollider2D>();
-        Vector2[] edges2 = new Vector2[2];
-        edges2[0] = positions[0];
-        edges2[1] = positions[positions.Length - 1];
-        edge2.GetComponent<EdgeCollider2D>().points = edges2;
+        GameObject closingEdge = new GameObject("Tree_Boundary");
+        closingEdge.transform.parent = transform.GetChild(1);
+        closingEdge.transform.localPosition = Vector3.zero;
+        closingEdge.AddComponent<EdgeCollider2D>();
+        Vector2[] closingPoints = new Vector2[2];
+        closingPoints[0] = positions[0];
+        closingPoints[1] = positions[positions.Length - 1];
+        closingEdge.GetComponent<EdgeCollider2D>().points = closingPoints;
     }
     
     void Generate()
@@ -174,11 +174,11 @@ public class TreeRegionGenerator : MonoBehaviour {
 
         // Rows go downward by yOffset, each one sortingOrder higher, so lower rows draw in front;
         // yOffset and xOffset must be positive or the loops never end.
-        for (float i = topLeft.y; i > bottomRight.y; i -= yOffset)
+        for (float y = topLeft.y; y > bottomRight.y; y -= yOffset)
         {
-            for (float j = topLeft.x + Random.Range(0f, xRandMax); j < bottomRight.x; j += xOffset)
+            for (float x = topLeft.x + Random.Range(0f, xRandMax); x < bottomRight.x; x += xOffset)
             {
-                GameObject tree = Instantiate(treePrefab, new Vector3(j, i + Random.Range(0f, yRandMax), 1f), Quaternion.identity, transform.GetChild(2));
+                GameObject tree = Instantiate(treePrefab, new Vector3(x, y + Random.Range(0f, yRandMax), 1f), Quaternion.identity, transform.GetChild(2));
                 tree.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
 
                 // Random.Range(1, 10) yields 1..9, so sprite 1 is picked with chance 2 in 9.
@@ -216,15 +216,15 @@ public class TreeRegionGenerator : MonoBehaviour {
     
     void ClearEdges()
     {
-        List<Transform> nests = transform.GetChild(1).Cast<Transform>().ToList();
-        foreach (Transform t in nests)
+        List<Transform> children = transform.GetChild(1).Cast<Transform>().ToList();
+        foreach (Transform t in children)
             DestroyImmediate(t.gameObject);
     }
 
     void Clear()
     {
-        List<Transform> nests = transform.GetChild(2).Cast<Transform>().ToList();
-        foreach (Transform t in nests)
+        List<Transform> children = transform.GetChild(2).Cast<Transform>().ToList();
+        foreach (Transform t in children)
             DestroyImmediate(t.gameObject);
     }
 }

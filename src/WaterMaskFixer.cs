@@ -32,33 +32,33 @@ public class WaterMaskFixer : MonoBehaviour
                 //set back to -10
                 t.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = -10;
                 //make new game object
-                GameObject newObject = new GameObject();
-                newObject.transform.parent = t.GetChild(0);
-                newObject.transform.localPosition = Vector3.zero;
-                newObject.transform.localEulerAngles = Vector3.zero;
-                newObject.AddComponent<SpriteMask>();
-                newObject.GetComponent<SpriteMask>().sprite = t.GetChild(0).GetComponent<SpriteRenderer>().sprite;
+                GameObject mask = new GameObject();
+                mask.transform.parent = t.GetChild(0);
+                mask.transform.localPosition = Vector3.zero;
+                mask.transform.localEulerAngles = Vector3.zero;
+                mask.AddComponent<SpriteMask>();
+                mask.GetComponent<SpriteMask>().sprite = t.GetChild(0).GetComponent<SpriteRenderer>().sprite;
                 // A custom range limits the mask to the sorting orders set below, not to all
                 // sprites.
-                newObject.GetComponent<SpriteMask>().isCustomRangeActive = true;
-                newObject.GetComponent<SpriteMask>().sortingLayerName = "Background";
+                mask.GetComponent<SpriteMask>().isCustomRangeActive = true;
+                mask.GetComponent<SpriteMask>().sortingLayerName = "Background";
                 // Flips are copied into negative scale so the mask shape matches a flipped sprite.
                 Vector3 scale = new Vector3(1, 1, 1);
-                if (newObject.transform.parent.GetComponent<SpriteRenderer>().flipX)
+                if (mask.transform.parent.GetComponent<SpriteRenderer>().flipX)
                 {
                     scale.x = -1;
                 }
-                if (newObject.transform.parent.GetComponent<SpriteRenderer>().flipY)
+                if (mask.transform.parent.GetComponent<SpriteRenderer>().flipY)
                 {
                     scale.y = -1;
                 }
-                newObject.transform.localScale = scale;
+                mask.transform.localScale = scale;
                 // Front and back share the water's own layer, so only orders -2 up to -1 are
                 // masked.
-                newObject.GetComponent<SpriteMask>().frontSortingLayerID = newObject.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID;
-                newObject.GetComponent<SpriteMask>().backSortingLayerID = newObject.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID;
-                newObject.GetComponent<SpriteMask>().frontSortingOrder = -1;
-                newObject.GetComponent<SpriteMask>().backSortingOrder = -2;
+                mask.GetComponent<SpriteMask>().frontSortingLayerID = mask.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID;
+                mask.GetComponent<SpriteMask>().backSortingLayerID = mask.transform.parent.GetComponent<SpriteRenderer>().sortingLayerID;
+                mask.GetComponent<SpriteMask>().frontSortingOrder = -1;
+                mask.GetComponent<SpriteMask>().backSortingOrder = -2;
 
             }
         }
