@@ -8,7 +8,7 @@ public class GlitchMask : MonoBehaviour
 	private void Start()
 	{
 		this.glitchTimer = this.glitchUpdateTime;
-		this.curSprite = 0;
+		this.spriteIndex = 0;
 	}
 
 	private void Update()
@@ -17,14 +17,14 @@ public class GlitchMask : MonoBehaviour
 		if (this.glitchTimer <= 0f)
 		{
 			this.glitchTimer = this.glitchUpdateTime;
-			base.GetComponent<SpriteMask>().sprite = this.sprites[this.curSprite];
-			if (this.curSprite < this.sprites.Length - 1)
+			base.GetComponent<SpriteMask>().sprite = this.sprites[this.spriteIndex];
+			if (this.spriteIndex < this.sprites.Length - 1)
 			{
-				this.curSprite++;
+				this.spriteIndex++;
 			}
 			else
 			{
-				this.curSprite = 0;
+				this.spriteIndex = 0;
 			}
 		}
 	}
@@ -35,7 +35,7 @@ public class GlitchMask : MonoBehaviour
 	[SerializeField]
 	private Sprite[] sprites;
 
-	private int curSprite;
+	private int spriteIndex;
 
 	private float glitchTimer;
 }

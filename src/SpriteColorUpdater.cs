@@ -108,11 +108,11 @@ public class SpriteColorUpdater : MonoBehaviour
     {
         foreach(ColorSwapPair pair in colorSwaps)
         {
-            foreach (ColorSwapPair pair2 in otherColors)
+            foreach (ColorSwapPair otherPair in otherColors)
             {
-                if (SameColor(pair.originalColor, pair2.originalColor))
+                if (SameColor(pair.originalColor, otherPair.originalColor))
                 {
-                    pair.newColor = pair2.newColor;
+                    pair.newColor = otherPair.newColor;
                 }
             }
         }
@@ -385,9 +385,9 @@ public class SpriteColorUpdater : MonoBehaviour
 
             if (!existed && color.a > 0)
             {
-                ColorSwapPair newOriginalColor  = new ColorSwapPair();
-                newOriginalColor.originalColor  = color;
-                colorSwaps.Add(newOriginalColor);
+                ColorSwapPair newPair           = new ColorSwapPair();
+                newPair.originalColor           = color;
+                colorSwaps.Add(newPair);
             }
         }
 

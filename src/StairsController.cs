@@ -50,18 +50,18 @@ public class StairsController : MonoBehaviour
 
                 // Lerp clamps the factor to 0..1, so past either end of the stairs Y holds at
                 // startY or endY.
-                float newPosition = Mathf.Lerp(endY, startY, interpolater);
+                float newY = Mathf.Lerp(endY, startY, interpolater);
 
-                Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, newPosition, Player2_5D.player.transform.localPosition.z);
+                Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, newY, Player2_5D.player.transform.localPosition.z);
             }
             else
             {
                 float interpolater = (Player2_5D.player.transform.localPosition.x - endX) / (startX - endX);
 
 
-                float newPosition = Mathf.Lerp(endY, startY, interpolater);
+                float newY = Mathf.Lerp(endY, startY, interpolater);
 
-                Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, newPosition, Player2_5D.player.transform.localPosition.z);
+                Player2_5D.player.transform.localPosition = new Vector3(Player2_5D.player.transform.localPosition.x, newY, Player2_5D.player.transform.localPosition.z);
             }
         }
 
