@@ -89,9 +89,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
         
         // GetPixels reads the whole texture, so atlas sprites recolour the full sheet, and the
         // rect then picks the same region back out.
-        Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
-        Color[] pixels = newSprite.texture.GetPixels();
-        Destroy(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -135,9 +133,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
             return environmentSprites[key];
         }
         
-        Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
-        Color[] pixels = newSprite.texture.GetPixels();
-        Destroy(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         for(int l = 0; l < pixels.Length; l++)
         {
@@ -362,9 +358,7 @@ public class EnvironmentSpriteFactory : MonoBehaviour
             return blackWhiteSprites[baseSprite.name];
         }
         
-        Sprite newSprite = Sprite.Create(baseSprite.texture, baseSprite.rect, baseSprite.pivot, baseSprite.pixelsPerUnit, 1, SpriteMeshType.Tight, baseSprite.border);
-        Color[] pixels = newSprite.texture.GetPixels();
-        Destroy(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         for(int l = 0; l < pixels.Length; l++)
         {

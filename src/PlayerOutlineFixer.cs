@@ -25,11 +25,9 @@ public class PlayerOutlineFixer : MonoBehaviour
     void UpdateSprite()
     {
       curSprite = transform.parent.GetComponent<SpriteRenderer>().sprite;
-        Sprite sprite = Sprite.Create(transform.parent.GetComponent<SpriteRenderer>().sprite.texture, transform.parent.GetComponent<SpriteRenderer>().sprite.rect, transform.parent.GetComponent<SpriteRenderer>().sprite.pivot, transform.parent.GetComponent<SpriteRenderer>().sprite.pixelsPerUnit, 1, SpriteMeshType.FullRect, transform.parent.GetComponent<SpriteRenderer>().sprite.border);
         // Reads the whole source texture, so the copy covers every frame on a sprite sheet, not
         // just this sprite's rect.
-        Color[] pixels = sprite.texture.GetPixels();
-        Destroy(sprite);
+        Color[] pixels = curSprite.texture.GetPixels();
 
         for (int i = 0; i < pixels.Length; i++)
         {

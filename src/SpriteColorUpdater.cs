@@ -120,19 +120,9 @@ public class SpriteColorUpdater : MonoBehaviour
 
     private void PreviewSprite()
     {
-        Sprite newSprite    = Sprite.Create(
-            baseSprite.texture,
-            baseSprite.rect, 
-            baseSprite.pivot, 
-            baseSprite.pixelsPerUnit,
-            1,
-            SpriteMeshType.FullRect,
-            baseSprite.border);
-
         // GetPixels reads the whole source texture, not just this sprite's rect, so the base
         // texture must be readable.
-        Color[] pixels = newSprite.texture.GetPixels();
-        DestroyImmediate(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         // Do the color swap
         for (int i = 0; i < pixels.Length; i++)
@@ -255,17 +245,7 @@ public class SpriteColorUpdater : MonoBehaviour
 
     private void CreateNewSprite()
     {
-        Sprite newSprite = Sprite.Create(
-            baseSprite.texture,
-            baseSprite.rect,
-            baseSprite.pivot,
-            baseSprite.pixelsPerUnit,
-            1,
-            SpriteMeshType.FullRect,
-            baseSprite.border);
-
-        Color[] pixels = newSprite.texture.GetPixels();
-        Destroy(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         if (!isBlackWhite)
         {
