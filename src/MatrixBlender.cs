@@ -33,8 +33,6 @@ public class MatrixBlender : MonoBehaviour
 
     IEnumerator LerpFromTo(Matrix4x4 src, Matrix4x4 dest, float duration)
     {
-        float startTime = Time.time;
-
         Matrix4x4 resMat = new Matrix4x4();
         for (int i = 0; i < 16; i++)
         {

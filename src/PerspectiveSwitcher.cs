@@ -22,13 +22,13 @@ public class PerspectiveSwitcher : MonoBehaviour
     private void Start()
     {
         // Aspect is read once at start, so changes to the window size later are not reflected.
-        aspect = (float)Screen.width / (float)Screen.height;
+        aspect = (float)Screen.width / Screen.height;
         ortho = Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, near, far);
         perspective = Matrix4x4.Perspective(fov, aspect, near, far);
 
         GetComponent<Camera>().projectionMatrix = perspective;
 
-        blender = (MatrixBlender)GetComponent(typeof(MatrixBlender));
+        blender = GetComponent<MatrixBlender>();
     }
     public void MoveToOrtho(float orthoSize, float speed = 0f)
     {

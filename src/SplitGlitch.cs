@@ -362,7 +362,7 @@ public class SplitGlitch : MonoBehaviour
         GameObject newSprite = new GameObject();
         newSprite.name = "Sprite_" + layer;
         newSprite.transform.parent = transform;
-        newSprite.transform.transform.localPosition = Vector3.zero;
+        newSprite.transform.localPosition = Vector3.zero;
         newSprite.AddComponent<SpriteRenderer>();
         newSprite.GetComponent<SpriteRenderer>().sprite = targetRenderer.sprite;
         newSprite.GetComponent<SpriteRenderer>().maskInteraction = SpriteMaskInteraction.VisibleInsideMask;

@@ -201,7 +201,7 @@ public class WaterBuilder : MonoBehaviour
     /// </summary>
     void TurnLeft()
     {
-        Transform lastPiece = transform.GetChild(transform.childCount - 1).transform;
+        Transform lastPiece = transform.GetChild(transform.childCount - 1);
         //we are placing an inside next
         if (lastPiece.name.Contains("FLAT"))
         {
@@ -326,7 +326,7 @@ public class WaterBuilder : MonoBehaviour
     /// </summary>
     void TurnRight()
     {
-        Transform lastPiece = transform.GetChild(transform.childCount - 1).transform;
+        Transform lastPiece = transform.GetChild(transform.childCount - 1);
         //we are placing an outside next
         if (lastPiece.name.Contains("FLAT"))
         {
