@@ -26,9 +26,9 @@ public class EnvironmentSpriteGrabber : MonoBehaviour
         }
     }
 
-    public void SetSaturation(float val)
+    public void SetSaturation(float saturation)
     {
-        GetComponent<SpriteRenderer>().sprite = EnvironmentSpriteFactory.GetSprite(originalSprite, pivotPoint,false,isBilinear,val);
+        GetComponent<SpriteRenderer>().sprite = EnvironmentSpriteFactory.GetSprite(originalSprite, pivotPoint,false,isBilinear,saturation);
         curSprite = GetComponent<SpriteRenderer>().sprite;
     }
 

@@ -65,8 +65,8 @@ public class ManyFriendos : MonoBehaviour
             nextPos.x = 0;
             for(int j = 0; j < rows; j++)
             {
-                GameObject f = Instantiate(friendo, transform);
-                f.transform.localPosition = nextPos;
+                GameObject copy = Instantiate(friendo, transform);
+                copy.transform.localPosition = nextPos;
                 nextPos.x += rowSpacing;
             }
             nextPos.y -= colSpacing;
