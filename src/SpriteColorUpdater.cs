@@ -108,11 +108,11 @@ public class SpriteColorUpdater : MonoBehaviour
     {
         foreach(ColorSwapPair pair in colorSwaps)
         {
-            foreach (ColorSwapPair pair2 in otherColors)
+            foreach (ColorSwapPair otherPair in otherColors)
             {
-                if (SameColor(pair.originalColor, pair2.originalColor))
+                if (SameColor(pair.originalColor, otherPair.originalColor))
                 {
-                    pair.newColor = pair2.newColor;
+                    pair.newColor = otherPair.newColor;
                 }
             }
         }
@@ -120,19 +120,9 @@ public class SpriteColorUpdater : MonoBehaviour
 
     private void PreviewSprite()
     {
-        Sprite newSprite    = Sprite.Create(
-            baseSprite.texture,
-            baseSprite.rect, 
-            baseSprite.pivot, 
-            baseSprite.pixelsPerUnit,
-            1,
-            SpriteMeshType.FullRect,
-            baseSprite.border);
-
         // GetPixels reads the whole source texture, not just this sprite's rect, so the base
         // texture must be readable.
-        Color[] pixels = newSprite.texture.GetPixels();
-        DestroyImmediate(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         // Do the color swap
         for (int i = 0; i < pixels.Length; i++)
@@ -255,17 +245,7 @@ public class SpriteColorUpdater : MonoBehaviour
 
     private void CreateNewSprite()
     {
-        Sprite newSprite = Sprite.Create(
-            baseSprite.texture,
-            baseSprite.rect,
-            baseSprite.pivot,
-            baseSprite.pixelsPerUnit,
-            1,
-            SpriteMeshType.FullRect,
-            baseSprite.border);
-
-        Color[] pixels = newSprite.texture.GetPixels();
-        Destroy(newSprite);
+        Color[] pixels = baseSprite.texture.GetPixels();
 
         if (!isBlackWhite)
         {
@@ -385,9 +365,9 @@ public class SpriteColorUpdater : MonoBehaviour
 
             if (!existed && color.a > 0)
             {
-                ColorSwapPair newOriginalColor  = new ColorSwapPair();
-                newOriginalColor.originalColor  = color;
-                colorSwaps.Add(newOriginalColor);
+                ColorSwapPair newPair           = new ColorSwapPair();
+                newPair.originalColor           = color;
+                colorSwaps.Add(newPair);
             }
         }
 
