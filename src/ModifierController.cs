@@ -14,8 +14,7 @@ public class ModifierController : MonoBehaviour
     EncounterActor lover;
 
     /// <summary>
-    /// visualTimer counts down a forced icon display. demonstrateVisualTime is not read in the
-    /// shown code.
+    /// visualTimer counts down a forced icon display. demonstrateVisualTime is not read.
     /// </summary>
     float visualTimer, demonstrateVisualTime = 1f;
     bool isKudos, isInsecure;
@@ -156,7 +155,7 @@ public class ModifierController : MonoBehaviour
 
     /// <summary>
     /// Plays the queued announcements only when something is queued. readingDescription is set here
-    /// but not read in the shown code.
+    /// but not read.
     /// </summary>
     public void NarratorRead()
     {

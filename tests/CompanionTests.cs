@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-// The companion dog of the 2.5D world: its CompanionFollowerFSM runs the seven first-commit states
+// The companion dog of the 2.5D world: its CompanionFollowerFSM runs its seven states
 // by the dog's distance to Player2_5D.player and EncounterController.BattleInitiated.
 public class CompanionTests
 {
@@ -119,7 +119,7 @@ public class CompanionTests
 		Assert.Same(CompanionFollowerFSM.followState, fsm.currentState);
 
 		// The battle flag sends any state straight to encounter sit: warped to the dog spot.
-		// (currentEncounter is set by the encounter code of a later issue; the test sets it.)
+		// (The test sets currentEncounter itself; this encounter is never enabled.)
 		EncounterController.currentEncounter = encounter;
 		EncounterController.BattleInitiated = true;
 		EngineHost.Run(0.3f, dt);

@@ -153,7 +153,7 @@ public class PartyTests
 		Assert.Same(Slot(party, 2), Slot(party, 1).GetPreviousListener());
 		Assert.Same(Slot(party, 1), Slot(party, 2).GetNextListener());
 
-		// Nothing in the scripts calls RemovePartyMember yet; called as a menu would.
+		// Nothing in the scripts calls RemovePartyMember; called as a menu would.
 		Health(party, 1).SetHealth(1);
 		Health(party, 2).SetHealth(4);
 		recruits[ID.GRIN].transform.position = new Vector3(50f, 0f, 0f);
@@ -243,7 +243,7 @@ public class PartyTests
 		Assert.True(first[1].gameObject.activeSelf);
 		Assert.Same(first[1], fight.postFightNPC);
 
-		// The pool calls as the menus and quests of later issues make them; the menu equips by
+		// The pool calls as the menus and quests make them; the menu equips by
 		// setting what a member wears.
 		Health(party, 0).currentEquipment = Eq.Ring;
 		PartyManager.AddEquipment(Eq.Ring);
