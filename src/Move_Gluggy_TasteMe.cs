@@ -49,14 +49,14 @@ public class Move_Gluggy_TasteMe : EnemyEncounterMove
     void LaunchTasteMeProjectile()
     {
         PlaySound(launchSound);
-        GameObject particle = Instantiate(projectilePrefab, projectileSpawnSrc);
-        particle.transform.localPosition = Vector3.zero;
-        particle.transform.localEulerAngles = Vector3.zero;
-        particle.GetComponent<GluggyProjectile>().Initiate(currentFriendlyTarget, this);
+        GameObject projectile = Instantiate(projectilePrefab, projectileSpawnSrc);
+        projectile.transform.localPosition = Vector3.zero;
+        projectile.transform.localEulerAngles = Vector3.zero;
+        projectile.GetComponent<GluggyProjectile>().Initiate(currentFriendlyTarget, this);
 
         // Sprite interpolation is copied from Gluggy except in the final fight.
         if(!ThemBattleController.isFinalFight)
-        particle.AddComponent<CharacterSpriteInterpolater>().copyFrom = GetComponent<CharacterSpriteInterpolater>();
+        projectile.AddComponent<CharacterSpriteInterpolater>().copyFrom = GetComponent<CharacterSpriteInterpolater>();
     }
 
     /// <summary>

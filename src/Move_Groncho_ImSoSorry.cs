@@ -10,7 +10,7 @@ public class Move_Groncho_ImSoSorry : EnemyEncounterMove
     private bool running;
     [SerializeField]
     private float moveSpeed = 4;
-    private bool succeeeded;
+    private bool succeeded;
     private Vector3 targetPos;
     [SerializeField]
     private bool canTease;
@@ -21,10 +21,10 @@ public class Move_Groncho_ImSoSorry : EnemyEncounterMove
     [SerializeField]
     private AudioClip hitSound;
 
-    private float rounded(float num)
+    private float rounded(float value)
     {
         // Rounds to one decimal, e.g. 2.46 becomes 2.5.
-        return Mathf.Round(num * 10)/10;
+        return Mathf.Round(value * 10)/10;
     }
 
     public override void BeginMove()
@@ -154,12 +154,12 @@ public class Move_Groncho_ImSoSorry : EnemyEncounterMove
             }
         }
 
-        // succeeeded is never set in this class, so this only runs if something else sets it.
-        if (succeeeded)
+        // succeeded is never set in this class, so this only runs if something else sets it.
+        if (succeeded)
         {
             if (!GetComponent<NPC>().initiated)
             {
-                succeeeded = false;
+                succeeded = false;
                 EndMove();
             }
         }

@@ -64,19 +64,19 @@ public class Move_Groncho_TakeMyTears : EnemyEncounterMove
     void LaunchTear()
     {
         // Spawns 0.2 units above the emitter, tilted to start the tear's arc.
-        GameObject tearProj = Instantiate(tearProjectilePrefab, tearEmitter.transform.position + new Vector3(0, 0.2f), Quaternion.Euler(30, 0, -90));
+        GameObject tear = Instantiate(tearProjectilePrefab, tearEmitter.transform.position + new Vector3(0, 0.2f), Quaternion.Euler(30, 0, -90));
         if (ThemBattleController.isFinalFight)
         {
-            tearProj.GetComponent<CharacterSpriteInterpolater>().enabled = false;
+            tear.GetComponent<CharacterSpriteInterpolater>().enabled = false;
         }
-        else if (tearProj.GetComponent<CharacterSpriteInterpolater>() != null)
+        else if (tear.GetComponent<CharacterSpriteInterpolater>() != null)
         {
-            tearProj.GetComponent<CharacterSpriteInterpolater>().SetStartInterpolation(0f);
-            tearProj.GetComponent<CharacterSpriteInterpolater>().SetInterpolation(GetComponent<CharacterSpriteInterpolater>().GetInterpolation());
-            tearProj.GetComponent<CharacterSpriteInterpolater>().UpdateSprite();
+            tear.GetComponent<CharacterSpriteInterpolater>().SetStartInterpolation(0f);
+            tear.GetComponent<CharacterSpriteInterpolater>().SetInterpolation(GetComponent<CharacterSpriteInterpolater>().GetInterpolation());
+            tear.GetComponent<CharacterSpriteInterpolater>().UpdateSprite();
         }
         PlaySound(launchSound);
-        tearProj.GetComponent<TearProjectile>().Launch(this, 5.75f, impactSound);
+        tear.GetComponent<TearProjectile>().Launch(this, 5.75f, impactSound);
         launchCount += 1;
         // Stops after the third launch; any fire trigger already set can still play.
         if (launchCount >= 3)

@@ -17,11 +17,11 @@ public class Move_Rudy_AnvilRain : FriendlyEncounterMove
 		}
 		// Resets animator speed, which the tap prompt may have changed.
 		base.GetComponent<Animator>().speed = 1f;
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.anvilProjectilPrefab, base.transform);
-		gameObject.transform.position = this.anvilOrigin.position;
+		GameObject anvil = UnityEngine.Object.Instantiate<GameObject>(this.anvilProjectilPrefab, base.transform);
+		anvil.transform.position = this.anvilOrigin.position;
 		// Each anvil picks its own random enemy, so successive anvils may hit different foes.
 		EnemyEncounterActor randomEnemyActor = EncounterController.currentEncounter.GetRandomEnemyActor(null);
-		gameObject.GetComponent<AnvilProjectile>().Setup(this, randomEnemyActor, failed);
+		anvil.GetComponent<AnvilProjectile>().Setup(this, randomEnemyActor, failed);
 	}
 
 	private void PerformAnvilEvent()

@@ -33,25 +33,25 @@ public class Move_Rudy_RocketHands : FriendlyEncounterMove
 			this.PlaySound(this.launchSound);
 		}
 		base.GetComponent<Animator>().speed = 1f;
-		GameObject gameObject = null;
+		GameObject hand = null;
 		// Only launch 0 fires the right hand; every later launch uses the left prefab and origin.
 		if (this.launchCount == 0)
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this.RRocketHandPrefab, base.transform);
+			hand = UnityEngine.Object.Instantiate<GameObject>(this.RRocketHandPrefab, base.transform);
 		}
 		else
 		{
-			gameObject = UnityEngine.Object.Instantiate<GameObject>(this.LRocketHandPrefab, base.transform);
+			hand = UnityEngine.Object.Instantiate<GameObject>(this.LRocketHandPrefab, base.transform);
 		}
 		// Setup runs before the position is set; the projectile's Setup reads no position.
-		gameObject.GetComponent<RocketHandProjectile>().Setup(this, this.currentEnemyTarget, failed, this.impactSound);
+		hand.GetComponent<RocketHandProjectile>().Setup(this, this.currentEnemyTarget, failed, this.impactSound);
 		if (this.launchCount == 0)
 		{
-			gameObject.transform.position = this.RHandOrigin.position;
+			hand.transform.position = this.RHandOrigin.position;
 		}
 		else
 		{
-			gameObject.transform.position = this.LHandOrigin.position;
+			hand.transform.position = this.LHandOrigin.position;
 		}
 		// Never reset inside the move, so a third or later prompt also fires the left hand.
 		this.launchCount++;

@@ -8,7 +8,7 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
 {
     [SerializeField] private GameObject toothProjectile = null;
     [SerializeField] private Transform teethSrcParent = null;
-    private Dictionary<int, FriendlyEncounterActor> characterTooth = null;
+    private Dictionary<int, FriendlyEncounterActor> toothTargets = null;
     private bool firing = false;
     private bool rotatingOut = false;
     private bool rotatingIn = false;
@@ -23,15 +23,15 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
         rotatingOut = true;
         // Tooth i is keyed by its child index under teethSrcParent, so adding or removing tooth
         // children changes which keys exist; duplicates of one party member are allowed.
-        characterTooth = new Dictionary<int, FriendlyEncounterActor>();
+        toothTargets = new Dictionary<int, FriendlyEncounterActor>();
         for(int i=0; i<teethSrcParent.childCount; i++)
         {
-            characterTooth.Add(i, EncounterController.currentEncounter.friendlyTeam[Random.Range(0, EncounterController.currentEncounter.friendlyTeam.Count)]);
+            toothTargets.Add(i, EncounterController.currentEncounter.friendlyTeam[Random.Range(0, EncounterController.currentEncounter.friendlyTeam.Count)]);
         }
         teethSrcParent.gameObject.SetActive(true);
-        foreach(Transform t in teethSrcParent)
+        foreach(Transform tooth in teethSrcParent)
         {
-            t.gameObject.SetActive(true);
+            tooth.gameObject.SetActive(true);
         }
         GetComponent<Animator>().SetTrigger("move_toothfire_intro");
         PlaySound(readySound);
@@ -40,10 +40,10 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
     {
         if (rotatingOut)
         {
-            Quaternion swroConvert = Quaternion.Euler(new Vector3(0, 0, -15));
+            Quaternion targetRotation = Quaternion.Euler(new Vector3(0, 0, -15));
             // headStartTime runs 0 to 1 at 2.5 per second, so the tilt to -15 degrees takes about
             // 0.4 seconds; SmoothStep eases both ends.
-            transform.GetChild(0).transform.localRotation = Quaternion.Lerp(Quaternion.Euler(0, 0, 0), swroConvert, Mathf.SmoothStep(0, 1, headStartTime));
+            transform.GetChild(0).transform.localRotation = Quaternion.Lerp(Quaternion.Euler(0, 0, 0), targetRotation, Mathf.SmoothStep(0, 1, headStartTime));
             headStartTime += Time.deltaTime * 2.5f;
             if(headStartTime >= 1)
             {
@@ -52,8 +52,8 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
         }
         if (rotatingIn)
         {
-            Quaternion swroConvert = Quaternion.Euler(new Vector3(0f, 0f, 0f));
-            transform.GetChild(0).transform.localRotation = Quaternion.Lerp(Quaternion.Euler(0, 0, -15), swroConvert, Mathf.SmoothStep(0, 1, headStartTime));
+            Quaternion targetRotation = Quaternion.Euler(new Vector3(0f, 0f, 0f));
+            transform.GetChild(0).transform.localRotation = Quaternion.Lerp(Quaternion.Euler(0, 0, -15), targetRotation, Mathf.SmoothStep(0, 1, headStartTime));
             headStartTime += Time.deltaTime * 2.5f;
             // EndMove is only reached here, after the head has turned back, so the move never
             // finishes unless EndToothFire starts the return swing.
@@ -69,9 +69,9 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
         {
             for (int i = 0; i < teethSrcParent.childCount; i++)
             {
-                Vector3 pointA = ((characterTooth[i]).transform.position +
-                characterTooth[i].transform.up * characterTooth[i].centerHeight);
-                Vector3 dirToTarget = (pointA - teethSrcParent.GetChild(i).transform.position).normalized;
+                Vector3 targetCenter = ((toothTargets[i]).transform.position +
+                toothTargets[i].transform.up * toothTargets[i].centerHeight);
+                Vector3 dirToTarget = (targetCenter - teethSrcParent.GetChild(i).transform.position).normalized;
                 // Negative right vector: the tooth sprite points along its local -x, so -dir makes
                 // its tip face the target.
                 teethSrcParent.GetChild(i).transform.right = -dirToTarget;
@@ -86,12 +86,12 @@ public class Move_Snoodlewonker_ToothFire : EnemyEncounterMove
     void FireTooth(int index)
     {
         PlaySound(fireSound);
-        GameObject g = Instantiate(toothProjectile, transform);
+        GameObject tooth = Instantiate(toothProjectile, transform);
         // Spawns half a unit behind the tip along the tooth's negative forward axis.
-        g.transform.position = teethSrcParent.GetChild(index).GetChild(0).position + teethSrcParent.GetChild(index).forward * -.5f;
-        g.transform.eulerAngles = teethSrcParent.GetChild(index).GetChild(0).eulerAngles;
+        tooth.transform.position = teethSrcParent.GetChild(index).GetChild(0).position + teethSrcParent.GetChild(index).forward * -.5f;
+        tooth.transform.eulerAngles = teethSrcParent.GetChild(index).GetChild(0).eulerAngles;
         teethSrcParent.GetChild(index).gameObject.SetActive(false);
-        g.GetComponent<SnoodlewonkerTooth>().Setup(this);
+        tooth.GetComponent<SnoodlewonkerTooth>().Setup(this);
     }
     void PlaySparkleSound()
     {

@@ -66,8 +66,8 @@ public class SkewerFavor : MonoBehaviour
 				// Target is picked only now, after the spin, so it reflects the enemies present at
 				// launch.
 				this.targetActor = EncounterController.currentEncounter.GetRandomEnemyActor(null);
-				Vector3 vector = this.targetActor.transform.position + this.targetActor.transform.up * this.targetActor.centerHeight;
-				this.launchDir = (vector - base.transform.position).normalized;
+				Vector3 targetCenter = this.targetActor.transform.position + this.targetActor.transform.up * this.targetActor.centerHeight;
+				this.launchDir = (targetCenter - base.transform.position).normalized;
 				this.skewerState++;
 				// Shifted along its own up axis, which the spin has just turned.
 				base.transform.position -= base.transform.up * 0.65f;
@@ -115,60 +115,60 @@ public class SkewerFavor : MonoBehaviour
 		this.gift.gameObject.SetActive(false);
 		// Even chance of an ally buff (0) or an enemy debuff (1); Range's int upper bound is
 		// exclusive.
-		int num = UnityEngine.Random.Range(0, 2);
-		if (num == 0)
+		int recipient = UnityEngine.Random.Range(0, 2);
+		if (recipient == 0)
 		{
 			// Assumes friendlyTeam is not empty; an empty list would throw.
-			FriendlyEncounterActor friendlyEncounterActor = EncounterController.currentEncounter.friendlyTeam[UnityEngine.Random.Range(0, EncounterController.currentEncounter.friendlyTeam.Count)];
-			friendlyEncounterActor.GetComponent<ModifierController>().RemoveAllDebuffs();
-			friendlyEncounterActor.fading = false;
-			int num2 = UnityEngine.Random.Range(0, 5);
-			if (num2 == 0)
+			FriendlyEncounterActor ally = EncounterController.currentEncounter.friendlyTeam[UnityEngine.Random.Range(0, EncounterController.currentEncounter.friendlyTeam.Count)];
+			ally.GetComponent<ModifierController>().RemoveAllDebuffs();
+			ally.fading = false;
+			int buff = UnityEngine.Random.Range(0, 5);
+			if (buff == 0)
 			{
-				friendlyEncounterActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Good_Vibes, 0, false);
+				ally.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Good_Vibes, 0, false);
 			}
-			else if (num2 == 1)
+			else if (buff == 1)
 			{
-				friendlyEncounterActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Kudos, 0, false);
+				ally.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Kudos, 0, false);
 			}
-			else if (num2 == 2)
+			else if (buff == 2)
 			{
-				friendlyEncounterActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Muscle_Memory, 0, false);
+				ally.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Muscle_Memory, 0, false);
 			}
-			else if (num2 == 3)
+			else if (buff == 3)
 			{
-				friendlyEncounterActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Emotional_Barrier, 0, false);
+				ally.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Emotional_Barrier, 0, false);
 			}
-			else if (num2 == 4)
+			else if (buff == 4)
 			{
-				friendlyEncounterActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Positive_Attitude, 0, false);
+				ally.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Positive_Attitude, 0, false);
 			}
 		}
 		else
 		{
-			int num3 = UnityEngine.Random.Range(0, 6);
+			int debuff = UnityEngine.Random.Range(0, 6);
 			EnemyEncounterActor randomEnemyActor = EncounterController.currentEncounter.GetRandomEnemyActor(null);
-			if (num3 == 0)
+			if (debuff == 0)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Existential_Crisis, 0, false);
 			}
-			else if (num3 == 1)
+			else if (debuff == 1)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Awkward_Silence, 0, false);
 			}
-			else if (num3 == 2)
+			else if (debuff == 2)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyLoverMod(this.src.GetComponent<FriendlyEncounterActor>());
 			}
-			else if (num3 == 3)
+			else if (debuff == 3)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Insecure, 0, false);
 			}
-			else if (num3 == 4)
+			else if (debuff == 4)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Butterflies, 0, false);
 			}
-			else if (num3 == 5)
+			else if (debuff == 5)
 			{
 				randomEnemyActor.GetComponent<ModifierController>().ApplyModifier(Modifier.MODIFIER.Dumb_And_Dizzy, 0, false);
 			}
@@ -182,18 +182,18 @@ public class SkewerFavor : MonoBehaviour
 	private void Explode()
 	{
 		this.src.PlaySound(this.explodeSound);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.explosionPrefab);
-		gameObject.transform.position = base.transform.position;
+		GameObject explosion = UnityEngine.Object.Instantiate<GameObject>(this.explosionPrefab);
+		explosion.transform.position = base.transform.position;
 		// Explosion effect lives half a second.
-		UnityEngine.Object.Destroy(gameObject, 0.5f);
+		UnityEngine.Object.Destroy(explosion, 0.5f);
 		Camera.main.GetComponent<ObjectShaker>().InitiateShake(0.2f, true);
 		base.GetComponent<SpriteRenderer>().enabled = false;
 		this.skewerState++;
 		// Drops timeScale to 0.1 over 0.1 s for the slow-motion hit; state is now 5.
 		base.StartCoroutine(this.LerpTime(0.1f, 0.1f));
-		foreach (EnemyEncounterActor enemyEncounterActor in EncounterController.currentEncounter.GetAllEnemyActors())
+		foreach (EnemyEncounterActor enemy in EncounterController.currentEncounter.GetAllEnemyActors())
 		{
-			this.src.PerformDamage(false, enemyEncounterActor, 0.1f, -1, false);
+			this.src.PerformDamage(false, enemy, 0.1f, -1, false);
 		}
 	}
 
@@ -215,19 +215,19 @@ public class SkewerFavor : MonoBehaviour
 	/// Lerps Time.timeScale toward the target; Time.time is scaled, so the duration stretches while
 	/// slowed, and the final assignment lands exactly on the target.
 	/// </summary>
-	private IEnumerator LerpTime(float _lerpTimeTo, float _timeToTake)
+	private IEnumerator LerpTime(float targetTimeScale, float duration)
 	{
-		float lerpTimeBegin = Time.time + _timeToTake;
+		float lerpTimeEnd = Time.time + duration;
 		float timeScaleAtStart = Time.timeScale;
-		float perc = 0f;
-		while (Time.time < lerpTimeBegin)
+		float progress = 0f;
+		while (Time.time < lerpTimeEnd)
 		{
-			perc += 1f / _timeToTake * Time.deltaTime;
-			Time.timeScale = Mathf.Lerp(timeScaleAtStart, _lerpTimeTo, perc);
+			progress += 1f / duration * Time.deltaTime;
+			Time.timeScale = Mathf.Lerp(timeScaleAtStart, targetTimeScale, progress);
 			print(Time.timeScale);
 			yield return null;
 		}
-		Time.timeScale = _lerpTimeTo;
+		Time.timeScale = targetTimeScale;
 		yield break;
 	}
 

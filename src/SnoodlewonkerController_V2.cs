@@ -58,7 +58,7 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
     [SerializeField] private bool headMotionDisabled = false;
     public static bool SnoodleDone;
 
-    private float curHealth;
+    private float highestFP;
     [SerializeField] private float break1Health;
     [SerializeField] private float break2Health;
     [SerializeField] private float break3Health;
@@ -87,22 +87,22 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
     }
     private void Update()
     {
-        // Only a rise in FP is acted on. Since FP grows as damage lands, curHealth tracks the
+        // Only a rise in FP is acted on. Since FP grows as damage lands, highestFP tracks the
         // highest value seen so far.
-        if(transform.parent != null && transform.parent.GetComponent<EnemyEncounterActor>() != null && transform.parent.GetComponent<EnemyEncounterActor>().GetCurrentFP() > curHealth)
+        if(transform.parent != null && transform.parent.GetComponent<EnemyEncounterActor>() != null && transform.parent.GetComponent<EnemyEncounterActor>().GetCurrentFP() > highestFP)
         {
-            curHealth = transform.parent.GetComponent<EnemyEncounterActor>().GetCurrentFP();
+            highestFP = transform.parent.GetComponent<EnemyEncounterActor>().GetCurrentFP();
             // At most one break per frame. A single big hit that passes several thresholds
             // triggers the later breaks on following frames only if FP rises again.
-            if(currentJawState == 0 && curHealth >= break1Health)
+            if(currentJawState == 0 && highestFP >= break1Health)
             {
                 NextJawState();
             }
-            else if(currentJawState == 1 && curHealth >= break2Health)
+            else if(currentJawState == 1 && highestFP >= break2Health)
             {
                 NextJawState();
             }
-            else if (currentJawState == 2 && curHealth >= break3Health)
+            else if (currentJawState == 2 && highestFP >= break3Health)
             {
                 NextJawState();
             }

@@ -18,16 +18,16 @@ public class SnoodlewonkerRandomGrabber : NPC_Event
     {
         // If localization returns a list, it must hold at least as many entries as randomMessages,
         // or indexing throws.
-        List<string> text = LocalizationManager.GetTextList(3, "Static Interactions", GetComponent<NPC>().localizationKey, 2);
+        List<string> localizedMessages = LocalizationManager.GetTextList(3, "Static Interactions", GetComponent<NPC>().localizationKey, 2);
 
-        if(text == null)
+        if(localizedMessages == null)
         {
             return;
         }
         
         for(int i = 0; i < randomMessages.Length; i++)
 	    {
-            randomMessages[i] = text[i];    
+            randomMessages[i] = localizedMessages[i];    
 	    }
     }
 

@@ -16,9 +16,9 @@ public class SnoodlewonkerSoundWave : MonoBehaviour
         // A copy of the team list, taken at spawn, so removing a member after a hit leaves the
         // encounter's own team untouched.
         possibleTargets = new List<FriendlyEncounterActor>();
-        foreach(FriendlyEncounterActor f in EncounterController.currentEncounter.friendlyTeam)
+        foreach(FriendlyEncounterActor member in EncounterController.currentEncounter.friendlyTeam)
         {
-            possibleTargets.Add(f);
+            possibleTargets.Add(member);
         }
     }
 
