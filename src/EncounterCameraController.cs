@@ -67,10 +67,9 @@ public class EncounterCameraController : MonoBehaviour
             GoToActor();
         }
 
-        Vector3 bar1Pos = blackBars.GetChild(0).transform.localPosition;
         // The bottom bar slides up at 2 units per second until it reaches -4.5, then snaps there
         // so it never overshoots.
-        if (bar1Pos.y < -4.5f)
+        if (blackBars.GetChild(0).transform.localPosition.y < -4.5f)
         {
             blackBars.GetChild(0).transform.localPosition += new Vector3(0f, Time.deltaTime * 2f, 0f);
         }

@@ -79,7 +79,7 @@ public class GluggyProjectile : MonoBehaviour
                 GameObject burst = Instantiate(burstPrefab);
                 burst.transform.position = transform.position;
                 burst.transform.eulerAngles = transform.eulerAngles;
-                Destroy(burst.gameObject, 0.75f);
+                Destroy(burst, 0.75f);
                 src.PlaySound(impactSound);
                 // 25 percent chance to daze, skipped on a perfect block; damage applies either
                 // way.

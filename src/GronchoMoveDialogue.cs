@@ -6,28 +6,24 @@ public class GronchoMoveDialogue : MonoBehaviour
     void Start()
     {
         // An empty or unknown move type falls back to the warrior lines.
-        string temp = ZPlayerPrefs.GetString("Player_MoveType");
+        string moveType = ZPlayerPrefs.GetString("Player_MoveType");
 
-        if(temp == string.Empty || temp == "warrior")
+        if(moveType == string.Empty || moveType == "warrior")
         {
-          string temp1 = "I thought LOVE TAP would fit you since you're full of untamed power.";
           // Writes over lines 4 and 5 of event 1's dialogue chain; that event needs at least six
           // dialogue entries.
-          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = temp1;
+          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = "I thought LOVE TAP would fit you since you're full of untamed power.";
           GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[5].text = "It's a powerful attack that will surely break the bones of any friends we are trying to make!";
-        } else if (temp == "paladin")
+        } else if (moveType == "paladin")
         {
-          string temp1 = "I thought HAPPY THOUGHTS would fit you since you carry a warm heart.";
-          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = temp1;
+          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = "I thought HAPPY THOUGHTS would fit you since you carry a warm heart.";
           GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[5].text = "It's a healing ability that will make sure your entire team stays happy in battle!";
-        } else if (temp == "mage")
+        } else if (moveType == "mage")
         {
-          string temp1 = "I thought FRIENDSHIP FLURRY would fit you since you're smart and calculated.";
-          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = temp1;
+          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = "I thought FRIENDSHIP FLURRY would fit you since you're smart and calculated.";
           GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[5].text = "It allows you to deal fast damage and apply an existential crisis to your foes!";
         } else {
-          string temp1 = "I thought LOVE TAP would fit you since you're full of untamed power.";
-          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = temp1;
+          GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[4].text = "I thought LOVE TAP would fit you since you're full of untamed power.";
           GetComponent<EncounterNarratorEvents>().GetEvents()[1].chain.dialogue[5].text = "It's a powerful attack that will surely break the bones of any friends we are trying to make!";
         }
     }

@@ -185,7 +185,7 @@ public class Move_Dunch_SupremeAttack : EnemyEncounterMove
         if(!risen)
         {
             // Surfaces 4 units before the target's x when approaching from the left.
-            if (transform.position.x >= currentFriendlyTarget.gameObject.transform.position.x - 4)
+            if (transform.position.x >= currentFriendlyTarget.transform.position.x - 4)
             {
                 risen = true;
                 if (currentMoveState < 3)
@@ -237,7 +237,7 @@ public class Move_Dunch_SupremeAttack : EnemyEncounterMove
         GameObject bubbles = Instantiate(dunchBubbleParticles);
         bubbles.transform.position = transform.position;
         // Bubble particles live for 2 seconds, outlasting the 1 second surfacing delay.
-        Destroy(bubbles.gameObject, 2);
+        Destroy(bubbles, 2);
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ public class Move_Dunch_SupremeAttack : EnemyEncounterMove
             else
             {
                 // When moving right, restarts 1.8 units left of the new target.
-                transform.position = new Vector3(currentFriendlyTarget.gameObject.transform.position.x - 1.8f, transform.position.y, currentFriendlyTarget.transform.position.z);
+                transform.position = new Vector3(currentFriendlyTarget.transform.position.x - 1.8f, transform.position.y, currentFriendlyTarget.transform.position.z);
             }
         }
     }

@@ -46,10 +46,9 @@ public class PartyCameraFollower : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 temp = blackBars.GetChild(0).transform.localPosition;
         // Slides the lower bar down and the upper bar up by 2 units per second until they are off
         // screen, then pins them at their resting positions.
-        if (temp.y > -6.35f)
+        if (blackBars.GetChild(0).transform.localPosition.y > -6.35f)
         {
             blackBars.GetChild(0).transform.localPosition -= new Vector3(0f, Time.deltaTime * 2f, 0f);
         }

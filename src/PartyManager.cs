@@ -779,7 +779,7 @@ public class PartyManager : MonoBehaviour
         // party first; otherwise it stays counted among the children (and is saved as a member)
         // until then.
         originalMember.transform.parent = null;
-        Destroy(originalMember.gameObject);
+        Destroy(originalMember);
         // Moves the new member, which was added as the last child, into the slot it is replacing.
         newMember.transform.SetSiblingIndex(slot);
 
@@ -809,7 +809,7 @@ public class PartyManager : MonoBehaviour
     public static void EnableUI()
     {
         UILocked = false;
-        manager.blackBars.gameObject.SetActive(true);
+        manager.blackBars.SetActive(true);
     }
 
     /// <summary>
@@ -818,8 +818,8 @@ public class PartyManager : MonoBehaviour
     public static void DisableUI()
     {
         UILocked = true;
-        manager.blackBars.gameObject.SetActive(false);
-        manager.partyMenu.gameObject.SetActive(false);
+        manager.blackBars.SetActive(false);
+        manager.partyMenu.SetActive(false);
     }
 
     /// <summary>

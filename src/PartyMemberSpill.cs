@@ -27,12 +27,12 @@ public class PartyMemberSpill : MonoBehaviour
         // The saved int is cast straight to a CharacterID; the instance is spawned only to read
         // its name and is destroyed at once.
         int member1 = ZPlayerPrefs.GetInt("PartyMember1");
-        GameObject partyMemberObject1 = PartyMemberDictionary.GetPartyMemberInstance((FriendlyEncounterActorInfo.CharacterID)member1).gameObject;
+        GameObject partyMemberObject1 = PartyMemberDictionary.GetPartyMemberInstance((FriendlyEncounterActorInfo.CharacterID)member1);
         string partyMember1Name = partyMemberObject1.name;
         Destroy(partyMemberObject1);
 
         int member2 = ZPlayerPrefs.GetInt("PartyMember2");
-        GameObject partyMemberObject2 = PartyMemberDictionary.GetPartyMemberInstance((FriendlyEncounterActorInfo.CharacterID)member2).gameObject;
+        GameObject partyMemberObject2 = PartyMemberDictionary.GetPartyMemberInstance((FriendlyEncounterActorInfo.CharacterID)member2);
         string partyMember2Name = partyMemberObject2.name;
         Destroy(partyMemberObject2);
 

@@ -156,7 +156,7 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
     {
         // The camera shakes even when a roar is already running, though the roar timer is not
         // extended.
-        Camera.main.gameObject.GetComponent<ObjectShaker>().InitiateShake(0.2f);
+        Camera.main.GetComponent<ObjectShaker>().InitiateShake(0.2f);
         if (roaring)
         {
             return;
@@ -204,10 +204,10 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
     {
         if (jawBreaking)
         {
-            bottomJawTransform.transform.Translate(Vector3.down * Time.deltaTime * breakSpeed);
+            bottomJawTransform.Translate(Vector3.down * Time.deltaTime * breakSpeed);
             // The broken jaw falls until its local y reaches -10, then both its sprites are
             // hidden, but the object stays active.
-            if(bottomJawTransform.transform.localPosition.y <= -10)
+            if(bottomJawTransform.localPosition.y <= -10)
             {
                 jawBreaking = false;
                 bottomJawTransform.GetComponent<SpriteRenderer>().enabled = false;
@@ -359,7 +359,7 @@ public class SnoodlewonkerController_V2 : MonoBehaviour
             // The sound is played through the parent's SubwaySmash move, so that component must
             // exist on the parent.
             transform.parent.GetComponent<Move_Snoodlewonker_SubwaySmash>().PlaySound(jawRipSound);
-            tongue.gameObject.SetActive(true);
+            tongue.SetActive(true);
             InitiatePhase2();
         }
         currentJawState++;

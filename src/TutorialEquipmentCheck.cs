@@ -21,13 +21,13 @@ public class TutorialEquipmentCheck : MonoBehaviour
         // A null list and an empty list both count as having no items.
         if(PartyManager.GetPartyEquipment(false) == null || PartyManager.GetPartyEquipment(false).Count == 0)
         {
-            noItemsTrigger.gameObject.SetActive(true);
+            noItemsTrigger.SetActive(true);
             // The fight's post-fight NPC is set to whichever trigger was enabled.
             gronchoFight.postFightNPC = noItemsTrigger.GetComponent<NPC>();
         }
         else
         {
-            hasItemsTrigger.gameObject.SetActive(true);
+            hasItemsTrigger.SetActive(true);
             gronchoFight.postFightNPC = hasItemsTrigger.GetComponent<NPC>();
         }
 	}
