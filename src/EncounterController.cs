@@ -184,8 +184,8 @@ public class EncounterController : MonoBehaviour
 		round++;
 		turnIndex = 0;
 		turnOrder.Clear();
-		turnOrder.AddRange(friendlyTeam.ConvertAll(f => (EncounterActor)f));
-		turnOrder.AddRange(enemyTeamFront.ConvertAll(e => (EncounterActor)e));
+		turnOrder.AddRange(friendlyTeam);
+		turnOrder.AddRange(enemyTeamFront);
 		if (GetComponent<EncounterNarratorEvents>() != null)
 		{
 			foreach (EncounterNarratorEvents.NarratorEvent narratorEvent in GetComponent<EncounterNarratorEvents>().GetEvents())

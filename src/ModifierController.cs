@@ -57,8 +57,8 @@ public class ModifierController : MonoBehaviour
         // Adds the grabber once, so a viewer that already carries one keeps its own settings.
         if (iconViewer != null && iconViewer.GetComponent<EnvironmentSpriteGrabber>() == null)
         {
-            EnvironmentSpriteGrabber bg = iconViewer.gameObject.AddComponent<EnvironmentSpriteGrabber>();
-            bg.animated = true;
+            EnvironmentSpriteGrabber grabber = iconViewer.gameObject.AddComponent<EnvironmentSpriteGrabber>();
+            grabber.animated = true;
         }
     }
 
@@ -223,12 +223,12 @@ public class ModifierController : MonoBehaviour
     public void RemoveAllDebuffs()
     {
         // Iterates over a copy because items are removed from appliedModifiers inside the loop.
-        foreach(Modifier i in new List<Modifier>(appliedModifiers))
+        foreach(Modifier mod in new List<Modifier>(appliedModifiers))
         {
-            if(i.buffType == Modifier.MODIFIER_TYPE.DEBUFF)
+            if(mod.buffType == Modifier.MODIFIER_TYPE.DEBUFF)
             {
-                UpdateNarratorWithRemoval(i);
-                appliedModifiers.Remove(i);
+                UpdateNarratorWithRemoval(mod);
+                appliedModifiers.Remove(mod);
 
                 if (characterID != -1)
                 {
@@ -260,8 +260,8 @@ public class ModifierController : MonoBehaviour
         Modifier mod = ModifierList.FetchBuff(modName)?.Copy();
         if (mod != null)
         {
-            Modifier ex = ContainsModifier(modName);
-            if (ex == null)
+            Modifier existing = ContainsModifier(modName);
+            if (existing == null)
             {
 
                 if (!loaded)

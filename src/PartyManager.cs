@@ -123,16 +123,16 @@ public class PartyManager : MonoBehaviour
         if (ZPlayerPrefs.HasKey("Inventory2D"))
         {
             string[] items = ZPlayerPrefs.GetString("Inventory2D").Split(',');
-            foreach (string s in items)
+            foreach (string entry in items)
             {
                 // Skips blank entries, such as the one a trailing comma leaves behind; any other
                 // entry that is not a number makes int.Parse throw.
-                if (s.Trim().Length > 0)
+                if (entry.Trim().Length > 0)
                 {
-                    int i = int.Parse(s);
+                    int item = int.Parse(entry);
                     // Breakfast is stored under the buddy's name, so it is looked up as
                     // "<Buddy_Name>'s Breakfast" rather than by its item ID.
-                    if(GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)i) == "Breakfast")
+                    if(GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)item) == "Breakfast")
                     {
                         AddEquipment(ZPlayerPrefs.GetString("Buddy_Name") + "'s Breakfast");
                     }
@@ -140,16 +140,16 @@ public class PartyManager : MonoBehaviour
                     {
                         // Item IDs are changed to equipment names by turning underscores into
                         // spaces and lowercasing, e.g. "Big_Hat" becomes "big hat".
-                        AddEquipment(GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)i).Replace("_", " ").ToLower());
+                        AddEquipment(GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)item).Replace("_", " ").ToLower());
                     }
                     
                     // Owning a shovel in the old inventory unlocks digging.
-                    if (GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)i).Replace("_", " ").ToLower() == "shovel")
+                    if (GetComponent<ItemDictionary>().GetItemID((ItemDictionary.item)item).Replace("_", " ").ToLower() == "shovel")
                     {
                         ZPlayerPrefs.SetInt("CanDig", 1);
                     }
                     
-                    print("Converted: " + ((ItemDictionary.item)i).ToString() + " to equipment.");
+                    print("Converted: " + ((ItemDictionary.item)item).ToString() + " to equipment.");
                 }
             }
         }
@@ -167,12 +167,12 @@ public class PartyManager : MonoBehaviour
     /// </summary>
     public static void PrintEquipment()
     {
-        string s = string.Empty;
+        string line = string.Empty;
         foreach (EquipmentManager.EquipmentList e in manager.partyEquipment)
         {
-            s += e.ToString() + ", ";
+            line += e.ToString() + ", ";
         }
-        print(s);
+        print(line);
     }
 
     private void ResetAllCharacterDialouge()
@@ -474,12 +474,12 @@ public class PartyManager : MonoBehaviour
         {
             string equipment = ZPlayerPrefs.GetString("PartyEquipment");
             string[] equips = equipment.Split(',');
-            foreach(string s in equips)
+            foreach(string entry in equips)
             {
                 int number;
                 // Entries that fail to parse become 0, and so does an empty saved string; 0
                 // entries are skipped.
-                int.TryParse(s, out number);
+                int.TryParse(entry, out number);
                 if(number != 0)
                     AddEquipment((EquipmentManager.EquipmentList)number, false, false, -1);
             }
@@ -636,7 +636,7 @@ public class PartyManager : MonoBehaviour
     public static bool ContainsEquipment(EquipmentManager.EquipmentList equipment, bool ignoreMembers = false)
     {
         // Checks every member rather than stopping at the first match.
-        bool retVal = false;
+        bool found = false;
 
         if (!ignoreMembers)
         {
@@ -646,7 +646,7 @@ public class PartyManager : MonoBehaviour
                 {
                     if (t.GetComponent<PartyMember>().GetCurrentEquipment() == equipment)
                     {
-                        retVal = true;
+                        found = true;
                     }
                 }
             }
@@ -654,9 +654,9 @@ public class PartyManager : MonoBehaviour
 
         if (manager.partyEquipment.Contains(equipment))
         {
-            retVal = true;
+            found = true;
         }
-        return retVal;
+        return found;
     }
 
     public static List<EquipmentManager.EquipmentList> GetPartyEquipment(bool includeEquipped = false)
@@ -671,10 +671,10 @@ public class PartyManager : MonoBehaviour
         {
             // Copies the pool and then adds each member's worn item, so the result shows
             // everything owned.
-            List<EquipmentManager.EquipmentList> returnlist = new List<EquipmentManager.EquipmentList>();
+            List<EquipmentManager.EquipmentList> allEquipment = new List<EquipmentManager.EquipmentList>();
             foreach (EquipmentManager.EquipmentList e in manager.partyEquipment)
             {
-                returnlist.Add(e);
+                allEquipment.Add(e);
             }
             foreach (Transform t in manager.transform)
             {
@@ -682,11 +682,11 @@ public class PartyManager : MonoBehaviour
                 {
                     if (t.GetComponent<PartyMember>().GetCurrentEquipment() != EquipmentManager.EquipmentList.None)
                     {
-                        returnlist.Add(t.GetComponent<PartyMember>().GetCurrentEquipment());
+                        allEquipment.Add(t.GetComponent<PartyMember>().GetCurrentEquipment());
                     }
                 }
             }
-            return returnlist;
+            return allEquipment;
         }
         
     }
@@ -766,12 +766,12 @@ public class PartyManager : MonoBehaviour
 
         // The member's original world character is shown again and respawned, so it can be
         // recruited later.
-        GameObject actualChar = PartyMemberDictionary.GetOriginalPartyMember(originalMember.GetComponent<PartyFollower>().ID);
-        if (actualChar != null)
+        GameObject worldCharacter = PartyMemberDictionary.GetOriginalPartyMember(originalMember.GetComponent<PartyFollower>().ID);
+        if (worldCharacter != null)
         {
-            actualChar.GetComponent<BoxCollider>().enabled = true;
-            actualChar.GetComponent<SpriteRenderer>().enabled = true;
-            actualChar.GetComponent<Event_JoinParty>().Spawn();
+            worldCharacter.GetComponent<BoxCollider>().enabled = true;
+            worldCharacter.GetComponent<SpriteRenderer>().enabled = true;
+            worldCharacter.GetComponent<Event_JoinParty>().Spawn();
         }
 
 
@@ -830,10 +830,6 @@ public class PartyManager : MonoBehaviour
     {
         // Removing a member means swapping in NONE without healing; the result is then saved.
         SwapPartyMember(slot, FriendlyEncounterActorInfo.CharacterID.NONE, false);
-        if (slot == 1 && transform.GetChild(2).GetComponent<PartyFollower>().ID != FriendlyEncounterActorInfo.CharacterID.NONE)
-        {
-            PartyFollower last = transform.GetChild(2).GetComponent<PartyFollower>();
-        }
         SaveParty();
     }
 
