@@ -18,9 +18,9 @@ public class PartyManager : MonoBehaviour
 
     int complimentCount = 0;
 
-    [UnityEngine.SerializeField]
+    [SerializeField]
     GameObject blackBars;
-    [UnityEngine.SerializeField]
+    [SerializeField]
     GameObject partyMenu;
 
     public static bool quitSavingDisabled = false;
