@@ -830,6 +830,10 @@ public class PartyManager : MonoBehaviour
     {
         // Removing a member means swapping in NONE without healing; the result is then saved.
         SwapPartyMember(slot, FriendlyEncounterActorInfo.CharacterID.NONE, false);
+        if (slot == 1 && transform.GetChild(2).GetComponent<PartyFollower>().ID != FriendlyEncounterActorInfo.CharacterID.NONE)
+        {
+            PartyFollower last = transform.GetChild(2).GetComponent<PartyFollower>();
+        }
         SaveParty();
     }
 
